@@ -1,6 +1,5 @@
 using System;
 
-using Bio.Seq.Compressed;
 
 namespace Bio.Seq
 {

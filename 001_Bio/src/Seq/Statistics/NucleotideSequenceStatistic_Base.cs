@@ -101,7 +101,7 @@ namespace Bio.Seq.Statistics
                     totalLength = 0;
                     foreach (TNucleotideSequence seq in nucleotides)
                     {
-                        totalLength += seq.Length;
+                        totalLength += (int)seq.Length;
                     }
                 }
                 return (int)totalLength;

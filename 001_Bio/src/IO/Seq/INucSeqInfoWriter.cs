@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Bio.Seq;
+
+namespace Bio.IO.Seq
+{
+    public interface INucSeqInfoWriter
+    {
+        void WriteSequenceInfos(List<INucSeqInfo> sequenceInfos);
+        void Close();
+    }
+}

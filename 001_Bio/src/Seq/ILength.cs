@@ -1,0 +1,7 @@
+namespace Bio.Seq
+{
+    public interface ILength
+    {
+        long Length { get; }
+    }
+}

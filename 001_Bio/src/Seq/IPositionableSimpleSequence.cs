@@ -1,0 +1,6 @@
+namespace Bio.Seq
+{
+    public interface IPositionableSimpleSequence : ISimpleSequence, IPositionable
+    {
+    }
+}
