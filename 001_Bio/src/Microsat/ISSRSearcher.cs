@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Bio.Microsat
+namespace Bio.Repetitive.Microsat
 {
     /// <summary>
     /// Interface for Simple Sequence Repeat Search

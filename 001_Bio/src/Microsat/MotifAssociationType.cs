@@ -1,4 +1,4 @@
-namespace Bio.Microsat
+namespace Bio.Repetitive.Microsat
 {
     /// <summary>
     /// Way in which SSR-motifs are associated with each other

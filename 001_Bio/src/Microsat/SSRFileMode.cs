@@ -1,4 +1,4 @@
-namespace Bio.Microsat
+namespace Bio.Repetitive.Microsat
 {
     /// <summary>
     /// Enumaration of SSR-file-types supported

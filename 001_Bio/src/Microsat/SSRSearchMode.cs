@@ -1,4 +1,4 @@
-namespace Bio.Microsat
+namespace Bio.Repetitive.Microsat
 {
     /// <summary>
     /// Wether SSR search is externally done by sputnik or integrated search by one of... 

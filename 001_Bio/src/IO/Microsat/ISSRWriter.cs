@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
 using System.IO;
 using Bio.Seq;
 
-namespace Bio.IO.Microsat
+namespace Bio.IO.Repetitive.Microsat
 {
     /// <summary>
     /// Interface, which has to be implemented, when different SSR-File-writers

@@ -1,6 +1,5 @@
-using Bio.Microsat;
 
-namespace Bio.Microsat.Statistics
+namespace Bio.Repetitive.Microsat.Statistics
 {
     #region enumerations
 

@@ -197,7 +197,7 @@ namespace Bio.IO.Repetitive.Microsat
             string substr = galteVioInfo.Substring(indexOfBegin, galteVioInfo.IndexOf("- SSR start:") - indexOfBegin);
             string motif = substr.Trim();
             SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if(napType != SequenceCharacterKind.Nucleotide)
+            if(napType != SequenceCharacterKind.ATCG)
             {
                 // SSRs whose motif is not purely nucleotides are dropped silently.
                 return;

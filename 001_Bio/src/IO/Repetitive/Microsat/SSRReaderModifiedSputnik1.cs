@@ -184,14 +184,14 @@ namespace Bio.IO.Repetitive.Microsat
             substr = sputnikInfo.Substring(IndexOfBegin,sputnikInfo.Length - IndexOfBegin);
             string motif = substr.Trim();
             SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.Nucleotide)
+            if (napType != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                 {
                     return;
                 }
             }
-            if (napType != SequenceCharacterKind.Nucleotide && !ignoreSpecialChars)
+            if (napType != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
             {
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
             }

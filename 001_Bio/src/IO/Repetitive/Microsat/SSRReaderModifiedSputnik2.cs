@@ -208,7 +208,7 @@ namespace Bio.IO.Repetitive.Microsat
 
             string motif = splitterForFirstLine[6];
             SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.Nucleotide)
+            if (napType != SequenceCharacterKind.ATCG)
             {
                 // firstLine is not cleared here, but the caller overwrites it with secondLine
                 // right after.

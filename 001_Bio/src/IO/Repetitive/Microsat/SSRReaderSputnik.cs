@@ -220,14 +220,14 @@ namespace Bio.IO.Repetitive.Microsat
             // sequence shorter than the motif throws.
             string motif = SSRsequenze.Substring(0, motifLength);
             SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.Nucleotide)
+            if (napType != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                 {
                     return;
                 }
             }
-            if (napType != SequenceCharacterKind.Nucleotide && !ignoreSpecialChars)
+            if (napType != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
             {
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
             }
