@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 using Bio.Seq;
 
 namespace Bio.IO.Microsat
@@ -129,12 +130,12 @@ namespace Bio.IO.Microsat
             string motif = infoSubstring.Trim();
             SequenceCharacterKind motifChars = NucleotideSeq.GetSequenceCharacterKind(motif);
             // Motifs with special characters are skipped while ignoreSpecialChars is true.
-            if (motifChars != SequenceCharacterKind.NoSpecialCharactersUsed)
+            if (motifChars != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                     return;
             }
-            if (motifChars != SequenceCharacterKind.NoSpecialCharactersUsed && !ignoreSpecialChars)
+            if (motifChars != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
 
             j = sputnikInfo.IndexOf("length") + 6;

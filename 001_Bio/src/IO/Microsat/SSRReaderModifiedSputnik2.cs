@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 using Bio.Seq;
 
 namespace Bio.IO.Microsat
@@ -134,7 +135,7 @@ namespace Bio.IO.Microsat
             string motif = parsedFirstLine[6];
 
             SequenceCharacterKind chars = NucleotideSeq.GetSequenceCharacterKind(motif);
-            if(chars != SequenceCharacterKind.NoSpecialCharactersUsed)
+            if(chars != SequenceCharacterKind.ATCG)
             {
                 // Motifs with special characters are dropped without error.
                 return;

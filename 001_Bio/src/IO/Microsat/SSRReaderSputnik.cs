@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 using Bio.Seq;
 
 namespace Bio.IO.Microsat
@@ -156,12 +157,12 @@ namespace Bio.IO.Microsat
             SequenceCharacterKind motifChars = NucleotideSeq.GetSequenceCharacterKind(motif);
             // Motifs with special characters are dropped silently while ignoreSpecialChars is
             // true.
-            if (motifChars != SequenceCharacterKind.NoSpecialCharactersUsed)
+            if (motifChars != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                     return;
             }
-            if (motifChars != SequenceCharacterKind.NoSpecialCharactersUsed && !ignoreSpecialChars)
+            if (motifChars != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
             // Each field is cut from the info line by a keyword offset, e.g. "length" + 6 starts
             // just after that word; "tide" finds the end of "nucleotide" before the start

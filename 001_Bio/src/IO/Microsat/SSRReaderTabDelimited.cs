@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Bio.Seq;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 
 namespace Bio.IO.Microsat
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 using System.IO;
 using Bio.Seq;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
+using Bio.IO.Repetitive.Microsat;
 using Bio.Seq;
 
 namespace Bio.IO.Microsat
