@@ -30,7 +30,7 @@ namespace GalteVioCo
             SSRSearchSettings.mismatchPenalty = 5;
             SSRSearchSettings.mmao = 3;
             SSRSearchSettings.requiredScore = 15;
-            SSRSearchSettings.searchMode = SSRSearchMode.MismatchedFixedPenalty;
+            SSRSearchSettings.searchMode = SSRSearchMode.MisMatchFixedPenalty;
             SSRSearchSettings.seedMinLength = 8;
             SSRSearchSettings.seedMinRep = 3;
 
@@ -52,16 +52,16 @@ namespace GalteVioCo
                             SSRSearchSettings.minRep = 3;
                             break;
                         case "pr":
-                            SSRSearchSettings.searchMode = SSRSearchMode.PerfectRepeat;
+                            SSRSearchSettings.searchMode = SSRSearchMode.PerfectRepeats;
                             break;
                         case "misa":
-                            SSRSearchSettings.searchMode = SSRSearchMode.MisaMode;
+                            SSRSearchSettings.searchMode = SSRSearchMode.PerfectMISA;
                             break;
                         case "mmfp":
-                            SSRSearchSettings.searchMode = SSRSearchMode.MismatchedFixedPenalty;
+                            SSRSearchSettings.searchMode = SSRSearchMode.MisMatchFixedPenalty;
                             break;
                         case "mmvp":
-                            SSRSearchSettings.searchMode = SSRSearchMode.MismatchedVariablePenalty;
+                            SSRSearchSettings.searchMode = SSRSearchMode.MisMatchVariablePenalty;
                             // In mmvp the penalty is a per-base multiplier rather than a fixed
                             // cost. With the default 1, a trinucleotide mismatch costs 1 x 3 = 3,
                             // whereas mmfp's default costs 5 for any motif.

@@ -39,7 +39,7 @@ namespace GalteVioSearchSupport
     /// Stores the settings for a SSR search and allows for a SSR search to be done.
     /// <para/>
     /// The search mode will indicate which properties to this class will be used.
-    /// For example, if the searchMode is <see cref="SSRSearchMode.perfectSearch_MISA"/>, then the field misaDefinition will be used for the search but the
+    /// For example, if the searchMode is <see cref="SSRSearchMode.PerfectMISA"/>, then the field misaDefinition will be used for the search but the
     /// mismatched search fields will be ignored.
     /// </summary>
     public sealed class SSRSearcherGalteVio : SSRSearch
@@ -62,23 +62,23 @@ namespace GalteVioSearchSupport
         {
             switch (settings.searchMode)
             {
-                case SSRSearchMode.perfectSearch_MinimumRepeats:
+                case SSRSearchMode.PerfectRepeats:
                     // The value 3 is fixed here, and only minRep comes from the settings.
                     return new PerfectSSRSearch_MinimumRepeats(sequence, 3, settings.minRep);
 
-                case SSRSearchMode.perfectSearch_TotalLength:
+                case SSRSearchMode.PerfectLength:
                     // This mode also takes minRep, so both minLength and minRep must be set.
                     return new PerfectSSRSearch_TotalLength(sequence, settings.minLength, settings.minRep);
 
-                case SSRSearchMode.perfectSearch_MISA:
+                case SSRSearchMode.PerfectMISA:
                     return new PerfectSSRSearch_MISA(sequence, settings.misaDefinition);
 
-                case SSRSearchMode.fixedPenaltyMismatchedSearch:
+                case SSRSearchMode.MisMatchFixedPenalty:
                     // The fixed and variable penalty modes take the same arguments in the same
                     // order, so only the search class differs.
                     return new MismatchedSSRSearch_FixedPenalty(sequence, settings.requiredScore, settings.seedMinLength, settings.seedMinRep, settings.mmao, settings.mismatchPenalty);
 
-                case SSRSearchMode.variablePenaltyMismatchedSearch:
+                case SSRSearchMode.MisMatchVariablePenalty:
                     return new MismatchedSSRSearch_VariablePenalty(sequence, settings.requiredScore, settings.seedMinLength, settings.seedMinRep, settings.mmao, settings.mismatchPenalty);
             }
 

@@ -257,6 +257,9 @@ namespace Bio.IO.Repetitive.Microsat
                 case "Sputnik":
                     searchMode = SSRSearchMode.Sputnik;
                     break;
+                case "PerfectMISA":
+                    searchMode = SSRSearchMode.PerfectMISA;
+                    break;
                 default:
                     // A mode name not listed here is kept as Unknown instead of failing.
                     searchMode = SSRSearchMode.Unknown;
