@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Bio.Alignment;
 using Bio.Seq;
-using Bio.IO.FastA; 
 
 namespace Bio.Alignment.Blast
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bio.IO.FastA;
 using Bio.Seq;
 
 namespace Bio.Alignment.Blast

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bio.SNP;
 using Bio;
 
 namespace Bio.Alignment.Blast

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Bio.Seq;
-using Bio.Seq.Misc;
 
 namespace Bio.Alignment.Pairwise
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using Bio.Seq;
-using Bio.Alignment.Blast.BlastUtility;
+using static Bio.Alignment.Blast.BlastUtility;
 
 namespace Bio.Alignment.Pairwise.Misc
 {

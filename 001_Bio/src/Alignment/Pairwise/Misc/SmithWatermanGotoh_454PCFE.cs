@@ -1,5 +1,4 @@
 using Bio.Seq;
-using Bio.Seq.Compressed;
 using System;
 using System.Text;
 using Bio.Alignment.Pairwise;
