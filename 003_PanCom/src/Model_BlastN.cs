@@ -9,7 +9,6 @@ using Bio.IO.Seq;
 using Bio.IO.Seq.Misc;
 using Bio.Seq;
 using Bio.Alignment;
-using Bio.IO.Alignment;
 using Bio.Alignment.Pairwise;
 using Bio.Alignment.Blast;
 

@@ -1,0 +1,88 @@
+using System;
+using System.Text;
+using PanCom;
+
+namespace PanComExample
+{
+    /// <summary>
+    /// A caller of PanCom's tag-to-gene BlastN: builds Settings_BlastN from the arguments, runs
+    /// Model_BlastN.StartSearch and prints the report.
+    /// </summary>
+    class Program
+    {
+        static int Main(string[] args)
+        {
+            // The values the BlastN presets use (BlastNFactory).
+            Settings_BlastN settings = new Settings_BlastN();
+            settings.WordLength = 11;
+            settings.DiagonalLength = 3;
+            settings.LowComplexityThreshold = 100;
+            settings.HitScore = 3;
+            settings.MismatchPenalty = 5;
+            settings.PenaltyGapExist = 11;
+            settings.PenaltyGapExtend = 1.5;
+            settings.HomopolymereCrossPenalty = 40;
+            settings.UnambiguityScoreDifference = 10;
+            settings.Use454Extension = false;
+            settings.UseIntronIdentification = false;
+            settings.UseMaximumDistanceBetweenExons = false;
+
+            int i = 0;
+            for (; i < args.Length && args[i].StartsWith("-"); i++)
+            {
+                if (args[i] == "-454")
+                {
+                    settings.Use454Extension = true;
+                }
+                else if (args[i] == "-intron")
+                {
+                    settings.UseIntronIdentification = true;
+                    settings.IntronPolishingAlgorithm = Settings_BlastN.IntronPolishing.KeepBestOverlap;
+                    settings.DiagonalLength = 2;
+                }
+                else if (args[i] == "-maxdistance" && i + 1 < args.Length)
+                {
+                    settings.UseMaximumDistanceBetweenExons = true;
+                    settings.MaximumDistanceBetweenExons = Convert.ToInt32(args[++i]);
+                }
+                else
+                {
+                    break;
+                }
+            }
+            if (args.Length - i < 3 || args[i].StartsWith("-"))
+            {
+                Console.WriteLine("usage: PanComExample [-454] [-intron [-maxdistance <bp>]] <genes.fasta> <output.aln> <tags.fasta> [<tags.fasta> ...]");
+                Console.WriteLine("writes <output.aln> (tags with one hit), <output>_ambiguous.aln and <output>Report.txt");
+                return 1;
+            }
+            settings.DatabaseSequences = new string[] { args[i] };
+            settings.OutputFile = args[i + 1];
+            settings.QuerySequences = new string[args.Length - i - 2];
+            Array.Copy(args, i + 2, settings.QuerySequences, 0, settings.QuerySequences.Length);
+
+            Model_BlastN model = new Model_BlastN(settings);
+            model.ReportProgress += new ReportUpdater(PrintProgress);
+            model.Error += new ReportUpdater(PrintError);
+            model.WorkFinished += new WorkFinished(PrintFinished);
+            model.StartSearch();
+            Console.WriteLine(model.ReportInfo.ToString());
+            return 0;
+        }
+
+        private static void PrintProgress(StringBuilder sb)
+        {
+            Console.WriteLine("{0} tags searched", sb);
+        }
+
+        private static void PrintError(StringBuilder sb)
+        {
+            Console.Error.WriteLine("Error: {0}", sb);
+        }
+
+        private static void PrintFinished()
+        {
+            Console.WriteLine("Search finished");
+        }
+    }
+}
