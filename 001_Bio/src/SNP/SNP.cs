@@ -1,5 +1,4 @@
 using System;
-using Bio.Var.Label;
 using Bio.Alignment.Pairwise;
 using Bio.Seq;
 

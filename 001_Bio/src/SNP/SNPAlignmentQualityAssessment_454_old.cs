@@ -1,6 +1,5 @@
 using System;
 using Bio.Alignment.Pairwise;
-using Bio.Var.Label;
 using Bio.Seq;
 
 namespace Bio.SNP
