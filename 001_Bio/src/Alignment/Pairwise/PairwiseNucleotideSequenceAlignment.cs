@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Bio.Alignment.Blast;
+using Bio.Seq;
 
 namespace Bio.Alignment.Pairwise
 {
@@ -8,7 +10,7 @@ namespace Bio.Alignment.Pairwise
     /// for a minus strand hit (PlusPlusStrand false) the query positions and the aligned query row
     /// are those of the reverse complemented query.
     /// </summary>
-    public class PairwiseNucleotideSequenceAlignment : IPairwiseAlignmentContainer
+    public class PairwiseNucleotideSequenceAlignment : IPairwiseAlignmentContainer, IPairwiseNucleotideSequenceAlignmentContainer
     {
         private PairwiseAlignment alignment;
         private string databaseParent;
@@ -24,6 +26,8 @@ namespace Bio.Alignment.Pairwise
         private ISignificator significator;
         private int? lengthQueryParent = null;
         private int? lengthDatabaseParent = null;
+        private Bio.SNP.ISNPExtractor snpExtractor;
+        private int count_TotalQueryHits;
 
         public PairwiseNucleotideSequenceAlignment(PairwiseAlignment alignment, string databaseParent, string queryParent,
             int startDatabase, int startQuery, int endDatabase, int endQuery)
@@ -129,6 +133,113 @@ namespace Bio.Alignment.Pairwise
         {
             get { return lengthDatabaseParent; }
             set { lengthDatabaseParent = value; }
+        }
+
+        public Bio.SNP.ISNPExtractor SNPExtractor
+        {
+            set { snpExtractor = value; }
+        }
+
+        /// <summary>
+        /// The SNPs that an extractor made by the SNPExtractor prototype finds in this alignment.
+        /// </summary>
+        public List<Bio.SNP.SNP> GetSNPs()
+        {
+            return snpExtractor.NewSNPExtactor(this).GetSNPs();
+        }
+
+        /// <summary>
+        /// This alignment if StartDatabase..EndDatabase holds the position, else null.
+        /// </summary>
+        public PairwiseNucleotideSequenceAlignment GetAlignmentCoveringDatabasePosition(int databasePosition)
+        {
+            if (databasePosition >= startDatabase && databasePosition <= endDatabase)
+            {
+                return this;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Number of alignment columns.
+        /// </summary>
+        public long Length
+        {
+            get { return alignment.Length; }
+        }
+
+        public int LengthAlignedQuery
+        {
+            get { return endQuery - startQuery + 1; }
+        }
+
+        public int LengthAlignmentWithoutGaps
+        {
+            get
+            {
+                int count = 0;
+                for (int i = 0; i < alignment.Length; i++)
+                {
+                    if (alignment.DatabaseSequence[i] != '-' && alignment.QuerySequence[i] != '-') count++;
+                }
+                return count;
+            }
+        }
+
+        public float SimilarityWithoutGaps
+        {
+            get
+            {
+                int identical = 0;
+                for (int i = 0; i < alignment.Length; i++)
+                {
+                    if (alignment.DatabaseSequence[i] != '-' && alignment.DatabaseSequence[i] == alignment.QuerySequence[i]) identical++;
+                }
+                return 100f * identical / LengthAlignmentWithoutGaps;
+            }
+        }
+
+        public int Count_TotalQueryHits
+        {
+            get { return count_TotalQueryHits; }
+            set { count_TotalQueryHits = value; }
+        }
+
+        public int Count_LongGaps(int minimumGapLength)
+        {
+            return Count_LongGaps_Database(minimumGapLength) + Count_LongGaps_Query(minimumGapLength);
+        }
+
+        public int Count_LongGaps_Database(int minimumGapLength)
+        {
+            return CountLongGaps(alignment.DatabaseSequence, minimumGapLength);
+        }
+
+        public int Count_LongGaps_Query(int minimumGapLength)
+        {
+            return CountLongGaps(alignment.QuerySequence, minimumGapLength);
+        }
+
+        /// <summary>
+        /// Runs of '-' in the row that are at least minimumGapLength long.
+        /// </summary>
+        private static int CountLongGaps(ISequence row, int minimumGapLength)
+        {
+            int count = 0;
+            int run = 0;
+            for (int i = 0; i <= row.Length; i++)
+            {
+                if (i < row.Length && row[i] == '-')
+                {
+                    run++;
+                }
+                else
+                {
+                    if (run > 0 && run >= minimumGapLength) count++;
+                    run = 0;
+                }
+            }
+            return count;
         }
     }
 }
