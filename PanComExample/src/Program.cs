@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using PanCom;
 
@@ -6,7 +8,8 @@ namespace PanComExample
 {
     /// <summary>
     /// A caller of PanCom's tag-to-gene BlastN: builds Settings_BlastN from the arguments, runs
-    /// Model_BlastN.StartSearch and prints the report.
+    /// Model_BlastN.StartSearch and prints the report; then runs the de-novo SNP identification
+    /// (Model_SNPIdentification_deNovo.IdentifySNPs) on the alignment file and prints its report.
     /// </summary>
     class Program
     {
@@ -26,6 +29,8 @@ namespace PanComExample
             settings.Use454Extension = false;
             settings.UseIntronIdentification = false;
             settings.UseMaximumDistanceBetweenExons = false;
+            bool useIndels = false;
+            List<string> qualityFiles = new List<string>();
 
             int i = 0;
             for (; i < args.Length && args[i].StartsWith("-"); i++)
@@ -45,6 +50,14 @@ namespace PanComExample
                     settings.UseMaximumDistanceBetweenExons = true;
                     settings.MaximumDistanceBetweenExons = Convert.ToInt32(args[++i]);
                 }
+                else if (args[i] == "-indels")
+                {
+                    useIndels = true;
+                }
+                else if (args[i] == "-quality" && i + 1 < args.Length)
+                {
+                    qualityFiles.Add(args[++i]);
+                }
                 else
                 {
                     break;
@@ -52,8 +65,9 @@ namespace PanComExample
             }
             if (args.Length - i < 3 || args[i].StartsWith("-"))
             {
-                Console.WriteLine("usage: PanComExample [-454] [-intron [-maxdistance <bp>]] <genes.fasta> <output.aln> <tags.fasta> [<tags.fasta> ...]");
-                Console.WriteLine("writes <output.aln> (tags with one hit), <output>_ambiguous.aln and <output>Report.txt");
+                Console.WriteLine("usage: PanComExample [-454] [-intron [-maxdistance <bp>]] [-indels] [-quality <tags.qual>]... <genes.fasta> <output.aln> <tags.fasta> [<tags.fasta> ...]");
+                Console.WriteLine("writes <output.aln> (tags with one hit), <output>_ambiguous.aln and <output>Report.txt,");
+                Console.WriteLine("then the SNPs found in <output.aln> to <output>.snp");
                 return 1;
             }
             settings.DatabaseSequences = new string[] { args[i] };
@@ -67,7 +81,34 @@ namespace PanComExample
             model.WorkFinished += new WorkFinished(PrintFinished);
             model.StartSearch();
             Console.WriteLine(model.ReportInfo.ToString());
+
+            Settings03_SNP snpSettings = new Settings03_SNP();
+            snpSettings.FilesContainingAlignments = new string[] { settings.OutputFile };
+            snpSettings.OutputFile = Path.ChangeExtension(settings.OutputFile, ".snp");
+            snpSettings.MaxAlignmentChunks = 1000;
+            snpSettings.UseIndels = useIndels;
+            snpSettings.Use454Settings = settings.Use454Extension == true;
+            snpSettings.MinAllelFrequency = 2;
+            snpSettings.MinAlleleFrequencyPercent = 10;
+            snpSettings.MinAlleles = 2;
+            snpSettings.MaxAlleles = 4;
+            snpSettings.MinCoverageOfSite = 4;
+            snpSettings.NeighborhoodAlignmentQuality = 5;
+            snpSettings.NeighborhoodSequenceQuality = 5;
+            snpSettings.UseQualityFiles = qualityFiles.Count > 0;
+            snpSettings.FilesContainingTheSequenceQuality = qualityFiles.ToArray();
+
+            Model_SNPIdentification_deNovo snpModel = new Model_SNPIdentification_deNovo(snpSettings);
+            snpModel.Error += new ReportUpdater(PrintError);
+            snpModel.Report += new ReportUpdater(PrintReport);
+            snpModel.IdentifySNPs();
+            Console.WriteLine("SNPs written to {0}", snpSettings.OutputFile);
             return 0;
+        }
+
+        private static void PrintReport(StringBuilder sb)
+        {
+            Console.WriteLine(sb.ToString());
         }
 
         private static void PrintProgress(StringBuilder sb)
