@@ -1002,7 +1002,7 @@ namespace Bio.Repetitive.Microsat
             List<SSR> microsatSeqs = this.SSRs;
 
             // order an output
-            microsatSeqs.Sort(new SSR.SSRSort(SSR.SSRSort.SSRSortMode.FirstSequenceNameSecondSSRStart));
+            microsatSeqs.Sort(new SSR.SSRSort(SSR.SSRSort.SSRSortMode.FastaSSRStart));
 
             foreach (SSR microsatSeq in microsatSeqs)
             {
@@ -1015,4 +1015,80 @@ namespace Bio.Repetitive.Microsat
         }
     }
     #endregion SSRCluster
+
+    #region SSRClusterUtility
+
+    /// <summary>
+    /// Forms SSR couples and gives their motif associations, each written "motifA-motifB"
+    /// </summary>
+    public static class SSRClusterUtility
+    {
+        /// <summary>
+        /// Couples of neighbouring SSRs of one sequence (ordered by parent name and start) whose distance,
+        /// second start minus first end, lies between 1 and maxDistance.
+        /// </summary>
+        /// <param name="ssrs">The SSRs, in any order.</param>
+        /// <param name="maxDistance">The maximum distance between the two SSRs of a couple.</param>
+        /// <returns>The couples in order of parent name and start.</returns>
+        public static List<SSRCouple> GetSSRCouples(List<SSR> ssrs, int maxDistance)
+        {
+            List<SSR> sorted = new List<SSR>(ssrs);
+            List<SSRCouple> couples = new List<SSRCouple>();
+            int distance;
+
+            sorted.Sort(new SSR.SSRSort(SSR.SSRSort.SSRSortMode.FastaSSRStart));
+
+            for (int i = 1; i < sorted.Count; i++)
+            {
+                distance = (int)sorted[i].Start - (int)sorted[i - 1].End;
+
+                if (sorted[i].ParentName == sorted[i - 1].ParentName && distance >= 1 && distance <= maxDistance)
+                {
+                    couples.Add(new SSRCouple(sorted[i - 1], sorted[i]));
+                }
+            }
+
+            return couples;
+        }
+
+        /// <summary>
+        /// Both motifs fully standardized, the alphabetically first one in front: AC-GT and TG-CA both give AC-AC.
+        /// </summary>
+        public static string StandardizeSSRCoupleFully(SSR first, SSR second)
+        {
+            return FirstOf(first.Motif_FullyStandardized + "-" + second.Motif_FullyStandardized, second.Motif_FullyStandardized + "-" + first.Motif_FullyStandardized);
+        }
+
+        /// <summary>
+        /// Keeps whether the two motifs lie on the same strand: the couple read in either order and on either strand,
+        /// motifs partially standardized, alphabetically first reading: AC-AG, AG-CA, CT-GT and GT-TC all give AC-AG.
+        /// </summary>
+        public static string StandardizeSSRCoupleConformation(SSR first, SSR second)
+        {
+            return FirstOf(StandardizeSSRCouplePartiallyBothStrands(first, second), StandardizeSSRCouplePartiallyBothStrands(second, first));
+        }
+
+        /// <summary>
+        /// The couple read on either strand (on the other strand the second SSR comes first), motifs partially
+        /// standardized, alphabetically first reading: CA-AG and CT-TG both give AC-AG.
+        /// </summary>
+        public static string StandardizeSSRCouplePartiallyBothStrands(SSR first, SSR second)
+        {
+            return FirstOf(StandardizeSSRCouplePartially(first, second), SSRUtility.PartiallyStandardizeMotif(second.Motif_RC_Found) + "-" + SSRUtility.PartiallyStandardizeMotif(first.Motif_RC_Found));
+        }
+
+        /// <summary>
+        /// Both motifs partially standardized, in the order of the couple: CA-AG gives AC-AG.
+        /// </summary>
+        public static string StandardizeSSRCouplePartially(SSR first, SSR second)
+        {
+            return first.Motif_PartiallyStandardized + "-" + second.Motif_PartiallyStandardized;
+        }
+
+        private static string FirstOf(string motifAssociationX, string motifAssociationY)
+        {
+            return string.CompareOrdinal(motifAssociationX, motifAssociationY) <= 0 ? motifAssociationX : motifAssociationY;
+        }
+    }
+    #endregion SSRClusterUtility
 }

@@ -248,6 +248,9 @@ namespace Bio.IO.Repetitive.Microsat
                 case "PerfectRepeats":
                     searchMode = SSRSearchMode.PerfectRepeats;
                     break;
+                case "PerfectMISA":
+                    searchMode = SSRSearchMode.PerfectMISA;
+                    break;
                 case "ModifiedSputnikI":
                     searchMode = SSRSearchMode.ModifiedSputnikI;
                     break;

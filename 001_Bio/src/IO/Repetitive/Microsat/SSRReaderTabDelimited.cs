@@ -214,7 +214,6 @@ namespace Bio.IO.Repetitive.Microsat
                 case "Sputnik":
                     searchMode = SSRSearchMode.Sputnik;
                     break;
-                // Unlike the GalteVio reader, this reader also accepts PerfectMISA.
                 case "PerfectMISA":
                     searchMode = SSRSearchMode.PerfectMISA;
                     break;

@@ -335,10 +335,10 @@ namespace Bio.Repetitive.Microsat.Statistics
             string writeString = "";
 
             // The column order here must match the argument order in ToString; any unknown detail
-            // level gets the advanced layout.
+            // level gets the Detailed layout.
             switch (details)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     writeString += "MotifAssociation";
                     writeString += "\tCounts";
                     writeString += "\tAverageDistance";
@@ -349,7 +349,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                     writeString += "\tCounts/Mbp";
                     break;
 
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
                     writeString += "MotifAssociation";
                     writeString += "\tCounts";
@@ -379,7 +379,7 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             switch (details)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     // Null values from the nullable statistics are printed as empty fields, which
                     // keeps the columns aligned with the header.
                     return String.Format("{0,-13}\t{1,5}\t{2,6:f}\t{3,5:f}\t{4,5:f}\t{5,4:f}\t{6,4:f}\t{7,5:f}",
@@ -387,7 +387,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                         this.AverageLengthSecondMotif,this.AverageMismatchesFirstMotif, this.AverageMismatchesSecondMotif,
                         this.AverageCountsPerMbp);
                     
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
                     return String.Format("{0,-13}\t{1,5}\t{2,6:f}\t{3,5:f}\t{4,5:f}\t{5,4:f}\t{6,4:f}\t{7,5:f}\t{8,3:f}\t{9,3:f}\t{10,4:f}\t{11,4:f}\t{12,6:f}",
                         this.MotifAssociation, this.Count, this.AverageDistance, this.AverageLengthFirstMotif,

@@ -54,7 +54,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                         throw new Exception("Determination of standardized motif not possible, SSR statitistic motif info does not contain an element which could be standardized");
                     }
 
-                    if (this.standardization == SSRStandardization_Degree.fullyStandardized)
+                    if (this.standardization == SSRStandardization_Degree.Fully)
                     {
                         this.standardizedMotif = this.NucleotideSequences[0].Motif_FullyStandardized;
                     }
@@ -78,14 +78,14 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             switch (detailLevel)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     return String.Format("{0,-7}\t{1,5}\t{2,-5:f}\t{3,-5:f}\t{4,-6:f}",
                         this.Motif, this.Count, this.AverageLength, this.AverageMismatches, 
                        
                         this.DensityAllNucleotides);
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
-                    // The argument order must match the advanced header returned by
+                    // The argument order must match the Detailed header returned by
                     // ToStringHeader.
                     return String.Format("{0,-7}\t{1,5}\t{2,-5:f}\t{3,-5:f}\t{4,-6:f}\t{5,-4:f}\t{6,-4:f}\t{7,6:f}",
                         this.Motif, this.Count, this.AverageLength, this.AverageMismatches, 
@@ -103,10 +103,10 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             switch (detailLevel)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     return "Motif\tCounts\tAverage_Length\tAverage_Mismatches\tCounts/Mbp";
 
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
                     return "Motif\tCounts\tAverage_Length\tAverage_Mismatches\tCounts/Mbp\tGC-Content\tStdDeviation_AverageLength\tFiles/SSR";
             }

@@ -51,12 +51,12 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             switch (detailLevel)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     return String.Format("{0,-9}\t{1,6}\t{2,-5:f}\t{3,-5:f}\t{4,-6:f}",
                         this.Motif, this.Count, this.AverageLength, this.AverageMismatches,
                       
                         this.DensityAllNucleotides);
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
                     return String.Format("{0,-9}\t{1,6}\t{2,-5:f}\t{3,-5:f}\t{4,-6:f}\t{5,-4:f}\t{6,-4:f}\t{7,6:f}",
                         this.Motif, this.Count, this.AverageLength, this.AverageMismatches, 
@@ -74,10 +74,10 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             switch (detailLevel)
             {
-                case SSRStatistics_DetailLevel.basic:
+                case SSRStatistics_DetailLevel.Basic:
                     return "Motif\tCounts\tAverage_Length\tAverage_Mismatches\tCounts/Mbp";
 
-                case SSRStatistics_DetailLevel.advanced:
+                case SSRStatistics_DetailLevel.Detailed:
                 default:
                     return "Motif\tCounts\tAverage_Length\tAverage_Mismatches\tCounts/Mbp\tGC-Content\tStdDeviation_AverageLength\tFiles/SSR";
             }

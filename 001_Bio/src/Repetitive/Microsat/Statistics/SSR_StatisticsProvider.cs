@@ -52,9 +52,9 @@ namespace Bio.Repetitive.Microsat.Statistics
 
             foreach (SSR ssr in this.totalSSRs)
             {
-                // Any degree other than fullyStandardized falls back to the partially standardized
+                // Any degree other than Fully falls back to the partially standardized
                 // motif.
-                String key = standardization == SSRStandardization_Degree.fullyStandardized ?
+                String key = standardization == SSRStandardization_Degree.Fully ?
                     ssr.Motif_FullyStandardized : ssr.Motif_PartiallyStandardized;
 
                 if (motifTemplateToMotifs.ContainsKey(key))
