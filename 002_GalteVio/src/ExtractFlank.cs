@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace GalteVio
 {
-    public partial class ExtractFlank : Form
+    public partial class ExtractFlank : Form, IExtractFlankView
     {
         ExtractionControl control;
 
