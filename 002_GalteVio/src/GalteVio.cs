@@ -6,9 +6,9 @@ using System.Data;
 
 using System.Text;
 using System.IO;
-using Bio.Microsat;
-using Bio.Microsat.SSR;
-using Bio.Microsat.SSR.SSRFold;
+using Bio.Repetitive.Microsat;
+using static Bio.Repetitive.Microsat.SSR;
+using GalteVioSearchSupport;
 namespace GalteVio
 {	
     /// <summary>
@@ -1603,9 +1603,9 @@ namespace GalteVio
 					throw new Exception("Unconsidered state happen during determination of the SSR-statistic paramters");
 				}
 				if (rbDetailed.Checked) {
-					p.statisticDetailLevel = Bio.Microsat.Statistics.SSRStatistics_DetailLevel.Detailed;
+					p.statisticDetailLevel = Bio.Repetitive.Microsat.Statistics.SSRStatistics_DetailLevel.Detailed;
 				} else if (rbBasic.Checked) {
-					p.statisticDetailLevel = Bio.Microsat.Statistics.SSRStatistics_DetailLevel.Basic;
+					p.statisticDetailLevel = Bio.Repetitive.Microsat.Statistics.SSRStatistics_DetailLevel.Basic;
 				}   else {
 					throw new Exception("Unconsidered state happen during determination of the SSR-statistic paramters");
 				}
@@ -1627,19 +1627,19 @@ namespace GalteVio
 		public SSRSearchMode SelectedSSRSearchMode {
 			get { 
 				if (rbPerfectLength.Checked) 
-					return SSRSearchMode.perfectLength;			
+					return SSRSearchMode.PerfectLength;			
 
 				if (rbPerfectRepeats.Checked)
-					return SSRSearchMode.perfectRepeats;
+					return SSRSearchMode.PerfectRepeats;
 
 				if (rbPerfectMISA.Checked)
-					return SSRSearchMode.perfectMISA;
+					return SSRSearchMode.PerfectMISA;
 				
 				if (rbMismatchedVariable.Checked)
-					return SSRSearchMode.mismatchedVariablePenalty;
+					return SSRSearchMode.MisMatchVariablePenalty;
 				
 				if (rbMismatchedFixed.Checked)
-					return SSRSearchMode.mismatchedFixedPenalty;
+					return SSRSearchMode.MisMatchFixedPenalty;
 
 				
 				throw new Exception("Invalid search mode");
@@ -1720,16 +1720,16 @@ namespace GalteVio
             // passed on as the definition. In total-length mode it is the minimum length. In
             // repeats mode it is the minimum repeat count, and then tbMinRepeatsPerfect is
             // ignored. The control is expected to relabel the box when the mode changes.
-            if (searchSettings.searchMode == SSRSearchMode.perfectMISA)
+            if (searchSettings.searchMode == SSRSearchMode.PerfectMISA)
             {
                 searchSettings.misaDefinition = tbRequirementPerfect.Text;
             }
-            else if (searchSettings.searchMode == SSRSearchMode.perfectLength)
+            else if (searchSettings.searchMode == SSRSearchMode.PerfectLength)
             {
                 searchSettings.minRep = Convert.ToInt32(tbMinRepeatsPerfect.Text);
                 searchSettings.minLength = Convert.ToInt32(tbRequirementPerfect.Text);
             }
-            else if (searchSettings.searchMode == SSRSearchMode.perfectRepeats)
+            else if (searchSettings.searchMode == SSRSearchMode.PerfectRepeats)
             {
                 searchSettings.minRep = Convert.ToInt32(tbRequirementPerfect.Text);
             }

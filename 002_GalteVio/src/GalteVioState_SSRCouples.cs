@@ -1,6 +1,6 @@
 using System.Text;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
 
 namespace GalteVio
 {

@@ -1,6 +1,6 @@
 using System.Text;
 using System.IO;
-using Bio.Microsat;
+using Bio.Repetitive.Microsat;
 
 namespace GalteVio
 {
@@ -53,7 +53,7 @@ namespace GalteVio
 
             // Only the extension of the first file decides the format shown, so this assumes all
             // loaded files share one format.
-            consoleText.Append(string.Format("Format of the input files: {0}\n", SSRManipulation.GetSSRFileModeFromExtension(Path.GetExtension(microSatFiles[0]))));
+            consoleText.Append(string.Format("Format of the input files: {0}\n", SSRUtility.GetSSRFileModeFromExtension(Path.GetExtension(microSatFiles[0]))));
             //Input Text with File Names and info about format
             foreach (string i in microSatFiles)
             {

@@ -98,7 +98,7 @@ namespace GalteVio
 
         string LabelStartupPathText { set; }
 
-        Bio.Microsat.SSRSearchMode SelectedSSRSearchMode { get; }
+        Bio.Repetitive.Microsat.SSRSearchMode SelectedSSRSearchMode { get; }
 
         /// <summary>
         /// These getters return structs, so each read gives a copy, and changing a field on it does

@@ -1,5 +1,5 @@
-using Bio.Microsat;
-using Bio.Microsat.Statistics;
+using Bio.Repetitive.Microsat;
+using Bio.Repetitive.Microsat.Statistics;
 
 namespace GalteVio
 {
@@ -66,7 +66,7 @@ namespace GalteVio
         /// <summary>
         /// SSR Statistic Mode - how you want the ssrs sorted
         /// </summary>
-        public Bio.Microsat.SSR.SSRSort.SSRSortMode ssrSortMode;
+        public Bio.Repetitive.Microsat.SSR.SSRSort.SSRSortMode ssrSortMode;
 
         /// <summary>
         /// select which subtype of couples you want to either display or delete
