@@ -1,13 +1,60 @@
 using System.Collections.Generic;
 using System.IO;
 using Bio.IO.Seq;
+using Bio.Repetitive.Microsat;
 using Bio.Seq;
+using GalteVio;
 using Xunit;
 
 namespace Tests
 {
+    internal class TestExtractFlankView : IExtractFlankView
+    {
+        public string Label, InputFiles, OutputFile, Label5Prime;
+        public bool StartEnabled, OutputEnabled, Label3PrimeVisible, TextBox3PrimeVisible;
+
+        public string LabelExtractText_Text { set { this.Label = value; } }
+        public bool ButtonStartExtraction_Enabled { set { this.StartEnabled = value; } }
+        public string TextBoxChoseOutputFile_Text { set { this.OutputFile = value; } }
+        public string TextBoxChoseInputFile_Text { set { this.InputFiles = value; } }
+        public string Label5PrimeFank_Text { set { this.Label5Prime = value; } }
+        public bool Label3PrimeFlank_Visible { set { this.Label3PrimeVisible = value; } }
+        public bool TextBox3PrimeFlank_Visible { set { this.TextBox3PrimeVisible = value; } }
+        public bool ButtonChoseOutputFile_Enabled { set { this.OutputEnabled = value; } }
+    }
+
     public class ExtractionControlTests
     {
+        [Fact]
+        public void ExtractionWritesEachSSRWithItsFlanks()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllText(Path.Combine(dir, "a.fa"), ">s\nAACCGGTTACGTACGTTTTTGGGGG\n");
+            File.WriteAllText(Path.Combine(dir, "b.fa"), ">t\nGGGGACACACACTT\n");
+            List<IPositionable> subset = new List<IPositionable>
+            {
+                new SSR("s", "T", SequenceFactory.GetSmallSequence("TTTTT"), 16, 20, 5, 0, SSRSearchMode.PerfectRepeats),
+                new SSR("t", "AC", SequenceFactory.GetSmallSequence("ACACACAC"), 5, 12, 8, 0, SSRSearchMode.PerfectRepeats),
+            };
+            TestExtractFlankView view = new TestExtractFlankView();
+            ExtractionControl control = new ExtractionControl(dir, subset);
+            control.View = view;
+            Assert.StartsWith("2 SSRs are pending extraction", view.Label);
+            Assert.False(view.StartEnabled || view.OutputEnabled);
+
+            control.ButtonChoseInputFileClick(new string[] { Path.Combine(dir, "a.fa"), Path.Combine(dir, "b.fa") });
+            Assert.True(view.OutputEnabled);
+            control.ButtonChoseOutputFileClick(Path.Combine(dir, "flanks.fasta"));
+            Assert.True(view.StartEnabled);
+            control.FlankingModeChanged(false);
+            Assert.False(view.TextBox3PrimeVisible);
+            control.ButtonStartExtractionClick(new ExtractFlankingSettings { totalFlankMode = true, totalFlankLength = 10 });
+
+            Assert.Equal(new string[] { ">s_16_20", "CGTTTTTGGG", "", ">t_5_12", "GACACACACT", "" }, File.ReadAllLines(Path.Combine(dir, "flanks.fasta")));
+            Assert.StartsWith("2 of 2 SSRs have been written", view.Label);
+            Directory.Delete(dir, true);
+        }
+
         private static List<string> Flank(List<IPositionable> toFlank, int up, int down, int total)
         {
             string path = Path.GetTempFileName();

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using Bio.IO.Seq;
 using Bio.Seq;
+using GalteVio;
 using Xunit;
 
 namespace Tests
@@ -63,6 +64,28 @@ namespace Tests
                 "b_2:" + b.Substring(950),
                 "c_1:ACGTACGT",
             }, chunks);
+        }
+
+        [Fact]
+        public void DigestWritesEachFilesChunksBesideIt()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string a = MakeSequence(2500, 3);
+            File.WriteAllText(Path.Combine(dir, "genome.fa"), ToFasta("chr1", a));
+            File.WriteAllText(Path.Combine(dir, "other.fasta"), ToFasta("x", "ACGT"));
+            TestGalteVioView view = new TestGalteVioView();
+            GalteVioControl control = new GalteVioControl(view);
+
+            control.Button_DigestSequencesClick(new string[] { Path.Combine(dir, "genome.fa"), Path.Combine(dir, "other.fasta") },
+                new DigestionSettings { digestToSize = 1000, overhead = 50 });
+
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "genome_chunks.fa"));
+            Assert.Equal(new string[] { ">chr1_1", ">chr1_2", ">chr1_3" }, System.Array.FindAll(lines, l => l.StartsWith(">")));
+            Assert.Equal(a.Substring(950, 50), lines[24]);
+            Assert.Equal(">x_1", File.ReadAllLines(Path.Combine(dir, "other_chunks.fasta"))[0]);
+            Assert.Contains(Path.Combine(dir, "genome_chunks.fa"), view.FileStatus);
+            Assert.Contains(Path.Combine(dir, "other_chunks.fasta"), view.FileStatus);
+            Directory.Delete(dir, true);
         }
     }
 }
