@@ -75,16 +75,21 @@ namespace Tests
             control.ButtonStartSearchClick(new SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
 
             string[] rows = File.ReadAllLines(Path.Combine(dir, "out.td"));
-            Assert.Contains(rows, r => r.StartsWith("s1\t") && r.Contains("CACACACACACACACA"));
+            Assert.Contains(rows, r => r.StartsWith("s1\tCA\tAC\t6\t20\t"));
             Assert.DoesNotContain(rows, r => r.StartsWith("s2\t"));
             Assert.StartsWith("Search has been finished in", view.FileStatus);
             Assert.Contains("seqs.fa", view.FileStatus);
             Assert.False(view.Button_StartSearchEnabled);
             Assert.True(view.Button_SaveSearchResultsEnabled);
 
-            // another output file searches the same sequences again
+            // another output file searches the same sequences again, here loaded into the statistic mode
             control.ButtonOutputFileClick(Path.Combine(dir, "out.sciRo"));
             Assert.True(view.Button_StartSearchEnabled);
+            view.LoadIntoStatistic = true;
+            control.ButtonStartSearchClick(new SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
+            Assert.StartsWith("SSR Statistic Mode - SSRs loaded", view.FileStatus);
+            Assert.Contains("out.sciRo", view.FileStatus);
+            Assert.Contains("in total: 1 SSRs", view.FileStatus);
             Directory.Delete(dir, true);
         }
 
