@@ -248,6 +248,9 @@ namespace Bio.IO.Repetitive.Microsat
                 case "PerfectRepeats":
                     searchMode = SSRSearchMode.PerfectRepeats;
                     break;
+                case "PerfectMISA":
+                    searchMode = SSRSearchMode.PerfectMISA;
+                    break;
                 case "ModifiedSputnikI":
                     searchMode = SSRSearchMode.ModifiedSputnikI;
                     break;
@@ -256,9 +259,6 @@ namespace Bio.IO.Repetitive.Microsat
                     break;
                 case "Sputnik":
                     searchMode = SSRSearchMode.Sputnik;
-                    break;
-                case "PerfectMISA":
-                    searchMode = SSRSearchMode.PerfectMISA;
                     break;
                 default:
                     // A mode name not listed here is kept as Unknown instead of failing.
