@@ -72,7 +72,7 @@ namespace Tests
             control.ButtonLoadSequencesClick(new string[] { fasta });
             control.ButtonOutputFileClick(Path.Combine(dir, "out.td"));
             Assert.True(view.Button_StartSearchEnabled);
-            control.ButtonStartSearchClick(new SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
+            control.ButtonStartSearchClick(new GalteVioSearchSupport.SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
 
             string[] rows = File.ReadAllLines(Path.Combine(dir, "out.td"));
             Assert.Contains(rows, r => r.StartsWith("s1\tCA\tAC\t6\t20\t"));
@@ -86,7 +86,7 @@ namespace Tests
             control.ButtonOutputFileClick(Path.Combine(dir, "out.sciRo"));
             Assert.True(view.Button_StartSearchEnabled);
             view.LoadIntoStatistic = true;
-            control.ButtonStartSearchClick(new SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
+            control.ButtonStartSearchClick(new GalteVioSearchSupport.SSRSearchSettings { searchMode = SSRSearchMode.PerfectRepeats, minRep = 5 });
             Assert.StartsWith("SSR Statistic Mode - SSRs loaded", view.FileStatus);
             Assert.Contains("out.sciRo", view.FileStatus);
             Assert.Contains("in total: 1 SSRs", view.FileStatus);

@@ -1713,7 +1713,7 @@ namespace GalteVio
         private void bStartSearch_Click(object sender, System.EventArgs e)
         {
 
-            SSRSearchSettings searchSettings = new SSRSearchSettings();
+            GalteVioSearchSupport.SSRSearchSettings searchSettings = new GalteVioSearchSupport.SSRSearchSettings();
             
             searchSettings.searchMode = SelectedSSRSearchMode;
             // tbRequirementPerfect changes meaning with the mode. In MISA mode its raw text is

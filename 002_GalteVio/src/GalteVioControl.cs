@@ -76,7 +76,7 @@ namespace GalteVio
         /// Runs the search; with the "load search results into statistic mode" box ticked, the
         /// output file is then loaded as by the "Load SSRs" button.
         /// </summary>
-        public void ButtonStartSearchClick(SSRSearchSettings settings)
+        public void ButtonStartSearchClick(GalteVioSearchSupport.SSRSearchSettings settings)
         {
             this.mSearch.StartSSRSearch(settings);
             this.state = new GalteVioState_SearchFinished(this.view, this.mSearch);

@@ -8,7 +8,7 @@ namespace GalteVio
         /// <summary>
         /// The search mode (currently 5 different search modes).
         /// </summary>
-        public Bio.Microsat.SSRSearchMode searchMode;
+        public Bio.Repetitive.Microsat.SSRSearchMode searchMode;
 
         /// <summary>
         /// MISA repeats (defines considered repeats).
