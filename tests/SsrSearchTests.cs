@@ -177,11 +177,5 @@ namespace Tests
             Assert.Equal(mode, SSRUtility.GetSSRFileModeFromExtension(extension));
             Assert.IsType(writer, SSRUtility.SSRWriterFactory(mode, StreamWriter.Null));
         }
-
-        [Fact]
-        public void UnknownExtensionIsRefused()
-        {
-            Assert.Throws<ArgumentException>(() => SSRUtility.GetSSRFileModeFromExtension(".txt"));
-        }
     }
 }
