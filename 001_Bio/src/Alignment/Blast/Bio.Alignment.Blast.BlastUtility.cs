@@ -54,13 +54,13 @@ namespace Bio.Alignment.Blast
                 {
                     if (c1.Score < c2.Score && c1.Score != null && c2.Score != null)
                     {
-                        return -1;
+                        return 1;
                     }
                     else
                     {
                         if (c1.Score > c2.Score && c1.Score != null && c2.Score != null)
                         {
-                            return 1;
+                            return -1;
                         }
                         else
                         {

@@ -127,20 +127,20 @@ namespace Bio.Alignment.Blast
                 {
                     // The window is cut to reach the end of the database sequence. This is the
                     // last 3' step.
-                    relDatabase = this.databaseSequence.SubSequence(databaseIndex + 1, this.databaseSequence.Length - databaseIndex);
+                    relDatabase = this.databaseSequence.SubSequence(databaseIndex + 1, this.databaseSequence.Length - databaseIndex - 1);
                     relQuery = this.querySequence.SubSequence(queryIndex + 1, this.smithWatermanSize);
                     alignIt = false;
                 }
                 else if (queryIndex + smithWatermanSize >= this.querySequence.Length && databaseIndex + smithWatermanSize < this.databaseSequence.Length)
                 {
                     relDatabase = this.databaseSequence.SubSequence(databaseIndex + 1, this.smithWatermanSize);
-                    relQuery = this.querySequence.SubSequence(queryIndex + 1, this.querySequence.Length - queryIndex);
+                    relQuery = this.querySequence.SubSequence(queryIndex + 1, this.querySequence.Length - queryIndex - 1);
                     alignIt = false;
                 }
                 else if (databaseIndex + smithWatermanSize >= this.databaseSequence.Length || queryIndex + smithWatermanSize >= this.querySequence.Length)
                 {
-                    relQuery = this.querySequence.SubSequence(queryIndex + 1, this.querySequence.Length - queryIndex);
-                    relDatabase = this.databaseSequence.SubSequence(databaseIndex + 1, this.databaseSequence.Length - databaseIndex);
+                    relQuery = this.querySequence.SubSequence(queryIndex + 1, this.querySequence.Length - queryIndex - 1);
+                    relDatabase = this.databaseSequence.SubSequence(databaseIndex + 1, this.databaseSequence.Length - databaseIndex - 1);
                     alignIt = false;
                 }
                 else

@@ -98,9 +98,10 @@ namespace Bio.Alignment.Blast
             // The walk resumes from the best 5' score, so the right extension builds on the left
             // one.
             currScore = highscore;
+            currentDiff = 0;
 
-            // currentDiff is not reset here and carries over whatever the 5' walk left. The walk
-            // also stops at the end of either sequence.
+            // The patience counter starts again, so the 5' walk's stop does not end this one. The
+            // walk also stops at the end of either sequence.
             for (; databaseIndex < this.databaseSequence.Length && queryIndex < this.querySequence.Length 
                 && currentDiff <= testLength; databaseIndex++, queryIndex++, currentDiff++)
             {
@@ -125,8 +126,8 @@ namespace Bio.Alignment.Blast
             // The alignment is built lazily on the first call and then cached.
             if (alignment == null)
             {
-                alignment = new PairwiseAlignment(this.databaseSequence.SubSequence(alignmentStartDatabase - 1, alignmentEndDatabase - 1),
-                    this.querySequence.SubSequence(alignmentStartQuery, alignmentEndQuery));
+                alignment = new PairwiseAlignment(this.databaseSequence.SubSequence(alignmentStartDatabase - 1, alignmentEndDatabase - alignmentStartDatabase + 1),
+                    this.querySequence.SubSequence(alignmentStartQuery - 1, alignmentEndQuery - alignmentStartQuery + 1));
             }
 
             return alignment;

@@ -32,12 +32,14 @@ namespace Bio.Alignment.Blast
 
             for (int i = 0; i < seeds.Count - 1; i++)
             {
-                // The inner loop only looks at later seeds starting at least wordsize and less
-                // than maximumDistanceBetweenTwoWords further on in the database, which keeps the
-                // bound index within 0 to 100. It does not compare database IDs.
-                for (int j = 1; i + j < seeds.Count && seeds[i + j].DatabaseStartPosition - seeds[i].DatabaseStartPosition < this.maximumDistanceBetweenTwoWords && seeds[i + j].DatabaseStartPosition - seeds[i].DatabaseStartPosition >= wordsize; j++)
+                // The inner loop only looks at later seeds of the same database sequence starting
+                // less than maximumDistanceBetweenTwoWords further on in the database, and skips
+                // those closer than wordsize, which keeps the bound index within 0 to 100.
+                for (int j = 1; i + j < seeds.Count && seeds[i + j].DatabaseID == seeds[i].DatabaseID && seeds[i + j].DatabaseStartPosition - seeds[i].DatabaseStartPosition < this.maximumDistanceBetweenTwoWords; j++)
                 {
                     int distanceInDatabase = seeds[i + j].DatabaseStartPosition - seeds[i].DatabaseStartPosition;
+                    if (distanceInDatabase < wordsize)
+                        continue;
                     int distanceInQuery = seeds[i + j].QueryStartPosition - seeds[i].QueryStartPosition;
                     // A seed is kept once any partner has a query distance close to its database
                     // distance.
@@ -125,7 +127,7 @@ namespace Bio.Alignment.Blast
                 rem.Offset = rem.DatabaseStartPosition - rem.QueryStartPosition;
             
             seeds.Sort(new BlastUtility.SortBlastSeed_DatabaseID_Offset());
-            for (int i = 0; i < seeds.Count - 1; i++)
+            for (int i = 0; i < seeds.Count; i++)
             {
                 BlastSeed bestOfDiagonal = seeds[i];
                 int diagonalLength = 1;
@@ -148,7 +150,7 @@ namespace Bio.Alignment.Blast
                     diagonalSeeds.Add(bestOfDiagonal);
                 }
                 // Jumps past the run; together with the loop's i++ the next pass starts on the
-                // first seed outside it. A lone last seed is never examined.
+                // first seed outside it.
                 i = i + diagonalLength - 1;
             }
             diagonalSeeds.Sort(new BlastUtility.SortBlastSeed_Score());

@@ -17,9 +17,11 @@ namespace Bio.IO.Microsat
         OverallInfo searchInfo;
 
         private int counter;
-        private string firstLine;
-        private string secondLine;
-        private string sequence;
+        // Fields, so an entry still pending when the buffer fills keeps its continuation lines
+        // in the next call.
+        private string firstLine = "";
+        private string secondLine = "";
+        private string sequence = "";
 
         private Queue<SSR> ssrs = new Queue<SSR>();
 
@@ -50,10 +52,6 @@ namespace Bio.IO.Microsat
         public List<SSR> ReadSSRs()
         {
             string currentLine = "";
-
-            firstLine = "";
-            secondLine = "";
-            sequence = "";
 
             counter = 0;
 
@@ -93,8 +91,8 @@ namespace Bio.IO.Microsat
                     sequence = sequence + currentLine;
                 }
             }
-            // The last pending line has no successor, so it is flushed here.
-            if (firstLine != "")
+            // The last pending line has no successor, so it is flushed here once the input ends.
+            if (firstLine != "" && currentLine == null)
             {
                 ParseSputnikSSR(ssrs);
                 firstLine = "";

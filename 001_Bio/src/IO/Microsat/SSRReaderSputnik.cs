@@ -16,6 +16,9 @@ namespace Bio.IO.Microsat
         readonly int bufferSize;
         OverallInfo searchInfo;
         string nameOfSequence;
+        // A field, so an info line read just before the buffer fills still heads its repeat in the
+        // next call.
+        string readinfo = ""; //Things like "di-nucleotide" (---> Marks new SSR-entry in the fasta-file!)
 
         /// <summary>
         /// Creates a SSR-reader
@@ -50,7 +53,6 @@ namespace Bio.IO.Microsat
             List<SSR> ssrs = new List<SSR>();
 
             string currentLine = "";
-            string readinfo = ""; //Things like "di-nucleotide" (---> Marks new SSR-entry in the fasta-file!)
 
             string SSRsequenze = "";
             // The loop stops once bufferSize SSRs are collected, so the lines of the next entry

@@ -17,10 +17,9 @@ namespace Bio.IO.SNP
         private readonly int bufferSize;
 
         /// <summary>
-        /// The count is static and is never reset, so it runs on across reads and across all reader
-        /// instances.
+        /// The count belongs to this reader, so it runs on across the reads of its one file.
         /// </summary>
-        public static int linecount;
+        public int linecount;
 
         /// <summary>
         /// constructor to set StreamReader and bufferSize
@@ -59,8 +58,7 @@ namespace Bio.IO.SNP
             {
                 linecount++;
                 l = l.Trim();
-                // Lines before the sixth line read in total are skipped as the header. Because
-                // linecount is shared, this only works for the first file read in the process.
+                // Lines before the sixth line of the file are skipped as the header.
                 if (l != "" && linecount >= 6)
                     rsn.Add(ParseTabDelimitedRefSNP(l));
             }

@@ -80,10 +80,9 @@ namespace Bio.IO.Seq
                     else
                     {
                         sb.Append((char)bufferbyte1);
-                        // This loop looks only for 254. On end of file ReadByte returns -1, which
-                        // never matches, so a truncated name loops forever. The comment loop below
-                        // behaves the same way.
-                        while((bufferbyte2 = this.fs.ReadByte()) !=254)
+                        // This loop stops at 254 or at the end of file (-1), so a truncated name
+                        // ends there. The comment loop below behaves the same way.
+                        while((bufferbyte2 = this.fs.ReadByte()) !=254 && bufferbyte2 != -1)
                         {
                             sb.Append((char)bufferbyte2);
                         }
@@ -91,7 +90,7 @@ namespace Bio.IO.Seq
 
                     name = sb.ToString();
                     sb = new StringBuilder("");
-                    while ((bufferbyte2 = this.fs.ReadByte()) != 254)
+                    while ((bufferbyte2 = this.fs.ReadByte()) != 254 && bufferbyte2 != -1)
                     {
                         sb.Append((char)bufferbyte2);
                     }

@@ -17,9 +17,9 @@ namespace Bio.IO.Seq
         private ISequenceReader<TNucleotideSequence> reader;
         private string[] qualFiles;
         /// <summary>
-        /// When not set, this stays 0 and is passed on to QualityFileReader as its buffer size.
+        /// Passed on to QualityFileReader as its buffer size; when not set, its default of 5000.
         /// </summary>
-        private int bufferQualityFiles;
+        private int bufferQualityFiles = 5000;
         private bool ignoreEmptyQuality;
         #endregion
 
@@ -70,23 +70,29 @@ namespace Bio.IO.Seq
             for (int i = 0; i < qualFiles.Length; i++)
             {
                 StreamReader qualSreader = new StreamReader(qualFiles[i], Encoding.ASCII);
-                QualityFileReader qulityfileReader = new QualityFileReader(qualSreader, this.bufferQualityFiles);
-                List<Bio.Seq.QualitySequence> sequencesBuffer;
-                while ((sequencesBuffer = qulityfileReader.GetSequences()).Count > 0)
+                try
                 {
-                    foreach (Bio.Seq.QualitySequence qseq in sequencesBuffer)
+                    QualityFileReader qulityfileReader = new QualityFileReader(qualSreader, this.bufferQualityFiles);
+                    List<Bio.Seq.QualitySequence> sequencesBuffer;
+                    while ((sequencesBuffer = qulityfileReader.GetSequences()).Count > 0)
                     {
-                        if (dict.ContainsKey(qseq.Name))
+                        foreach (Bio.Seq.QualitySequence qseq in sequencesBuffer)
                         {
-                            TNucleotideSequence toset = dict[qseq.Name];
-                            // Quality records with no matching name are skipped. If several files
-                            // hold the same name, the last one read wins.
-                            toset.QualitySequence = qseq;
+                            if (dict.ContainsKey(qseq.Name))
+                            {
+                                TNucleotideSequence toset = dict[qseq.Name];
+                                // Quality records with no matching name are skipped. If several files
+                                // hold the same name, the last one read wins.
+                                toset.QualitySequence = qseq;
+                            }
                         }
                     }
+                    sequencesBuffer.Clear();
                 }
-                sequencesBuffer.Clear();
-                qualSreader.Close();
+                finally
+                {
+                    qualSreader.Close();
+                }
             }
 
             // Unless ignoreEmptyQuality is set, one unmatched sequence fails the whole batch with

@@ -24,7 +24,8 @@ namespace Bio.Alignment.Pairwise.Misc
 
 			toPolish.Sort(new HSPSort_DatabasePosition_QueryPosition<PairwiseNucleotideSequenceAlignment>());
 
-			// An empty list makes this index throw.
+			if (toPolish.Count == 0)
+				return result;
 			result.Add(toPolish[0]);
 			int cutoff = toPolish[0].EndQuery;
 
@@ -39,8 +40,9 @@ namespace Bio.Alignment.Pairwise.Misc
 				else
 					result.Add(toPolish[i]);
 
-				// The cutoff follows the end of the original piece, not the trimmed one.
-				cutoff = toPolish[i].EndQuery;
+				// The cutoff follows the furthest end of the original pieces so far, not the
+				// trimmed one.
+				cutoff = Math.Max(cutoff, toPolish[i].EndQuery);
 			}
 
 			return result;

@@ -357,7 +357,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 {
                     int j = 1;
                     // j becomes the length of the run starting at i, at least 2 here.
-                    while (this.databaseSequence[i] == this.databaseSequence[i + j])
+                    while (i + j < this.databaseSequence.Length && this.databaseSequence[i] == this.databaseSequence[i + j])
                     {
                         j++;
                     }
@@ -401,7 +401,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 else
                 {
                     int j = 1;
-                    while (this.querySequence[i] == this.querySequence[i + j])
+                    while (i + j < this.querySequence.Length && this.querySequence[i] == this.querySequence[i + j])
                     {
                         j++;
                     }
@@ -715,7 +715,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 else
                 {
                     int j = 1;
-                    while (this.databaseSequence[i] == this.databaseSequence[i + j])
+                    while (i + j < this.databaseSequence.Length && this.databaseSequence[i] == this.databaseSequence[i + j])
                     {
                         j++;
                     }
@@ -761,7 +761,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 else
                 {
                     int j = 1;
-                    while (this.querySequence[i] == this.querySequence[i + j])
+                    while (i + j < this.querySequence.Length && this.querySequence[i] == this.querySequence[i + j])
                     {
                         j++;
                     }

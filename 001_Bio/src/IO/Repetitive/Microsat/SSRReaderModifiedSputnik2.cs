@@ -69,9 +69,11 @@ namespace Bio.IO.Repetitive.Microsat
     {
         private StreamReader sr;
         private readonly int bufferSize;
-        private string firstLine;
-        private string secondLine;
-        private string sequence;
+        // Fields, so a record still pending when the buffer fills keeps its continuation lines
+        // in the next call.
+        private string firstLine = "";
+        private string secondLine = "";
+        private string sequence = "";
 
         /// <summary>
         /// The queue holds parsed SSRs between calls, so SSRs beyond bufferSize are returned by
@@ -108,13 +110,6 @@ namespace Bio.IO.Repetitive.Microsat
         {
             //Read all SSRs from file using given buffer size from file
             string readLine = "";
-
-            //It needs to collect all information belonging to SSRs
-            firstLine = "";
-            // These buffers are reset on every call, so a record split across two calls loses the
-            // part read in the first.
-            secondLine = "";
-            sequence = "";
 
             while (ssrs.Count < bufferSize && (readLine = sr.ReadLine()) != null)
             {
@@ -156,8 +151,9 @@ namespace Bio.IO.Repetitive.Microsat
                 }
             }
 
-            // Flushes the last pending record; its sequence is whatever followed its info line.
-            if (firstLine != "")
+            // Flushes the last pending record once the input ends; its sequence is whatever
+            // followed its info line.
+            if (firstLine != "" && readLine == null)
             {
                 ParseSputnikSSR(ssrs);
                 firstLine = ""; 

@@ -73,6 +73,10 @@ namespace Bio.IO.Repetitive.Microsat
 
         private string nameOfSequence = "";
 
+        // A field, so an info line read just before the buffer fills still heads its repeat in the
+        // next call.
+        private string secondLineInfo = "";
+
         /// <summary>
         /// Create a new SSRReader
         /// </summary>
@@ -108,7 +112,6 @@ namespace Bio.IO.Repetitive.Microsat
 
             //Read all SSRs from file using given buffer size from file
             string readLine = "";
-            string secondLineInfo = "";
             string sequence = "";
             while (returnList.Count < bufferSize && (readLine = sr.ReadLine()) != null)
             {
