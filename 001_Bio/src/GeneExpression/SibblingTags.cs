@@ -194,8 +194,11 @@ namespace Bio.GeneExpression
 				} // OVERALLALIGNMENT
 			} // foreach alignment in actual tags
 
-			// build new SibblingTags with the filtered alignments of the old ones
-			return new SibblingTags(filteredTags);
+			// build new SibblingTags with the filtered alignments of the old ones, keeping the
+			// total tag count and the formater
+			SibblingTags subset = new SibblingTags(filteredTags, this.totalTranscripts);
+			subset.Formater = this.formater;
+			return subset;
 		}
 
 		/// <summary>
