@@ -49,8 +49,8 @@ namespace GalteVio
             {
                 settings.totalFlankMode = false;
                 // Convert.ToInt32 throws FormatException on non-numeric text and OverflowException
-                // beyond Int32 range; an empty box throws FormatException too. Nothing here
-                // catches either.
+                // beyond Int32 range; an empty box throws FormatException too. The click handler
+                // catches both.
                 settings.flank5Prime = Convert.ToInt32(this.tbFlank5Prime.Text);
                 settings.flank3Prime = Convert.ToInt32(this.tbFlank3Prime.Text);
             }
@@ -91,8 +91,18 @@ namespace GalteVio
         private void bStartExtraction_Click(object sender, EventArgs e)
         {
             // Settings are read only when extraction starts, so any edits to the text boxes up to
-            // this click are used.
-            control.ButtonStartExtractionClick(GetExtractionSettings());
+            // this click are used. A length that is no whole number starts nothing.
+            ExtractFlankingSettings settings;
+            try
+            {
+                settings = GetExtractionSettings();
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                this.lExtractText.Text = "The flanking lengths have to be whole numbers; the extraction was not started";
+                return;
+            }
+            control.ButtonStartExtractionClick(settings);
         }
 
         private void rbFlexibleFlank_Click(object sender, EventArgs e)

@@ -235,7 +235,8 @@ namespace PanCom
 
             for( int i = 0; i < qualityFiles.Length; i++ )
             {
-                StreamReader srQual = new StreamReader( qualityFiles[ i ], 
+                // Disposed at the end of each pass.
+                using StreamReader srQual = new StreamReader( qualityFiles[ i ], 
                     ASCIIEncoding.ASCII );
                 // Reads quality sequences in batches of up to 5000; an empty batch marks the end
                 // of the file.
@@ -518,9 +519,8 @@ namespace PanCom
                 // throwing. "{0:f}" prints two decimals in the current culture, which may use a
                 // comma as the decimal mark.
                 sResult.Append( string.Format( "{0:f}", ( 100 * (double)( ss.Count_PlusPlus / 
-                    (double) ss.Count_SNPs_Valid ) ) ) + separatingString );
-                // The percentage column is already followed by a separator, so with endSeparation
-                // the row ends with two separators. GetHeader ends with only one.
+                    (double) ss.Count_SNPs_Valid ) ) ) );
+                // As in GetHeader, a separator follows the last column only with endSeparation.
                 if( endSeparation == true )
                 {
                     sResult.Append( separatingString );
@@ -895,11 +895,11 @@ namespace PanCom
                 
                 StringBuilder sResult  = new StringBuilder( "" );
                 
-                // This writes the gene and site ID, while GetHeader names subset counts and the
-                // allele character, so rows and header disagree in content and in number of
-                // columns.
-                sResult.Append( ss.DatabaseParent + separatingString );
-                sResult.Append( ss.SiteID_Database );
+                // Columns follow GetHeader: valid SNPs and alleles of the subset, then the gene's
+                // character at the site.
+                sResult.Append( ss.Count_Valid + separatingString );
+                sResult.Append( ss.Count_Alleles + separatingString );
+                sResult.Append( ss.DatabaseCharacter );
 
                 if( endSeparation == true )
                 {

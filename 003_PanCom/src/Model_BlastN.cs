@@ -104,11 +104,12 @@ namespace PanCom {
             string fileWOext = Path.GetFileNameWithoutExtension(settings.OutputFile);
             string reportFile = Path.Combine(dir, (fileWOext + "Report.txt"));
             // Both alignment files are overwritten (append is false), and are opened before the
-            // query loop so alignments stream to disk one tag at a time.
-            StreamWriter outputFileWriter = new StreamWriter(settings.OutputFile, false, Encoding.ASCII);
+            // query loop so alignments stream to disk one tag at a time. Both are disposed when
+            // the method ends, also when the search throws.
+            using StreamWriter outputFileWriter = new StreamWriter(settings.OutputFile, false, Encoding.ASCII);
             PairwiseSequenceAlignmentWriter alignmentWriter = new PairwiseSequenceAlignmentWriter(outputFileWriter);
             string ambiguousOutputFile = Path.Combine(dir, (fileWOext + "_ambiguous.aln"));
-            StreamWriter outputFileWriter_ambiguous = new StreamWriter(ambiguousOutputFile, false, Encoding.ASCII);
+            using StreamWriter outputFileWriter_ambiguous = new StreamWriter(ambiguousOutputFile, false, Encoding.ASCII);
             PairwiseSequenceAlignmentWriter alignmentWriter_ambiguous = new PairwiseSequenceAlignmentWriter(outputFileWriter_ambiguous);
             int numberOfSequences = 0;
             long sequenceLength = 0;
@@ -123,7 +124,8 @@ namespace PanCom {
             // Query files are read in the order given, and each file is read in batches until the
             // reader returns an empty list.
             foreach (string tagFile in settings.QuerySequences) {
-                StreamReader queryFileReader = new StreamReader(tagFile, Encoding.ASCII);
+                // Disposed at the end of each pass, also when the search throws.
+                using StreamReader queryFileReader = new StreamReader(tagFile, Encoding.ASCII);
                 FastaReader_Sequence<NucleotideSequence> sequenceReader = new FastaReader_Sequence<NucleotideSequence>(queryFileReader, new DNASequenceValidator_UppercaseATCGNYRWSKMBDHV(), false);
                 List<NucleotideSequence> sequeces = new List<NucleotideSequence>();
                 while (true) {

@@ -55,10 +55,11 @@ namespace PanCom {
             // The alignment quality method is chosen once and shared by every chunk's extractor.
             ISNPQualityAlignment alignmentQualityAssessment;
             if (settings.Use454Settings == true)
-                alignmentQualityAssessment = new SNPAlignmentQualityAssessment_454(settings.NeighborhoodSequenceQuality.Value);
+                alignmentQualityAssessment = new SNPAlignmentQualityAssessment_454(settings.NeighborhoodAlignmentQuality.Value);
             else
-                alignmentQualityAssessment = new SNPAlignmentQualityAssessment(settings.NeighborhoodSequenceQuality.Value);
-            StreamWriter outputFileWriter = new StreamWriter(settings.OutputFile, false, Encoding.ASCII);
+                alignmentQualityAssessment = new SNPAlignmentQualityAssessment(settings.NeighborhoodAlignmentQuality.Value);
+            // Disposed when the method ends, also when a chunk throws.
+            using StreamWriter outputFileWriter = new StreamWriter(settings.OutputFile, false, Encoding.ASCII);
             SNPWriter snpWriter = new SNPWriter(outputFileWriter);
             // Each chunk is loaded, processed and written before the next, so only one chunk of
             // alignments is held in memory at a time; SNPs are written in chunk order.

@@ -37,8 +37,9 @@ namespace GalteVioCo
             // The mode is read in a separate first pass so that its mode-specific defaults are in
             // place before any explicit option is read. The second loop can then override them:
             // "-mode mmvp -p 2" leaves the penalty at 2, not 1. Merging the two loops would make
-            // the result depend on argument order.
-            for (int i = 0; i < args.Length; i++)
+            // the result depend on argument order. Every option takes a value, so the last
+            // argument is never read as one.
+            for (int i = 0; i < args.Length - 1; i++)
             {
                 if (args[i] == "-mode")
                 {
@@ -78,7 +79,7 @@ namespace GalteVioCo
 
             // Options may appear in any order, and a later occurrence of the same option
             // overwrites an earlier one. The only exception is -i, which accumulates.
-            for (int i = 0; i < args.Length; i++)
+            for (int i = 0; i < args.Length - 1; i++)
             {
                 if (args[i] == "-i")
                 {
@@ -126,6 +127,12 @@ namespace GalteVioCo
                     SSRSearchSettings.mmao = Convert.ToInt32(args[i + 1]);
                 }
                 
+            }
+
+            // An option given last has no value, so only the usage text is printed.
+            if (args.Length > 0 && new[] { "-mode", "-i", "-o", "-l", "-r", "-m", "-s", "-p", "-seedl", "-seedr", "-mmao" }.Contains(args[args.Length - 1]))
+            {
+                displayHelp = true;
             }
 
             // At least one input file is required. Without one, only the usage text is printed.

@@ -68,8 +68,9 @@ namespace GalteVioSearchSupport
             List<SSR> result = new List<SSR>(); // for storing SSRs during processing
 
             // The file is overwritten rather than appended, and ASCII encoding is used, so
-            // characters outside ASCII do not survive in the output.
-            StreamWriter writer = new StreamWriter(ssrOutputFile, false, System.Text.Encoding.ASCII);
+            // characters outside ASCII do not survive in the output. It is disposed when the
+            // method ends, also when an exception occurs.
+            using StreamWriter writer = new StreamWriter(ssrOutputFile, false, System.Text.Encoding.ASCII);
 
             // Prepare for writing SSR search results to file
             ISSRWriter ssrWriter = SSRUtility.SSRWriterFactory(
@@ -80,8 +81,9 @@ namespace GalteVioSearchSupport
             // the order they are listed.
             foreach (String file in sequenceFiles)
             {
-                // Set up the stream reader and parser for sequences
-                StreamReader stReadSequence = new StreamReader(file);
+                // Set up the stream reader and parser for sequences; it is disposed at the end of
+                // each pass, also when an exception occurs.
+                using StreamReader stReadSequence = new StreamReader(file);
                 // Each call to GetSequences returns the next batch, and an empty batch marks the
                 // end of the file.
                 ISequenceReader<NucleotideSequence> parserSequence
@@ -123,8 +125,7 @@ namespace GalteVioSearchSupport
                 stReadSequence.Close();
             }
 
-            // Summary info is written once, after every file, so it covers the whole run, and if
-            // an exception occurs earlier the writer is left open.
+            // Summary info is written once, after every file, so it covers the whole run.
             ssrWriter.WriteInfo(info);  // Writes out SSR info
             writer.Close();
         }

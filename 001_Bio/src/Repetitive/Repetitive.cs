@@ -102,9 +102,9 @@ namespace Bio.Repetitive
                 }
             }
 
-            // The last wordSize - 1 bases start no full word, so they are padded with 254 to keep
-            // one score per base.
-            for (int i = 0; i < this.wordSize - 1; i++)
+            // The last wordSize - 1 bases (all of a shorter sequence) start no full word, so they
+            // are padded with 254 to keep one score per base.
+            for (int i = 0; i < Math.Min(this.wordSize - 1, sequence.Length); i++)
             { result.Append((byte)254); }
 
             // Output length must equal input length so position i of the scores lines up with base
@@ -141,9 +141,9 @@ namespace Bio.Repetitive
             {
                 ISequence word = sequence.SubSequence(i, wordSize);
 
-                // Counts are ushort, so the range of a single word's count is limited to that
-                // type.
-                if (this.index.ContainsKey(word)) { this.index[word]++; }
+                // Counts are ushort, so a single word's count stops at ushort.MaxValue instead of
+                // wrapping around to zero.
+                if (this.index.ContainsKey(word)) { if (this.index[word] < ushort.MaxValue) this.index[word]++; }
                 else { this.index.Add(word, 1); }
             }
         }
@@ -197,7 +197,7 @@ namespace Bio.Repetitive
                 }
             }
 
-            for (int i = 0; i < this.wordSize - 1; i++)
+            for (int i = 0; i < Math.Min(this.wordSize - 1, sequence.Length); i++)
             { result.Append((byte)254); }
 
             if (sequence.Length != result.Length) { throw new DataMisalignedException("the logodd sequence does not have the same size than the original sequence"); }

@@ -407,9 +407,9 @@ namespace Bio.SNP
         {
             get
             {
-                // Identical characters are neither a transition nor a transversion. This
-                // comparison is case-sensitive.
-                if (this.databaseChar == this.queryChar)
+                // Identical characters are neither a transition nor a transversion. Like
+                // Transition, this comparison ignores case.
+                if (char.ToLower(this.databaseChar) == char.ToLower(this.queryChar))
                 {
                     return false;
                 }

@@ -229,8 +229,8 @@ namespace Bio.Seq
 
         /// <summary>
         /// The loop runs from the last character to the first, so reversing and complementing
-        /// happen in one pass. The output is always upper case: "acgN" gives "NCGT". X and U are
-        /// not listed, so a sequence that GetSequenceCharacterKind accepts can still throw here.
+        /// happen in one pass. The output is always upper case: "acgN" gives "NCGT", and U gives A.
+        /// X is not listed, so a sequence that GetSequenceCharacterKind accepts can still throw here.
         /// </summary>
         public static string GetReverseComplement(string sequence)
         {
@@ -243,6 +243,7 @@ namespace Bio.Seq
                         ret.Append('T');
                         break;
                     case 'T': case 't':
+                    case 'U': case 'u':
                         ret.Append('A');
                         break;
                     case 'C': case 'c':
@@ -316,6 +317,7 @@ namespace Bio.Seq
                         ret.Append('T');
                         break;
                     case 'T': case 't':
+                    case 'U': case 'u':
                         ret.Append('A');
                         break;
                     case 'C': case 'c':

@@ -34,15 +34,19 @@ namespace Bio.Seq
                 return i;
             }
             
-                // A lifted comparison with a null Start yields false, so such a pair takes the
-                // else branch and returns 1.
+                // A lifted comparison with a null Start yields false, so such a pair, like equal
+                // starts, takes the last branch and returns 0.
                 if (seqA.Start < seqB.Start && seqA.Start != null && seqB.Start != null)
                 {
             return -1;
                 }
-                else //seqB is before seqA
+                else if (seqA.Start > seqB.Start && seqA.Start != null && seqB.Start != null) //seqB is before seqA
                 {
             return 1;
+                }
+                else
+                {
+            return 0;
                 }
             }
             // Only the start position is reversed here. Parent names keep the same ascending order
@@ -60,9 +64,13 @@ namespace Bio.Seq
                 {
                     return -1;
                 }
-                else //seqB is before seqA
+                else if (seqA.Start < seqB.Start && seqA.Start != null && seqB.Start != null) //seqB is before seqA
                 {
                     return 1;
+                }
+                else
+                {
+                    return 0;
                 }
             }
             if (sortThis == PositionableSortMode.Length_Descending)

@@ -87,7 +87,8 @@ namespace Bio.IO.Seq
         {
             this.sequences.Clear();
             string line;
-            string comment = null;
+            // Empty, not null, also for a record whose header ended the previous batch.
+            string comment = "";
             // The count is checked before ReadLine, so a full batch stops without consuming the
             // next line.
             while (this.sequences.Count < this.bufferSize && (line = this.sr.ReadLine()) != null)

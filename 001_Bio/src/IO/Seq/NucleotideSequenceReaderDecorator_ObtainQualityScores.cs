@@ -69,30 +69,25 @@ namespace Bio.IO.Seq
 
             for (int i = 0; i < qualFiles.Length; i++)
             {
-                StreamReader qualSreader = new StreamReader(qualFiles[i], Encoding.ASCII);
-                try
+                // Disposed at the end of each pass, also when reading the file throws.
+                using StreamReader qualSreader = new StreamReader(qualFiles[i], Encoding.ASCII);
+                QualityFileReader qulityfileReader = new QualityFileReader(qualSreader, this.bufferQualityFiles);
+                List<Bio.Seq.QualitySequence> sequencesBuffer;
+                while ((sequencesBuffer = qulityfileReader.GetSequences()).Count > 0)
                 {
-                    QualityFileReader qulityfileReader = new QualityFileReader(qualSreader, this.bufferQualityFiles);
-                    List<Bio.Seq.QualitySequence> sequencesBuffer;
-                    while ((sequencesBuffer = qulityfileReader.GetSequences()).Count > 0)
+                    foreach (Bio.Seq.QualitySequence qseq in sequencesBuffer)
                     {
-                        foreach (Bio.Seq.QualitySequence qseq in sequencesBuffer)
+                        if (dict.ContainsKey(qseq.Name))
                         {
-                            if (dict.ContainsKey(qseq.Name))
-                            {
-                                TNucleotideSequence toset = dict[qseq.Name];
-                                // Quality records with no matching name are skipped. If several files
-                                // hold the same name, the last one read wins.
-                                toset.QualitySequence = qseq;
-                            }
+                            TNucleotideSequence toset = dict[qseq.Name];
+                            // Quality records with no matching name are skipped. If several files
+                            // hold the same name, the last one read wins.
+                            toset.QualitySequence = qseq;
                         }
                     }
-                    sequencesBuffer.Clear();
                 }
-                finally
-                {
-                    qualSreader.Close();
-                }
+                sequencesBuffer.Clear();
+                qualSreader.Close();
             }
 
             // Unless ignoreEmptyQuality is set, one unmatched sequence fails the whole batch with

@@ -28,6 +28,9 @@ namespace Bio.IO.Seq
         private int actualCount;
         private int length;
         private ISequence sequencePrototype = SequenceFactory.GetDefaultSequence();
+        // Seeded from the clock once per generator, so successive calls go on with the same
+        // random series instead of starting it again.
+        private Random rand = new Random((int)DateTime.Now.Ticks);
 
         public RandomGenerater_NucleotideSequence(int count, int length, int contentGC)
         {
@@ -45,10 +48,6 @@ namespace Bio.IO.Seq
         public List<NucleotideSequence> GetSequences()
         {
             List<NucleotideSequence> l = new List<NucleotideSequence>(this.bufferSize);
-            // Seeded from the clock on each call, so two calls within the same tick produce the
-            // same sequences.
-            Random rand = new Random((int)DateTime.Now.Ticks);
-
             // actualCount persists across calls, so once count sequences have been produced every
             // later call returns an empty list.
             while (l.Count < this.bufferSize && this.actualCount < this.count)

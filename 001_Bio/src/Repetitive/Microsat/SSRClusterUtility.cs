@@ -114,10 +114,9 @@ namespace Bio.Repetitive.Microsat
             int i;
 
             // The overlap test runs only after the parent check, so a cross-sequence pair is
-            // always reported as a parent mismatch. It looks only at whether an end of the second
-            // repeat lies inside the first, so a second repeat that fully encloses the first is
-            // not caught here.
-            if ((secondSSR.Start >= firstSSR.Start && secondSSR.Start <= firstSSR.End) || (secondSSR.End >= firstSSR.Start && secondSSR.End <= firstSSR.End))
+            // always reported as a parent mismatch. It looks at whether an end of the second
+            // repeat lies inside the first, or the second repeat fully encloses the first.
+            if ((secondSSR.Start >= firstSSR.Start && secondSSR.Start <= firstSSR.End) || (secondSSR.End >= firstSSR.Start && secondSSR.End <= firstSSR.End) || (secondSSR.Start < firstSSR.Start && secondSSR.End > firstSSR.End))
             {
                 throw new Exception("Mistake during SSR-couple creating process, the two SSRs are overlapping");
             }
@@ -768,8 +767,7 @@ namespace Bio.Repetitive.Microsat
             /// <returns>1: ssrX is bigger than ssrY, -1: ssrY is bigger than ssrX</returns>
             int IComparer<SSRCouple>.Compare(SSRCouple ssrX, SSRCouple ssrY)
             {
-                // Couples are ordered by parent name, then by start. This comparer never returns
-                // 0, even for the same couple, so equal starts are ordered as greater.
+                // Couples are ordered by parent name, then by start; equal starts give 0.
                 int parents = ssrX.ParentName.CompareTo(ssrY.ParentName);
 
                 if (parents != 0)
@@ -780,9 +778,13 @@ namespace Bio.Repetitive.Microsat
                 {
                     return -1;
                 }
-                else
+                else if (ssrX.Start > ssrY.Start)
                 {
                     return 1;
+                }
+                else
+                {
+                    return 0;
                 }
             }
 
@@ -832,8 +834,8 @@ namespace Bio.Repetitive.Microsat
             // SSRs do not fail.
             this.clusterCouples.Add(initialCouple);
             this.ParentName = initialCouple.ParentName;
-            // The sequence object is the couple's own, and AddCouple appends to it in place.
-            this.Sequence = initialCouple.Sequence;
+            // A copy of the couple's sequence, since AddCouple appends to it in place.
+            this.Sequence = SequenceFactory.GetSmallSequence(initialCouple.Sequence.ToString());
         }
         #endregion Constructor
 
@@ -849,10 +851,10 @@ namespace Bio.Repetitive.Microsat
             string spacerString;
             int i;
 
-            // The spacer runs from the current cluster end to the new couple's start. The couple
-            // is expected to share its first repeat with the cluster's last repeat, so only its
-            // second repeat is appended.
-            spacerLength = (int)add.Start - (int)this.End - 1;
+            // The spacer runs from the current cluster end to the new couple's second repeat. The
+            // couple is expected to share its first repeat with the cluster's last repeat, so only
+            // its second repeat is appended.
+            spacerLength = (int)add.Second.Start - (int)this.End - 1;
 
             spacerString = string.Empty;
 
@@ -867,8 +869,9 @@ namespace Bio.Repetitive.Microsat
             this.Sequence.Append(spacerString + add.Second.Sequence);
 
             // The couple is added after the sequence, so End above still meant the previous last
-            // couple. Once the ssrs list is built it is not refreshed here.
+            // couple. The ssrs list is built again on its next read.
             this.clusterCouples.Add(add);
+            this.ssrs = null;
         }
         #endregion Methods
 

@@ -38,9 +38,10 @@ namespace Bio.Seq.Statistics
             if (allPositionables.Count > 0)
             {
                 NucSeqInfo = new NucSeqInfo((allPositionables.Count > 0 ? allPositionables[0].ParentName : ""));
-                // The chromosome length is taken from the End of the last positionable after
-                // sorting, so that End must not be null.
-                NucSeqInfo.Length = allPositionables[allPositionables.Count - 1].End.Value;
+                // The chromosome length is the furthest End of all positionables, since one that
+                // starts earlier may end later; no End may be null.
+                foreach (TPositionable positionable in allPositionables)
+                    NucSeqInfo.Length = Math.Max(NucSeqInfo.Length, positionable.End.Value);
             }
             // Every bin gets a back reference to this statistic, replacing any reference given to
             // its constructor.

@@ -25,6 +25,8 @@ namespace Bio.Seq.Statistics
                     // The result is cached in averagegcContent after the first read. Setting that
                     // public field back to null forces a new calculation.
                     double i = 0;
+                    // With no sequences the fraction is 0 / 0, which gives NaN.
+                    averagegcContent = double.NaN;
                     foreach (TNucleotideSequence sequence in NucleotideSequences)
                     {
                         i += sequence.Count_CG;
@@ -33,8 +35,6 @@ namespace Bio.Seq.Statistics
                         averagegcContent = (double)i / TotalLengthOfAllNucleotides;
                     }
                 }
-                // With no sequences the cache stays null, and reading Value throws
-                // InvalidOperationException.
                 return averagegcContent.Value;
             }
         }

@@ -14,7 +14,7 @@ namespace Bio.Seq.Statistics
         /// Each nullable field here is a cache: null means not yet computed. Every getter that
         /// fills one relies on CollectionChanged_ResetCalculatedValues clearing it.
         /// </summary>
-        protected int? totalLength = null;         //total length of all nucleotides
+        protected long? totalLength = null;         //total length of all nucleotides
 
         //double
         private double? averageLength = null;      //average of the length of nucleotides
@@ -90,9 +90,9 @@ namespace Bio.Seq.Statistics
 
         /// <summary>
         /// Sum of all sequence lengths, computed once and cached until the collection changes. The
-        /// sum is held in an int.
+        /// sum is held in a long, so large genomes do not overflow it.
         /// </summary>
-        public int TotalLengthOfAllNucleotides 
+        public long TotalLengthOfAllNucleotides 
         { 
             get 
             {
@@ -101,10 +101,10 @@ namespace Bio.Seq.Statistics
                     totalLength = 0;
                     foreach (TNucleotideSequence seq in nucleotides)
                     {
-                        totalLength += (int)seq.Length;
+                        totalLength += seq.Length;
                     }
                 }
-                return (int)totalLength;
+                return (long)totalLength;
             }
         }
 

@@ -113,9 +113,10 @@ namespace Bio.Alignment.Pairwise.Misc
             // which gives an overlap of 5.
             int overlap = pw5p.EndQuery - pw3p.StartQuery + 1; //As 1 based coordinates. database and query overlap the same
 
+            // Pieces that overlap on the database but not on the query have nothing to trim.
             if (overlap < 1)
             {
-                throw new Exception();
+                return toPolishPair;
             }
 
             ISequence q3p = pw3p.Alignment.QuerySequence;

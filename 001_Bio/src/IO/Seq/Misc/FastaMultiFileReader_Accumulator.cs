@@ -40,7 +40,8 @@ namespace Bio.IO.Seq.Misc
                     List<TSimpleSequence> subList;
                     // This opens the stream with the default encoding, not ASCII as the other
                     // readers do.
-                    StreamReader sr = new StreamReader(path);
+                    // Disposed at the end of each pass, also when reading the file throws.
+                    using StreamReader sr = new StreamReader(path);
                     FastaReader_Sequence<TSimpleSequence> f = new FastaReader_Sequence<TSimpleSequence>(sr, this.validator, this.ignoreInvalid);
                     f.SequencePrototype = this.template;
                     while ((subList = f.GetSequences()).Count > 0)

@@ -95,6 +95,9 @@ namespace Bio.IO.Seq.Misc
         public List<TSimpleSequence> GetSequences()
         {
             List<TSimpleSequence> result;
+            // After the last file every stream is closed, so later calls return empty at once.
+            if (this.fileNumber >= this.srs.Length)
+                return new List<TSimpleSequence>();
             while ((result = this.activeReader.GetSequences()).Count <1)
             {
                 this.srs[this.fileNumber].Close();
@@ -105,8 +108,7 @@ namespace Bio.IO.Seq.Misc
                 }
                 else
                 {
-                    // fileNumber now equals srs.Length, so later calls reuse the finished last
-                    // reader, which returns empty without indexing srs.
+                    // fileNumber now equals srs.Length, which later calls check first.
                     return result;
                 }
             }
@@ -139,11 +141,13 @@ namespace Bio.IO.Seq.Misc
         }
 
         /// <summary>
-        /// Closes only the active stream. Streams for files not yet reached stay open.
+        /// Closes the active stream and the streams for files not yet reached.
         /// </summary>
         public void Close()
         {
             this.activeReader.Close();
+            for (int i = this.fileNumber + 1; i < this.srs.Length; i++)
+                this.srs[i].Close();
         }
         #endregion
     }

@@ -218,6 +218,9 @@ namespace Bio.IO.Seq.Misc
         {
             //read all from current file
             List<INucSeqInfo> toReturn;
+            // After the last file every stream is closed, so later calls return empty at once.
+            if (fileNumber >= srs.Length)
+                return new List<INucSeqInfo>();
             // An empty batch means the current file has no more sequences, so move on to the next
             // file; a file that yields nothing at all is skipped over in the same way.
             while ((toReturn = activeReader.GetSequences()).Count < 1)
@@ -265,9 +268,10 @@ namespace Bio.IO.Seq.Misc
         /// </summary>
         public void Close()
         {
-            // Closes only the reader of the current file; streams of files not yet reached are
-            // left open.
+            // Closes the reader of the current file and the streams of files not yet reached.
             activeReader.Close();
+            for (int i = fileNumber + 1; i < srs.Length; i++)
+                srs[i].Close();
         }
 
         
