@@ -83,5 +83,46 @@ namespace Tests
             Assert.Equal(2, apart.Count);
             Assert.All(apart, c => Assert.IsType<PairwiseNucleotideSequenceAlignment>(c));
         }
+
+        [Fact]
+        public void UngappedExtensionWalksBothWaysFromTheAnchor()
+        {
+            // The 14 bp match is flanked by mismatches; the anchor is its seventh base.
+            string match = "CGTTGCATGCAGTC";
+            AnchoredUngappedExtension extension = new AnchoredUngappedExtension(new Sequence_String("AAAAAAAA" + match + "GGGG"),
+                new Sequence_String("TTTTTTTT" + match + "CCCC"), matrix, 15, 15, 3);
+
+            // The 5' walk stops after more than three steps without gain; the 3' walk still runs.
+            Assert.Equal(new int[] { 9, 22, 9, 22 }, new int[] { extension.Start_Database, extension.End_Database, extension.Start_Query, extension.End_Query });
+            Assert.Equal(42f, extension.Score);
+            Assert.Equal(match, extension.GetAlignment().DatabaseSequence.ToString());
+            Assert.Equal(match, extension.GetAlignment().QuerySequence.ToString());
+        }
+
+        [Fact]
+        public void SeedPairsAreSoughtPastCloseSeedsAndWithinOneSequence()
+        {
+            BlastSeed first = new BlastSeed(0, 100, 10);
+            BlastSeed close = new BlastSeed(0, 105, 15);
+            BlastSeed partner = new BlastSeed(0, 130, 40);
+            BlastSeed nextSequence = new BlastSeed(1, 160, 70);
+
+            List<BlastSeed> kept = new BlastSeedProcessor_Pairs(11).GetSeeds(new List<BlastSeed> { nextSequence, partner, close, first });
+
+            // first pairs with partner although close lies nearer than a word; partner has no
+            // partner on its own sequence.
+            Assert.Equal(new BlastSeed[] { first, close }, kept);
+        }
+
+        [Fact]
+        public void ExonsOverlappingOnTheDatabaseOnlyAreKeptAsTheyAre()
+        {
+            PairwiseNucleotideSequenceAlignment exon5p = Hit("ACGTACGTAC", "ACGTACGTAC", "gene", 101, 1, 110, 10, 30);
+            PairwiseNucleotideSequenceAlignment exon3p = Hit("CGTACCATGG", "CGTACCATGG", "gene", 106, 11, 115, 20, 30);
+
+            List<PairwiseNucleotideSequenceAlignment> polished = new IntronBoundaryPolishing_KeepBestOverlap(matrix).GetPolishedAlignments(new List<PairwiseNucleotideSequenceAlignment> { exon3p, exon5p });
+
+            Assert.Equal(new PairwiseNucleotideSequenceAlignment[] { exon5p, exon3p }, polished);
+        }
     }
 }

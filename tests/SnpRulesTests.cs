@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bio.Alignment.Pairwise;
+using Bio.GeneExpression;
 using Bio.IO.Alignment;
 using Bio.Seq;
 using Bio.SNP;
@@ -142,6 +143,36 @@ namespace Tests
             Assert.Equal(new int?[] { 30, 32, 5, 6, 47, 47 }, snps.SelectMany(s => new int?[] { s.SequenceQualityAtSite, s.SequenceQualityInNeighborhood }).ToArray());
             snps.Add(new SNP("g", "t3", 'A', 'G', 10, 0, 2, 0, true, true, true, 5));
             Assert.Throws<InvalidDataException>(() => ModelUtility.RetrieveSequenceQuality(snps, files, new SNPSequenceQualityAssessment(3)));
+        }
+
+        [Fact]
+        public void SubsetsKeepTheirTotalsAndFormattersWriteTheColumnsOfTheirHeaders()
+        {
+            PairwiseNucleotideSequenceAlignment t1 = Hit("g", "t1", "ACGT", "ACGT", 1, 1);
+            PairwiseNucleotideSequenceAlignment t2 = Hit("g", "t2", "ACGT", "ACGT", 5, 1);
+            foreach (PairwiseNucleotideSequenceAlignment t in new[] { t1, t2 })
+            {
+                t.Count_TotalQueryHits = 1;
+                t.LengthQueryParent = 4;
+            }
+            SibblingTags tags = new SibblingTags(new List<IPairwiseNucleotideSequenceAlignmentContainer> { t1, t2 }, 1000);
+            tags.Formater = new ModelUtility.SibblingTagFormater_Subset("\t", 1);
+
+            SibblingTags subset = tags.GetSubset(0, 0, 0, true, true, true, true, 1, true, true, true, true);
+
+            Assert.Equal(2f, subset.FractionOfTranscriptome_Promile);
+            Assert.Equal(tags.ToString(), subset.ToString());
+
+            SNPSite site = new SNPSite(new List<SNP> { new SNP("g", "t1", 'A', 'G', "21-0", "21-0", true, true, true, 5), new SNP("g", "t2", 'A', 'G', "21-0", "21-0", false, true, true, 5) });
+            foreach (bool endSeparation in new[] { false, true })
+            {
+                ModelUtility.SNPSiteFormater_Subset_SNPs_Alleles_GeneCharacter siteFormater = new ModelUtility.SNPSiteFormater_Subset_SNPs_Alleles_GeneCharacter("\t", endSeparation);
+                ModelUtility.SibblingSNPFormater_Subset sibblingFormater = new ModelUtility.SibblingSNPFormater_Subset("\t", endSeparation);
+                Assert.Equal(siteFormater.GetHeader().Split('\t').Length, siteFormater.GetFormated(site).Split('\t').Length);
+                Assert.StartsWith("2\t", siteFormater.GetFormated(site));
+                Assert.EndsWith("A" + (endSeparation ? "\t" : ""), siteFormater.GetFormated(site));
+                Assert.Equal(sibblingFormater.GetHeader().Split('\t').Length, sibblingFormater.GetFormated(new SibblingSNPs(new List<SNPSite> { site })).Split('\t').Length);
+            }
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Tests
         /// Every gene is its own chunk (MaxAlignmentChunks 1), so the SNP file is written in two
         /// calls.
         /// </summary>
-        private string IdentifySNPs(string alignments, string qualityFile, List<string> errors)
+        private string IdentifySNPs(string alignments, string qualityFile, List<string> errors, int neighborhoodAlignmentQuality = 5)
         {
             Settings03_SNP settings = new Settings03_SNP();
             settings.FilesContainingAlignments = new string[] { alignments };
@@ -122,7 +122,7 @@ namespace Tests
             settings.MinAlleles = 2;
             settings.MaxAlleles = 4;
             settings.MinCoverageOfSite = 4;
-            settings.NeighborhoodAlignmentQuality = 5;
+            settings.NeighborhoodAlignmentQuality = neighborhoodAlignmentQuality;
             settings.NeighborhoodSequenceQuality = 5;
             settings.UseQualityFiles = qualityFile != null;
             settings.FilesContainingTheSequenceQuality = new string[] { qualityFile };
@@ -180,6 +180,15 @@ namespace Tests
             List<Bio.SNP.SNP> snps = ReadSNPs();
             Assert.Equal(11, snps.Count);
             Assert.Null(snps.Single(s => s.QueryParent == "tag2").SequenceQualityAtSite);
+        }
+
+        [Fact]
+        public void AlignmentQualityIsCountedOverItsOwnNeighbourhood()
+        {
+            // tag7's deletion at 330 lies 30 bases from the site at 300.
+            IdentifySNPs(Align(), null, new List<string>(), 70);
+
+            Assert.Equal(1, ReadSNPs().Single(s => s.QueryParent == "tag7 deletion").AlignmentQualityTokens);
         }
     }
 }

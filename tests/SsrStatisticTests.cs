@@ -215,5 +215,62 @@ namespace Tests
             File.Delete(unknown);
             File.Delete(source);
         }
+
+        private static List<string> ReadInBatchesOfOne(Func<StreamReader, Bio.IO.Repetitive.Microsat.ISSRReader> newReader, string file)
+        {
+            Bio.IO.Repetitive.Microsat.ISSRReader reader = newReader(new StreamReader(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(file))));
+            List<string> read = new List<string>();
+            List<SSR> batch;
+            while ((batch = reader.ReadSSRs()).Count > 0)
+                read.AddRange(batch.ConvertAll(ssr => ssr.ParentName + " " + ssr.Start + "-" + ssr.End + " " + ssr.Sequence));
+            return read;
+        }
+
+        [Fact]
+        public void SputnikReadersCarryAPendingRepeatIntoTheNextBatch()
+        {
+            // Two repeats under one header, the second wrapped over two lines.
+            string sputnik = ">s1\ndinucleotide 11 : 20 -- length 10 score 8\nACACACACAC\ntrinucleotide 31 : 42 -- length 12 score 9\nAGCAGC\nAGCAGC\n>s2\ndinucleotide 5 : 14 -- length 10 score 8\nGTGTGTGTGT\n";
+            string modified1 = ">s1\ndinucleotide 11 : 20 -- length 10 score 8 unit AC\nACACACACAC\ntrinucleotide 31 : 42 -- length 12 score 9 unit AGC\nAGCAGC\nAGCAGC\n>s2\ndinucleotide 5 : 14 -- length 10 score 8 unit GT\nGTGTGTGTGT\n";
+            string modified2 = "s1\tdinucleotide\t11\t20\t10\t8\tAC\tACACACACAC\ns1\ttrinucleotide\t31\t42\t12\t9\tAGC\tAGCAGC\nAGCAGC\ns2\tdinucleotide\t5\t14\t10\t8\tGT\tGTGTGTGTGT\n";
+            string[] expected = { "s1 11-20 ACACACACAC", "s1 31-42 AGCAGCAGCAGC", "s2 5-14 GTGTGTGTGT" };
+
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Repetitive.Microsat.SSRReaderSputnik(sr, 1), sputnik));
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Microsat.SSRReaderSputnik(sr, 1), sputnik));
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Repetitive.Microsat.SSRReaderModifiedSputnik1(sr, 1), modified1));
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Microsat.SSRReaderModifiedSputnik1(sr, 1), modified1));
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Repetitive.Microsat.SSRReaderModifiedSputnik2(sr, 1), modified2));
+            Assert.Equal(expected, ReadInBatchesOfOne(sr => new Bio.IO.Microsat.SSRReaderModifiedSputnik2(sr, 1), modified2));
+        }
+
+        [Fact]
+        public void ClusterAppendsTheSpacerAndTheNextRepeatToItsOwnSequence()
+        {
+            SSR ac = NewSSR("chr1", "AC", "ACACACAC", 1, 8, 0, SSRSearchMode.PerfectRepeats);
+            SSR gt = NewSSR("chr1", "GT", "GTGTGT", 12, 6, 0, SSRSearchMode.PerfectRepeats);
+            SSR aat = NewSSR("chr1", "AAT", "AATAATAAT", 20, 9, 0, SSRSearchMode.PerfectRepeats);
+            SSRCouple first = new SSRCouple(ac, gt);
+
+            SSRCluster cluster = new SSRCluster(first);
+            cluster.AddCouple(new SSRCouple(gt, aat));
+
+            Assert.Equal("ACACACACNNNGTGTGTNNAATAATAAT", cluster.Sequence.ToString());
+            Assert.Equal(cluster.End - cluster.Start + 1, cluster.Sequence.Length);
+            Assert.Equal("ACACACACNNNGTGTGT", first.Sequence.ToString());
+        }
+
+        [Fact]
+        public void PositionableComparersGiveZeroForEqualStarts()
+        {
+            SSR ssr = NewSSR("chr1", "AC", "ACACACAC", 1, 8, 0, SSRSearchMode.PerfectRepeats);
+            SSR sameStart = NewSSR("chr1", "AC", "ACACAC", 1, 6, 0, SSRSearchMode.PerfectRepeats);
+
+            foreach (Sort_IPositionable<SSR>.PositionableSortMode mode in new[] { Sort_IPositionable<SSR>.PositionableSortMode.ParentName_StartPosition_Ascending, Sort_IPositionable<SSR>.PositionableSortMode.ParentName_StartPosition_Descending })
+            {
+                IComparer<SSR> comparer = new Sort_IPositionable<SSR>(mode);
+                Assert.Equal(0, comparer.Compare(ssr, ssr));
+                Assert.Equal(0, comparer.Compare(ssr, sameStart));
+            }
+        }
     }
 }
