@@ -215,7 +215,7 @@ namespace Bio.Seq
         
         /// <summary>
         /// Walks from the last character to the first so the output comes out reversed. Output is
-        /// always upper case: "acgN" gives "NCGT". W and S are their own complements.
+        /// always upper case: "acgN" gives "NCGT". W and S are their own complements, and U gives A.
         /// </summary>
         public static string GetReverseComplement(string sequence)
         {
@@ -231,6 +231,8 @@ namespace Bio.Seq
                         break;
                     case 'T':
                     case 't':
+                    case 'U':
+                    case 'u':
                         readSequence.Append('A');
                         break;
                     case 'C':
@@ -297,7 +299,7 @@ namespace Bio.Seq
 
         /// <summary>
         /// Fills the empty sequence obtained from NewSequence, reading the input backwards. Unlike
-        /// the string overload, X maps to N. U still reaches the default and throws.
+        /// the string overload, X maps to N. U, as there, gives A.
         /// </summary>
         public static ISequence GetReverseComplement(ISequence sequence)
         {
@@ -313,6 +315,8 @@ namespace Bio.Seq
                         break;
                     case 'T':
                     case 't':
+                    case 'U':
+                    case 'u':
                         newSequence.Append('A');
                         break;
                     case 'C':
