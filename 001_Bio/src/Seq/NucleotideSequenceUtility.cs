@@ -459,13 +459,13 @@ namespace Bio.Seq
             // gcContent is read as a percentage from 0 to 100, and the threshold starts at that
             // value.
             double procentualgcContent = gcContent;
-            int randomvasteria = (int)procentualgcContent;
+            int gcThreshold = (int)procentualgcContent;
             for (int i = 0; i < length; i++)
             {
                 // rand.Next(1, 101) yields 1 to 100, so the chance of a G or C is the threshold in
                 // percent. A threshold of 0 or below never picks G/C, and 100 or above always
                 // does.
-                if (rand.Next(1, 101) <= randomvasteria)
+                if (rand.Next(1, 101) <= gcThreshold)
                 {
                     // rand.Next(1, 3) yields 1 or 2, which splits evenly between the two bases of
                     // each pair.
@@ -489,7 +489,7 @@ namespace Bio.Seq
                 // for the whole sequence to reach gcContent. This pulls the result toward the
                 // target. Example: with length 10 and gcContent 50, after 4 bases of which 3 are
                 // GC, (500 - 75 * 4) / 6 = 33, so the next base is G/C with a 33% chance.
-                randomvasteria = (int)((procentualgcContent * length - actualGC * tempSequence.Length) / (length - tempSequence.Length));
+                gcThreshold = (int)((procentualgcContent * length - actualGC * tempSequence.Length) / (length - tempSequence.Length));
             }
             // The counter is static, so numbering continues across all calls and starts at 1 with
             // the first sequence.
