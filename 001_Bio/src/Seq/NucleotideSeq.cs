@@ -20,7 +20,7 @@ namespace Bio.Seq
             bool containATUCG = false;
             bool containsN = false;
             bool containIUPAC = false;
-            bool test = false;
+            bool containsInvalid = false;
 
             for (int i = 0; i < sequence.Length; i++)
             {
@@ -75,13 +75,13 @@ namespace Bio.Seq
                         break;
 
                     default:
-                        test = true;
+                        containsInvalid = true;
                         break;
                 }
             }
             // The order of these checks is the priority: invalid beats IUPAC, IUPAC beats N/X/U,
             // and N/X/U beats plain ACGT.
-            if(test == true)
+            if(containsInvalid == true)
             {
                 return SequenceCharacterKind.InvalidChar;
             }
@@ -112,7 +112,7 @@ namespace Bio.Seq
             bool containATUCG = false;
             bool containsN = false;
             bool containIUPAC = false;
-            bool test = false;
+            bool containsInvalid = false;
 
             for (int i = 0; i < sequence.Length; i++)
             {
@@ -165,11 +165,11 @@ namespace Bio.Seq
                         break;
 
                     default:
-                        test = true;
+                        containsInvalid = true;
                         break;
                 }
             }
-            if (test)
+            if (containsInvalid)
             {
                 return SequenceCharacterKind.InvalidChar;
             }
