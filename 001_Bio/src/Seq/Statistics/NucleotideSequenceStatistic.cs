@@ -24,15 +24,15 @@ namespace Bio.Seq.Statistics
                 {
                     // The result is cached in averagegcContent after the first read. Setting that
                     // public field back to null forces a new calculation.
-                    double i = 0;
+                    double counter_CG = 0;
                     // With no sequences the fraction is 0 / 0, which gives NaN.
                     averagegcContent = double.NaN;
                     foreach (TNucleotideSequence sequence in NucleotideSequences)
                     {
-                        i += sequence.Count_CG;
+                        counter_CG += sequence.Count_CG;
                         // The result is a fraction from 0 to 1, not a percentage: 30 C/G over 120
                         // nucleotides gives 0.25.
-                        averagegcContent = (double)i / TotalLengthOfAllNucleotides;
+                        averagegcContent = (double)counter_CG / TotalLengthOfAllNucleotides;
                     }
                 }
                 return averagegcContent.Value;
