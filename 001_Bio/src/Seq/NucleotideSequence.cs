@@ -175,7 +175,7 @@ namespace Bio.Seq
 
             // The result is a percentage from 0 to 100. An empty sequence gives 0.0 / 0, so NaN is
             // stored.
-            this.gcPercent = (double)(gc_count * 100) / this.Length; 
+            this.gcPercent = (gc_count * 100) / this.Length; 
 
 
         }

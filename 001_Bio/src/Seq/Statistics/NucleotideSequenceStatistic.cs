@@ -32,7 +32,7 @@ namespace Bio.Seq.Statistics
                         counter_CG += sequence.Count_CG;
                         // The result is a fraction from 0 to 1, not a percentage: 30 C/G over 120
                         // nucleotides gives 0.25.
-                        averagegcContent = (double)counter_CG / TotalLengthOfAllNucleotides;
+                        averagegcContent = counter_CG / TotalLengthOfAllNucleotides;
                     }
                 }
                 return averagegcContent.Value;
