@@ -54,20 +54,18 @@ namespace Bio.Stat
 
             foreach (double value in this.basis)
             {
-                double binned = value;
                 MannWhitneyRank rank = new MannWhitneyRank();
 
-                rank.variable = binned;
+                rank.variable = value;
                 rank.group = 98;
                 ranks.Add(rank);
             }
 
             foreach (double value in this.toTest)
             {
-                double binned = value;
                 MannWhitneyRank rank = new MannWhitneyRank();
 
-                rank.variable = binned;
+                rank.variable = value;
                 rank.group = 116;
                 ranks.Add(rank);
             }
