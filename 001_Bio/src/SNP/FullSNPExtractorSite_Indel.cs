@@ -84,14 +84,14 @@ namespace Bio.SNP
                     // Before moving on to the next database base, every shift of the previous base
                     // that no column reached is reported as a '-'/'-' entry. The query shift is
                     // given relative to the gap columns actually seen.
-                    foreach(KeyValuePair<int, bool> val2 in dSites){
-                        if(!val2.Value) {
+                    foreach(KeyValuePair<int, bool> shift in dSites){
+                        if(!shift.Value) {
                             // Distance to the nearer end of the alignment. For example, length 10
                             // and column 2 give min(2, 7) = 2.
                             int anchor = Math.Min(i, dSequence.Length - 1 - i);
-                            int vali2 = val2.Key - counterBasesDatabaseSinceQuery;
+                            int queryShift = shift.Key - counterBasesDatabaseSinceQuery;
                             SNP insertion = new SNP(pw.DatabaseParent, pw.QueryParent, '-', '-',
-                                    pw.StartDatabase + db, val2.Key, pw.StartQuery + q, vali2, pw.PlusPlusStrand, true, true, anchor);
+                                    pw.StartDatabase + db, shift.Key, pw.StartQuery + q, queryShift, pw.PlusPlusStrand, true, true, anchor);
                             snps.Add(insertion);
                         }
                     }
@@ -143,8 +143,8 @@ namespace Bio.SNP
                 }
             }
             // Flushes the last database base, which no following base triggers inside the loop.
-            foreach(KeyValuePair<int, bool> val2 in dSites){
-                if(!val2.Value) {
+            foreach(KeyValuePair<int, bool> shift in dSites){
+                if(!shift.Value) {
                     // Here i equals the length, so Length - 1 - i is -1, and the clamp below keeps
                     // the distance at 0.
                     int anchor = Math.Min(i, dSequence.Length - 1 - i);
@@ -152,9 +152,9 @@ namespace Bio.SNP
                     {
                         anchor = 0;
                     }
-                    int vali2 = val2.Key - counterBasesDatabaseSinceQuery;
+                    int queryShift = shift.Key - counterBasesDatabaseSinceQuery;
                     SNP insertion = new SNP(pw.DatabaseParent, pw.QueryParent, '-', '-',
-                            pw.StartDatabase + db, val2.Key, pw.StartQuery + q, vali2, pw.PlusPlusStrand, true, true, anchor);
+                            pw.StartDatabase + db, shift.Key, pw.StartQuery + q, queryShift, pw.PlusPlusStrand, true, true, anchor);
                     snps.Add(insertion);
                 }
             }

@@ -475,9 +475,9 @@ namespace Bio.SNP
         public static List<SibblingSNPs> GetSNPSibblings(List<SNPSite> sites)
         {
             // Builds one SibblingSNPs per database parent from the grouped sites.
-            Dictionary<string, List<SNPSite>> sites1 = GetSNPSiteDictionary_DatabaseName(sites);
+            Dictionary<string, List<SNPSite>> sitesByDatabase = GetSNPSiteDictionary_DatabaseName(sites);
             List<SibblingSNPs> ret = new List<SibblingSNPs>();
-            foreach (List<SNPSite> li in sites1.Values)
+            foreach (List<SNPSite> li in sitesByDatabase.Values)
             {
                 ret.Add(new SibblingSNPs(li));
             }
