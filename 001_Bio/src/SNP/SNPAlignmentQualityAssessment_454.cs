@@ -49,7 +49,7 @@ namespace Bio.SNP
             ISequence qSequence = pw.Alignment.QuerySequence;
             int db = -1;
             int counterBasesDatabaseSinceQuery = 0;
-            int end = 0;
+            int snpDbPos = 0;
             bool snpSiteFound = false;
             // Locates the SNP column by the same rule as SNPAlignmentQualityAssessment.
             for (int i = 0; i < dbSequence.Length; i++)
@@ -65,7 +65,7 @@ namespace Bio.SNP
                 }
                 else
                 {
-                    end = i - 1;
+                    snpDbPos = i - 1;
                     break;
                 }
                 if (pw.StartDatabase + db == snp.SiteBasis_Database)
@@ -74,7 +74,7 @@ namespace Bio.SNP
                 }
                 if (snpSiteFound && snp.SiteIndelShift_Database == counterBasesDatabaseSinceQuery)
                 {
-                    end = i;
+                    snpDbPos = i;
                     break;
                 }
             }
@@ -84,7 +84,7 @@ namespace Bio.SNP
             char lastChar;
             // Leftward scan. The inner loop moves j along a run of equal bases, skipping gaps, so
             // the outer loop resumes after the run and does not count it twice.
-            for (int j = end; j - 1 >= 0 && (end - j <= immidateNeighborhood); j--)
+            for (int j = snpDbPos; j - 1 >= 0 && (snpDbPos - j <= immidateNeighborhood); j--)
             {
                 lastChar = qSequence[j];
                 if (lastChar == '-')
@@ -110,7 +110,7 @@ namespace Bio.SNP
             }
 
             // Mirror of the leftward scan, going towards the alignment end.
-            for (int j = end; j + 1 <= (qSequence.Length - 1) && (j - end <= immidateNeighborhood); j++)
+            for (int j = snpDbPos; j + 1 <= (qSequence.Length - 1) && (j - snpDbPos <= immidateNeighborhood); j++)
             {
                 lastChar = qSequence[j];
                 if (lastChar == '-')

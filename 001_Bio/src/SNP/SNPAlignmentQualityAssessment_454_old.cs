@@ -42,7 +42,7 @@ namespace Bio.SNP
             ISequence qSequence = pw.Alignment.QuerySequence;
             int db = -1;
             int counterBasesDatabaseSinceQuery = 0;
-            int end = 0;
+            int snpDbPos = 0;
             bool snpSiteFound = false;
             // Same column lookup as SNPAlignmentQualityAssessment.
             for (int i = 0; i < dbSequence.Length; i++)
@@ -58,7 +58,7 @@ namespace Bio.SNP
                 }
                 else
                 {
-                    end = i - 1;
+                    snpDbPos = i - 1;
                     break;
                 }
                 if (pw.StartDatabase + db == snp.SiteBasis_Database)
@@ -67,7 +67,7 @@ namespace Bio.SNP
                 }
                 if (snpSiteFound && snp.SiteIndelShift_Database == counterBasesDatabaseSinceQuery)
                 {
-                    end = i;
+                    snpDbPos = i;
                     break;
                 }
             }
@@ -77,7 +77,7 @@ namespace Bio.SNP
             char lastChar;
             // Runs starting up to 3 columns left of the SNP column. Each equal neighbour beyond
             // the first base of a run adds 1, and gaps inside a run are skipped.
-            for (int j = end; j - 1 >= 0 && (end - j <= immidateNeighborhood); j--)
+            for (int j = snpDbPos; j - 1 >= 0 && (snpDbPos - j <= immidateNeighborhood); j--)
             {
                 lastChar = qSequence[j];
                 if (lastChar == '-')
@@ -93,7 +93,7 @@ namespace Bio.SNP
                 }
             }
 
-            for (int j = end; j + 1 <= (qSequence.Length - 1) && (j - end <= immidateNeighborhood); j++)
+            for (int j = snpDbPos; j + 1 <= (qSequence.Length - 1) && (j - snpDbPos <= immidateNeighborhood); j++)
             {
                 lastChar = qSequence[j];
                 if (lastChar == '-')
