@@ -78,7 +78,7 @@ namespace Bio.SNP
 
                     if (siteLocations.ContainsKey(pw.StartDatabase + db))
                     {
-                        int AlignmentLowQuality = (int)Math.Min(i, iSeqD.Length - 1 - i);
+                        int AlignmentLowQuality = Math.Min(i, iSeqD.Length - 1 - i);
                         // A site column where either base fails the validator is still reported,
                         // with the validity argument set to false.
                         if (seqValidator.IsValid(iSeqD[i]) && seqValidator.IsValid(iSeqQ[i]))
