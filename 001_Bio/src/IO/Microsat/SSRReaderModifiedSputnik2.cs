@@ -139,15 +139,15 @@ namespace Bio.IO.Microsat
                 return;
             }
             
-            int startPos = Convert.ToInt32(parsedFirstLine[5]);
-            int seqid = Convert.ToInt32(parsedFirstLine[2]);
-            int repid = Convert.ToInt32(parsedFirstLine[3]);
-            int reppos = Convert.ToInt32(parsedFirstLine[4]);
+            int score = Convert.ToInt32(parsedFirstLine[5]);
+            int start = Convert.ToInt32(parsedFirstLine[2]);
+            int end = Convert.ToInt32(parsedFirstLine[3]);
+            int length = Convert.ToInt32(parsedFirstLine[4]);
             // Continuation lines are appended to the sequence column before the sequence is built.
             parsedFirstLine[7] = parsedFirstLine[7] + sequence;
-            int mismatches = (reppos - motif.Length - startPos) / 6;
+            int mismatches = (length - motif.Length - score) / 6;
 
-            ssrs.Enqueue(new SSR(parsedFirstLine[0], motif, SequenceFactory.GetSmallSequence(parsedFirstLine[7]), seqid, repid, startPos + motif.Length, mismatches, SSRSearchMode.ModifiedSputnikII));
+            ssrs.Enqueue(new SSR(parsedFirstLine[0], motif, SequenceFactory.GetSmallSequence(parsedFirstLine[7]), start, end, score + motif.Length, mismatches, SSRSearchMode.ModifiedSputnikII));
 
             // Clearing the pending line keeps the end-of-input flush from parsing it twice.
             this.firstLine = "";

@@ -131,9 +131,9 @@ namespace Bio.IO.Microsat
         {
             // The text before "nucleotide" selects the motif length; "single " keeps its trailing
             // space to match the writer's output.
-            string repository = sputnikInfo.Substring(0, sputnikInfo.IndexOf("nucleotide"));
+            string repeatType = sputnikInfo.Substring(0, sputnikInfo.IndexOf("nucleotide"));
             int motifLength = 0;
-            switch (repository)
+            switch (repeatType)
             {
                 case "single ":
                     motifLength = 1;
