@@ -36,10 +36,10 @@ namespace Bio.IO.SNP
         /// </summary>
         public List<Bio.SNP.SNP> ReadSNPs()
         {
-            List<Bio.SNP.SNP> snProtoPoorList = new List<Bio.SNP.SNP>();
+            List<Bio.SNP.SNP> snps = new List<Bio.SNP.SNP>();
 
             string l = "";
-            while (snProtoPoorList.Count < bufferSize && (l = sr.ReadLine()) != null)
+            while (snps.Count < bufferSize && (l = sr.ReadLine()) != null)
             {
                 l = l.Trim();
                 if (l != "" && !l.StartsWith("#"))
@@ -73,11 +73,11 @@ namespace Bio.IO.SNP
                     }
                     else //parse SNPs
                     {
-                        snProtoPoorList.Add(this.ParseTabDelimitedSNP(l));
+                        snps.Add(this.ParseTabDelimitedSNP(l));
                     }
                 }
             }
-            return snProtoPoorList;
+            return snps;
         }
 
         /// <summary>
