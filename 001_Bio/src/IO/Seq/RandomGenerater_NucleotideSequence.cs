@@ -53,8 +53,7 @@ namespace Bio.IO.Seq
             while (l.Count < this.bufferSize && this.actualCount < this.count)
             {
                 ISequence s = SequenceFactory.GetDefaultSequence(); //STAYS DEFAULT SEQUENCE!!
-                // Holds the GC percentage so far, not a length.
-                double length = 0d; //current %GC
+                double currentGC = 0d; //current %GC
                 int gcCounter = 0;
                 double cV = (double)this.contentGC;
                 int ncG = (int)cV; //current GC
@@ -69,7 +68,7 @@ namespace Bio.IO.Seq
                         else
                             s.Append('G');
                         gcCounter++;
-                        length = (double)(gcCounter * 100) / (double)(s.Length);
+                        currentGC = (double)(gcCounter * 100) / (double)(s.Length);
                     }
                     else
                     {
@@ -77,13 +76,13 @@ namespace Bio.IO.Seq
                             s.Append('A');
                         else
                             s.Append('T');
-                        length = (double)(gcCounter * 100) / (double)(s.Length);
+                        currentGC = (double)(gcCounter * 100) / (double)(s.Length);
                     }
                     // Recomputes the GC percentage needed in the remaining bases to hit the target
                     // overall. For example, length 100, target 50, and 8 GC in the first 10 bases
                     // (80%) give (5000 - 800) / 90 = 46.67, truncated to 46. On the last base the
                     // divisor is zero, but ncG is not used again.
-                    ncG = (int)(((double)cV * (double)(this.length) - length * (double)(s.Length)) / (double)(((double)(this.length)) - (double)(s.Length)));
+                    ncG = (int)(((double)cV * (double)(this.length) - currentGC * (double)(s.Length)) / (double)(((double)(this.length)) - (double)(s.Length)));
                 }
                 // The sequence number is zero-based.
                 l.Add(new NucleotideSequence("random_sequence;gc-content_"+this.contentGC+";sequence_number_"+this.actualCount,s));
