@@ -45,8 +45,8 @@ namespace Bio.IO.Repetitive
             bytes = new byte[2];
             // 4^wordsize entries are read. For example, wordsize 10 gives 1,048,576 entries, so
             // the ushort file is 2,097,153 bytes.
-            double downsize = Math.Pow(4d, (double)wordsize);
-            for (int i = 0; i < downsize; i++)
+            double hashCount = Math.Pow(4d, (double)wordsize);
+            for (int i = 0; i < hashCount; i++)
             {
                 fS.Read(bytes,0,2);
                 dnaD.Add(i, BitConverter.ToUInt16(bytes,0));
@@ -82,8 +82,8 @@ namespace Bio.IO.Repetitive
             int wordsize = bytes[0];
             DNADictionary<int> dnaD = new DNADictionary<int>(wordsize);
             bytes = new byte[4];
-            double downsize = Math.Pow(4d, (double)wordsize);
-            for (int i = 0; i < downsize; i++)
+            double hashCount = Math.Pow(4d, (double)wordsize);
+            for (int i = 0; i < hashCount; i++)
             {
                 fS.Read(bytes, 0, 4);
                 dnaD.Add(i, BitConverter.ToInt32(bytes, 0));
