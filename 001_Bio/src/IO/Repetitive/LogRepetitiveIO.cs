@@ -45,7 +45,7 @@ namespace Bio.IO.Repetitive
             bytes = new byte[2];
             // 4^wordsize entries are read. For example, wordsize 10 gives 1,048,576 entries, so
             // the ushort file is 2,097,153 bytes.
-            double hashCount = Math.Pow(4d, (double)wordsize);
+            double hashCount = Math.Pow(4d, wordsize);
             for (int i = 0; i < hashCount; i++)
             {
                 fS.Read(bytes,0,2);
@@ -82,7 +82,7 @@ namespace Bio.IO.Repetitive
             int wordsize = bytes[0];
             DNADictionary<int> dnaD = new DNADictionary<int>(wordsize);
             bytes = new byte[4];
-            double hashCount = Math.Pow(4d, (double)wordsize);
+            double hashCount = Math.Pow(4d, wordsize);
             for (int i = 0; i < hashCount; i++)
             {
                 fS.Read(bytes, 0, 4);

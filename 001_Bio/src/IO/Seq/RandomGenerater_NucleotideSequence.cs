@@ -55,7 +55,7 @@ namespace Bio.IO.Seq
                 ISequence s = SequenceFactory.GetDefaultSequence(); //STAYS DEFAULT SEQUENCE!!
                 double currentGC = 0d; //current %GC
                 int gcCounter = 0;
-                double cV = (double)this.contentGC;
+                double cV = this.contentGC;
                 int ncG = (int)cV; //current GC
 
                 for (int i = 0; i < this.length; i++)
@@ -82,7 +82,7 @@ namespace Bio.IO.Seq
                     // overall. For example, length 100, target 50, and 8 GC in the first 10 bases
                     // (80%) give (5000 - 800) / 90 = 46.67, truncated to 46. On the last base the
                     // divisor is zero, but ncG is not used again.
-                    ncG = (int)(((double)cV * (double)(this.length) - currentGC * (double)(s.Length)) / (double)(((double)(this.length)) - (double)(s.Length)));
+                    ncG = (int)((cV * this.length - currentGC * s.Length) / (this.length - s.Length));
                 }
                 // The sequence number is zero-based.
                 l.Add(new NucleotideSequence("random_sequence;gc-content_"+this.contentGC+";sequence_number_"+this.actualCount,s));
