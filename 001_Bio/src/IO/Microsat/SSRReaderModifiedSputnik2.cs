@@ -126,10 +126,9 @@ namespace Bio.IO.Microsat
         }
         private void ParseSputnikSSR(Queue<SSR> ssrs)
         {
-            string firstLine = this.firstLine;
             // Fields are tab separated as the writer emits: name, type, start, end, length, score,
             // motif, sequence.
-            string[] parsedFirstLine = firstLine.Split('\t');
+            string[] parsedFirstLine = this.firstLine.Split('\t');
             string motif = parsedFirstLine[6];
 
             SequenceCharacterKind chars = NucleotideSeq.GetSequenceCharacterKind(motif);
