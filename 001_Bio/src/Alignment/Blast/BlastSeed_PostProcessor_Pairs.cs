@@ -184,7 +184,7 @@ namespace Bio.Alignment.Blast
         private int minimumCumulativeDiagonalLength;
         private IBlastHashtableConstructor hashConstructor;
         private int maxOffset = 5;
-        private BlastSeedProcessor_BestDiagonal blastSeed;
+        private BlastSeedProcessor_BestDiagonal bestDiagonalProcessor;
         private float highscoreAmbigityThreshold = 1;
         private int minimumDiagonalLength = 2;
         private int? maximumDistanceBetweenPartialSeeds = null;
@@ -289,11 +289,11 @@ namespace Bio.Alignment.Blast
         {
             // The inner processor returns every diagonal of at least minimumDiagonalLength seeds,
             // unfiltered; the cut is made here on the cumulative score.
-            if (blastSeed == null)
-                blastSeed = new BlastSeedProcessor_BestDiagonal(minimumDiagonalLength, true, this.maxOffset);
+            if (bestDiagonalProcessor == null)
+                bestDiagonalProcessor = new BlastSeedProcessor_BestDiagonal(minimumDiagonalLength, true, this.maxOffset);
             List<CumulativeSeed> limitedReturnSeedByCumulativeLength = new List<CumulativeSeed>();
 
-            List<BlastSeed> diagonalSeeds = blastSeed.GetSeeds(seeds);
+            List<BlastSeed> diagonalSeeds = bestDiagonalProcessor.GetSeeds(seeds);
             foreach (BlastSeed rem in diagonalSeeds)
             {
                 // Turns the seed count back into a span: n seeds spaced Stepsize apart plus one

@@ -81,8 +81,8 @@ namespace Bio.Alignment.Blast
                 {
                     // The result is a sign, not a bool: negative, zero or positive. string.Compare
                     // is culture-sensitive and treats null as smaller than any string.
-                    int trueIfFirstStringIsEarlierAlphabetically = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
-                    if (trueIfFirstStringIsEarlierAlphabetically == 0)
+                    int parentComparison = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
+                    if (parentComparison == 0)
                     {
                         if (c1.PlusPlusStrand == c2.PlusPlusStrand)
                         {
@@ -120,7 +120,7 @@ namespace Bio.Alignment.Blast
                     {
                         // Different parents are ordered by the sign from string.Compare alone;
                         // strand and position are not looked at.
-                        return trueIfFirstStringIsEarlierAlphabetically;
+                        return parentComparison;
                     }
                 }
             }
@@ -272,9 +272,9 @@ namespace Bio.Alignment.Blast
             int System.Collections.Generic.IComparer<TPairwise>.Compare(TPairwise c1, TPairwise c2)
             {
                 // Holds the sign from string.Compare, not a boolean.
-                int trueIfFirstStringIsEarlierAlphabetically;
-                trueIfFirstStringIsEarlierAlphabetically = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
-                if (trueIfFirstStringIsEarlierAlphabetically == 0)
+                int parentComparison;
+                parentComparison = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
+                if (parentComparison == 0)
                 {
                     if (c1.PlusPlusStrand == c2.PlusPlusStrand)
                     {
@@ -319,7 +319,7 @@ namespace Bio.Alignment.Blast
                 }
                 else
                 {
-                    return trueIfFirstStringIsEarlierAlphabetically;
+                    return parentComparison;
                 }
             }
         }
