@@ -117,11 +117,11 @@ namespace Bio.Alignment.Blast
             }
             // The window starts where the query's first base would lie on the anchor diagonal,
             // minus the 5' flank. It is clipped at 0.
-            subDatabaseStart = (int)(anchorPosDatabase - anchorPosQuery - (boundary5P));
+            subDatabaseStart = anchorPosDatabase - anchorPosQuery - boundary5P;
             if (subDatabaseStart < 0) subDatabaseStart = 0;
             // The window ends where the query's last base would lie on the diagonal, plus the 3'
             // flank. It is clipped at the last database index.
-            int subDatabaseEnd = (int)(anchorPosDatabase + (querySequence.Length - anchorPosQuery) + (boundary3P) - 1);
+            int subDatabaseEnd = anchorPosDatabase + (querySequence.Length - anchorPosQuery) + boundary3P - 1;
             if (subDatabaseEnd >= databaseSequence.Length) subDatabaseEnd = databaseSequence.Length - 1;
 
             ISequence relevantDatabase = this.databaseSequence.SubSequence(subDatabaseStart, subDatabaseEnd - subDatabaseStart + 1);

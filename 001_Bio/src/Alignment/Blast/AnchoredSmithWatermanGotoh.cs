@@ -87,12 +87,12 @@ namespace Bio.Alignment.Blast
                 }
             // The window start is placed on the anchor diagonal minus the 5' flank, and is clipped
             // at 0 below.
-            subDatabaseStart = (int)(anchorPosDatabase - anchorPosQuery - (boundary5P));
+            subDatabaseStart = anchorPosDatabase - anchorPosQuery - boundary5P;
 
             if (subDatabaseStart < 0) subDatabaseStart = 0;
             // The window end is placed on the diagonal plus the 3' flank, and is clipped at the
             // database end.
-            int subDatabaseEnd = (int)(anchorPosDatabase + (querySequence.Length - anchorPosQuery) + (boundary3P) - 1);
+            int subDatabaseEnd = anchorPosDatabase + (querySequence.Length - anchorPosQuery) + boundary3P - 1;
             if (subDatabaseEnd >= databaseSequence.Length) subDatabaseEnd = databaseSequence.Length - 1;
 
             ISequence relevantDatabase = this.databaseSequence.SubSequence(subDatabaseStart, subDatabaseEnd - subDatabaseStart + 1);
