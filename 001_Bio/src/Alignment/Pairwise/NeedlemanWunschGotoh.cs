@@ -68,21 +68,21 @@ namespace Bio.Alignment.Pairwise {
             for (int j = 1; j < matrix.GetLength(1); j++) {
                 for (int i = 1; i < matrix.GetLength(0); i++) {
                     //the overall calculation algorithm is: {gap length k = gap opening + gap extension (k-1)}
-                    //value in beat is alignment score                    
-                    float beat = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
+                    //value in diagonal is alignment score                    
+                    float diagonal = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
-                    float falx = 0;
-                    falx = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
-                    Dk_1[i] = falx;
+                    float gapInDatabase = 0;
+                    gapInDatabase = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
+                    Dk_1[i] = gapInDatabase;
 
-                    float faly = 0;
-                    faly = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
-                    Qk_1[j] = faly;
+                    float gapInQuery = 0;
+                    gapInQuery = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
+                    Qk_1[j] = gapInQuery;
 
 
                     // There is no zero choice, so scores may go negative, as a global alignment
                     // requires.
-                    matrix[i, j] = GetMaximumPosition(beat, falx, faly);
+                    matrix[i, j] = GetMaximumPosition(diagonal, gapInDatabase, gapInQuery);
                 }
             }
             //Perform traceback

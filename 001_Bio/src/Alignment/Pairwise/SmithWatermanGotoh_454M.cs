@@ -136,7 +136,7 @@ namespace Bio.Alignment.Pairwise {
                 for (int i = databaseSequence.Length - 1; i >= 0; i--) {
                     float gammaminus = System.Math.Min(geD[i], geQ[j]);
 
-                    float currentbeat = matrix[i + 1, j + 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i], querySequence[j]);
+                    float currentDiagonal = matrix[i + 1, j + 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i], querySequence[j]);
 
                     //process database borders
                     Dk_1[i] = Max(matrix[i, j + 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
@@ -146,7 +146,7 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryQ[j + 1])
                         Dk_1_var[i] -= boundaryCrossPenalty;
 
-                    float currentfalx = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
+                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
 
                     //process query borders
                     Qk_1[j] = Max(matrix[i + 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
@@ -154,10 +154,10 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryD[i + 1])
                         Qk_1_var[j] -= boundaryCrossPenalty;
 
-                    float currentfaly = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
+                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
 
                     // The zero choice keeps the alignment local.
-                    matrix[i, j] = GetMaximumPosition(currentbeat, currentfalx, currentfaly, 0);
+                    matrix[i, j] = GetMaximumPosition(currentDiagonal, currentGapInDatabase, currentGapInQuery, 0);
 
                     //Keep track of max
                     if (matrix[i, j].score > highScore) {

@@ -144,7 +144,7 @@ namespace Bio.Alignment.Pairwise {
                     // sequences' values, so a gap gets the cheaper of the two run-based penalties.
                     float gammaminus = System.Math.Min(geD[i], geQ[j]);
 
-                    float currentbeat = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
+                    float currentDiagonal = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
                     //process database borders
                     Dk_1[i] = Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
@@ -157,7 +157,7 @@ namespace Bio.Alignment.Pairwise {
 
                     // Example: if opening is 10, extension is 1 and gammaminus is 6, the variable
                     // track costs 1 - 1 + 6 = 6 where the fixed track costs 10.
-                    float currentfalx = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
+                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
 
                     //process query borders
                     Qk_1[j] = Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
@@ -165,12 +165,12 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryD[i - 1])
                         Qk_1_var[j] -= boundaryCrossPenalty;
 
-                    float currentfaly = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
+                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
 
 
                     // The zero choice is what makes this a local alignment: no cell score goes
                     // below 0.
-                    matrix[i, j] = GetMaximumPosition(currentbeat, currentfalx, currentfaly, 0);
+                    matrix[i, j] = GetMaximumPosition(currentDiagonal, currentGapInDatabase, currentGapInQuery, 0);
 
                     //Keep track of max
                     if (matrix[i, j].score > highScore) {
