@@ -78,7 +78,7 @@ namespace Bio.Alignment.Pairwise.Misc
             {
                 for (int i = databaseSequence.Length - 1; i >= 0; i--)
                 {
-                    float Diva = Math.Min(geD[i], geQ[j]);
+                    float minimumGapPenalty = Math.Min(geD[i], geQ[j]);
                     // Cell [i,j] aligns residue i with residue j directly; there is no -1 offset
                     // as in the forward class.
                     float similarityValue = matrix[i + 1, j + 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i], querySequence[j]);
@@ -95,7 +95,7 @@ namespace Bio.Alignment.Pairwise.Misc
                     {
                         Dk_1_var[i] = Dk_1_var[i] - boundaryCrossPenalty;
                     }
-                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - Diva));
+                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
 
                     // Score insertion
                     float scoreInsertion = 0;
@@ -106,7 +106,7 @@ namespace Bio.Alignment.Pairwise.Misc
                     {
                         Qk_1_var[j] = Qk_1_var[j] - boundaryCrossPenalty;
                     }
-                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - Diva));
+                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
                     matrix[i, j] = GetMaximumPosition(similarityValue, scoreDeletion, scoreInsertion, 0f);
 
                     // The best cell is where the alignment starts; traceback walks forward from it

@@ -89,9 +89,9 @@ namespace Bio.Alignment.Pairwise.Misc
             {
                 for (int i = 1; i < matrix.GetLength(0); i++)
                 {
-                    // Diva is the position-dependent opening cost, taking the cheaper of the two
-                    // sequences' values at this cell.
-                    float Diva = Math.Min(geD[i], geQ[j]);
+                    // minimumGapPenalty is the position-dependent opening cost, taking the cheaper of the
+                    // two sequences' values at this cell.
+                    float minimumGapPenalty = Math.Min(geD[i], geQ[j]);
                     float similarityValue = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
 
@@ -105,13 +105,13 @@ namespace Bio.Alignment.Pairwise.Misc
                     {
                         Dk_1_var[i] = Dk_1_var[i] - boundaryCrossPenalty;
                     }
-                    // The variable track opens at only the extend cost; Diva is added back below
-                    // so the open costs Diva in total.
+                    // The variable track opens at only the extend cost; minimumGapPenalty is added back
+                    // below so the open costs minimumGapPenalty in total.
                     Dk_1_var[i] = Max(matrix[i, j - 1].score - penaltyGapExtend, Dk_1_var[i] - penaltyGapExtend);
-                    // Adding extend and subtracting Diva turns the extend-only open into a Diva
-                    // open. Exist 10, extend 1, Diva 4: a one-residue gap from score 20 gives 20 -
-                    // 1 + 1 - 4 = 16.
-                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - Diva));
+                    // Adding extend and subtracting minimumGapPenalty turns the extend-only open into a
+                    // minimumGapPenalty open. Exist 10, extend 1, minimumGapPenalty 4: a one-residue gap
+                    // from score 20 gives 20 - 1 + 1 - 4 = 16.
+                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
 
                     // Score insertion
                     float scoreInsertion = 0;
@@ -122,7 +122,7 @@ namespace Bio.Alignment.Pairwise.Misc
                         Qk_1_var[j] = Qk_1_var[j] - boundaryCrossPenalty;
                     }
                     Qk_1_var[j] = Max(matrix[i - 1, j].score - penaltyGapExtend, Qk_1_var[j] - penaltyGapExtend);
-                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - Diva));
+                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
                     // The 0 floor makes this a local alignment: a cell never goes negative and can
                     // start fresh.
                     matrix[i, j] = GetMaximumPosition(similarityValue, scoreDeletion, scoreInsertion, 0f);
@@ -286,7 +286,7 @@ namespace Bio.Alignment.Pairwise.Misc
                         break;
                     case LastMove.Deletion:
                         int currentOldI = currentI;
-                        // Uses the same Diva rule as the fill to find the opening cost that may
+                        // Uses the same minimum rule as the fill to find the opening cost that may
                         // have produced this gap.
                         gapPenalty = Math.Min(geD[currentI], geQ[currentJ]);
                         // as long as number of match score stays the same with gap extend penalty, indicates a jump over gap
