@@ -64,7 +64,7 @@ namespace Bio.Alignment.Pairwise {
             this.penaltyGapExtend = substitutionMatrix.GapExtendPenalty;
 
             //assign a value for the homopolymere boundary crossing penalty
-            this.boundaryCrossPenalty = (float)2 * this.penaltyGapExtend;
+            this.boundaryCrossPenalty = 2 * this.penaltyGapExtend;
 
             //assign database sequence and query sequence, substitution matrix
             this.databaseSequence = databaseSequence;

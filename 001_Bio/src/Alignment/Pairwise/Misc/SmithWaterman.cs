@@ -329,7 +329,7 @@ namespace Bio.Alignment.Pairwise.Misc
             }
 
             // Per-character decrease for runs shorter than gapLength, e.g. (10 - 1) / 6 = 1.5.
-            float step = (penaltyGapExist - penaltyGapExtend) / (float)gapLength;
+            float step = (penaltyGapExist - penaltyGapExtend) / gapLength;
 
             // Index 0 and the first character start no run continuation, so they pay the full
             // opening cost; an empty sequence has only geD[0].
@@ -685,7 +685,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 boundaryQ[i] = false;
             }
 
-            float step = (penaltyGapExist - penaltyGapExtend) / (float)gapLength;
+            float step = (penaltyGapExist - penaltyGapExtend) / gapLength;
 
             geD[0] = penaltyGapExist;
             geQ[0] = penaltyGapExist;

@@ -109,7 +109,7 @@ namespace Bio.Alignment.Pairwise.Misc
 				{
 					// A gap opened here costs the cheaper of the two per-position penalties, so a
 					// repeat run in either sequence lowers it.
-					float minimumGapPenalty = (float)Math.Min(geD[i_var], geQ[j_var]);
+					float minimumGapPenalty = Math.Min(geD[i_var], geQ[j_var]);
 
 					#region Find Normal Variables
 					float diagonal = matrix[i_var + 1, j_var + 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i_var], querySequence[j_var]);
@@ -174,9 +174,9 @@ namespace Bio.Alignment.Pairwise.Misc
 			geBase = geBase < penaltyGapExtend ? penaltyGapExtend + 0.1f: geBase;
             boundaryCrossPenalty = 4 * penaltyGapExtend;
             // boundaryCrossPenalty is capped just under the spread of the substitution scores.
-            if (boundaryCrossPenalty >= (float)(substitutionMatrix.HighestScore + Math.Abs(substitutionMatrix.LowestScore)))
+            if (boundaryCrossPenalty >= (substitutionMatrix.HighestScore + Math.Abs(substitutionMatrix.LowestScore)))
             {
-                boundaryCrossPenalty = (float)(substitutionMatrix.HighestScore + 
+                boundaryCrossPenalty = (substitutionMatrix.HighestScore + 
                     Math.Abs(substitutionMatrix.LowestScore)) - 0.1f;
             }
 			
@@ -209,7 +209,7 @@ namespace Bio.Alignment.Pairwise.Misc
 
 			// Runs from the 3' end toward the 5' end. A base change sets a boundary, and a run of
 			// one base lowers geD linearly from geD[b] toward geBase.
-			for (b = (int)(this.databaseSequence.Length - 1); b > 0; b--)
+			for (b = this.databaseSequence.Length - 1; b > 0; b--)
 			{
 				if (this.databaseSequence[b] != this.databaseSequence[b - 1])
 				{
@@ -266,7 +266,7 @@ namespace Bio.Alignment.Pairwise.Misc
 			int a;
 
 
-			for (a = (int)(this.querySequence.Length - 1); a > 0; a--)
+			for (a = this.querySequence.Length - 1; a > 0; a--)
 			{
 				if (this.querySequence[a] != this.querySequence[a - 1])
 				{

@@ -94,7 +94,7 @@ namespace Bio.Alignment.Pairwise.Misc
 				{
 					// geD and geQ are indexed one ahead of the sequence, so geD[i_var] belongs to
 					// databaseSequence[i_var - 1].
-					float minimumGapPenalty = (float)Math.Min(geD[i_var], geQ[j_var]);
+					float minimumGapPenalty = Math.Min(geD[i_var], geQ[j_var]);
 
 					#region Find Normal Variables
 					float diagonal = matrix[i_var - 1, j_var - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i_var - 1], querySequence[j_var - 1]);
@@ -151,7 +151,7 @@ namespace Bio.Alignment.Pairwise.Misc
 			float geBase;
 			
             // scoreRange is the full spread of the substitution scores, less 0.1.
-            float scoreRange = (float)(Math.Abs(substitutionMatrix.HighestScore) +
+            float scoreRange = (Math.Abs(substitutionMatrix.HighestScore) +
                             Math.Abs(substitutionMatrix.LowestScore)) - 0.1f;
             
             //Due to the SW structure, geE and geQ have to be less than the penaltyGapExist
