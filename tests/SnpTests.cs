@@ -111,7 +111,7 @@ namespace Tests
         /// </summary>
         private string IdentifySNPs(string alignments, string qualityFile, List<string> errors, int neighborhoodAlignmentQuality = 5)
         {
-            Settings03_SNP settings = new Settings03_SNP();
+            Settings_SNP settings = new Settings_SNP();
             settings.FilesContainingAlignments = new string[] { alignments };
             settings.OutputFile = Path.Combine(dir, "hits.snp");
             settings.MaxAlignmentChunks = 1;

@@ -22,13 +22,13 @@ namespace PanCom {
     /// </summary>
     public class Model_SNPIdentification_deNovo {
 
-        private Settings03_SNP settings;
+        private Settings_SNP settings;
 
         public event ReportUpdater Error;
         public event ReportUpdater Report;
 
 
-        public Model_SNPIdentification_deNovo(Settings03_SNP settings) {
+        public Model_SNPIdentification_deNovo(Settings_SNP settings) {
             this.settings = settings;
         }
 

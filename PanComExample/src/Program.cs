@@ -82,7 +82,7 @@ namespace PanComExample
             model.StartSearch();
             Console.WriteLine(model.ReportInfo.ToString());
 
-            Settings03_SNP snpSettings = new Settings03_SNP();
+            Settings_SNP snpSettings = new Settings_SNP();
             snpSettings.FilesContainingAlignments = new string[] { settings.OutputFile };
             snpSettings.OutputFile = Path.ChangeExtension(settings.OutputFile, ".snp");
             snpSettings.MaxAlignmentChunks = 1000;

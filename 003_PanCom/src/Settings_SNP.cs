@@ -4,7 +4,7 @@ namespace PanCom
     /// Plain option holder: every property passes straight to its field, with no validation,
     /// copying or cross-checks between settings.
     /// </summary>
-    public class Settings03_SNP
+    public class Settings_SNP
     {
         #region Fields
 
