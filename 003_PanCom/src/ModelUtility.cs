@@ -518,7 +518,7 @@ namespace PanCom
                 // The division is in double, so 0 valid SNPs gives NaN or Infinity text instead of
                 // throwing. "{0:f}" prints two decimals in the current culture, which may use a
                 // comma as the decimal mark.
-                sResult.Append( string.Format( "{0:f}", ( 100 * (double)( ss.Count_PlusPlus / 
+                sResult.Append( string.Format( "{0:f}", ( 100 * ( ss.Count_PlusPlus / 
                     (double) ss.Count_SNPs_Valid ) ) ) );
                 // As in GetHeader, a separator follows the last column only with endSeparation.
                 if( endSeparation == true )
