@@ -47,18 +47,18 @@ namespace GalteVioSearchSupport
 
 
             // Start Stopwatch
-            Stopwatch stl = new Stopwatch();
-            stl.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
 
 
             // The timing includes file reading and output writing as well as the search itself.
             caller.StartSearch();
 
 
-            stl.Stop();
+            stopwatch.Stop();
             // The time is recorded only if StartSearch returns, and an exception leaves the
             // previous value in place.
-            searchTime = stl.Elapsed; // Record search time
+            searchTime = stopwatch.Elapsed; // Record search time
         }
 
     }
