@@ -97,9 +97,7 @@ namespace GalteVioSearchSupport
                     info.fileCount += sequences.Count;
                     foreach (var sequence in sequences)
                     {
-                        // The cast assumes every parsed sequence implements ILength, and an
-                        // invalid cast exception is thrown if one does not.
-                        info.nucleotideCount += ((ILength)sequence).Length;
+                        info.nucleotideCount += sequence.Length;
                         // The results of the search are written sequence
                         // by sequence to the results file.
 
