@@ -1,4 +1,4 @@
-namespace GalteVio_3._3.Properties {
+namespace GalteVio.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
