@@ -1228,7 +1228,7 @@ namespace GalteVio
             this.bExtractFlanking.TabIndex = 22;
             this.bExtractFlanking.Text = "Extract flanking sequences";
             this.bExtractFlanking.UseVisualStyleBackColor = true;
-            this.bExtractFlanking.Click += new System.EventHandler(this.button2_Click);
+            this.bExtractFlanking.Click += new System.EventHandler(this.bExtractFlanking_Click);
             // 
             // gbDigest
             // 
@@ -1301,7 +1301,7 @@ namespace GalteVio
             this.Controls.Add(this.tabCGalteVio);
             this.Name = "GalteVio";
             this.Text = "GalteVio - SSR Classification and Investigation by Jane Doe";
-            this.Load += new System.EventHandler(this.SequenzeAnalyzerMain_Load);
+            this.Load += new System.EventHandler(this.GalteVio_Load);
             this.tabCGalteVio.ResumeLayout(false);
             this.tabPMain.ResumeLayout(false);
             this.tabPMain.PerformLayout();
@@ -1344,7 +1344,7 @@ namespace GalteVio
             this.ResumeLayout(false);
         }
 
-        private void SequenzeAnalyzerMain_Load(object sender, System.EventArgs e)
+        private void GalteVio_Load(object sender, System.EventArgs e)
         {   
             
         }
@@ -1809,7 +1809,7 @@ namespace GalteVio
 				subsetChanged = false;
 			}
 		}
-		void button2_Click(object sender, EventArgs e)
+		void bExtractFlanking_Click(object sender, EventArgs e)
 		{
 			control.Button_ExtractFlankingSequencesClick();
 		}
