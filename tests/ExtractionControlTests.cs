@@ -18,7 +18,7 @@ namespace Tests
         public string TextBoxChoseOutputFile_Text { set { this.OutputFile = value; } }
         public string TextBoxChoseInputFile_Text { set { this.InputFiles = value; } }
         public string Label5PrimeFank_Text { set { this.Label5Prime = value; } }
-        public bool Label3PrimeFlank_Visible { set { this.Label3PrimeVisible = value; } }
+        public bool Label3PrimeFlank_Enabled { set { this.Label3PrimeVisible = value; } }
         public bool TextBox3PrimeFlank_Visible { set { this.TextBox3PrimeVisible = value; } }
         public bool ButtonChoseOutputFile_Enabled { set { this.OutputEnabled = value; } }
     }

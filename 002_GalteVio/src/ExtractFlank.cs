@@ -13,11 +13,11 @@ namespace GalteVio
         public string TextBoxChoseInputFile_Text { set { this.tbInputFiles.Text = value; } }
         public string Label5PrimeFank_Text { set { this.l5PFlank.Text = value; } }
         /// <summary>
-        /// Despite the name, this sets Enabled, not Visible, so the label stays shown but greyed
+        /// This sets Enabled, not Visible, so the label stays shown but greyed
         /// out.
         /// </summary>
-        public bool Label5PrimeFlank_Visble { set { this.l5PFlank.Enabled = value; } }
-        public bool Label3PrimeFlank_Visible { set { this.l3PFlank.Enabled = value; } }
+        public bool Label5PrimeFlank_Enabled { set { this.l5PFlank.Enabled = value; } }
+        public bool Label3PrimeFlank_Enabled { set { this.l3PFlank.Enabled = value; } }
 
         public bool TextBox3PrimeFlank_Visible { set { this.tbFlank3Prime.Visible = value; } }
         public string TextBox3PrimeFlank_Text { set { this.tbFlank3Prime.Text = value; } }

@@ -66,7 +66,7 @@ namespace GalteVio
         public void FlankingModeChanged(bool separateLengths)
         {
             this.view.Label5PrimeFank_Text = separateLengths ? "5' - flanking" : "Total length";
-            this.view.Label3PrimeFlank_Visible = separateLengths;
+            this.view.Label3PrimeFlank_Enabled = separateLengths;
             this.view.TextBox3PrimeFlank_Visible = separateLengths;
         }
 

@@ -15,7 +15,7 @@ namespace GalteVio
 
         string Label5PrimeFank_Text { set; }
 
-        bool Label3PrimeFlank_Visible { set; }
+        bool Label3PrimeFlank_Enabled { set; }
 
         bool TextBox3PrimeFlank_Visible { set; }
 
