@@ -1301,7 +1301,7 @@ namespace GalteVio
             this.Controls.Add(this.tabCGalteVio);
             this.Name = "GalteVio";
             this.Text = "GalteVio - SSR Classification and Investigation by Jane Doe";
-            this.Load += new System.EventHandler(this.GalteVio_Load);
+            this.Load += new System.EventHandler(this.SequenzeAnalyzerMain_Load);
             this.tabCGalteVio.ResumeLayout(false);
             this.tabPMain.ResumeLayout(false);
             this.tabPMain.PerformLayout();
@@ -1344,7 +1344,7 @@ namespace GalteVio
             this.ResumeLayout(false);
         }
 
-        private void GalteVio_Load(object sender, System.EventArgs e)
+        private void SequenzeAnalyzerMain_Load(object sender, System.EventArgs e)
         {   
             
         }
