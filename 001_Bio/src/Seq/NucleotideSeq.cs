@@ -243,7 +243,7 @@ namespace Bio.Seq
                     case 'g':
                         readSequence.Append('C');
                         break;
-                    // This overload has no case for X or U, so both reach the default and throw.
+                    // This overload has no case for X, so it reaches the default and throws.
                     case 'N':
                     case 'n':
                         readSequence.Append('N');
