@@ -29,7 +29,7 @@ namespace GalteVioSearchSupport
         /// <summary>
         /// This field is passed as the fifth argument to both mismatched search constructors.
         /// </summary>
-        public int mmao; // Insertion penalty
+        public int mmao; // Maximum mismatches at once
         public int seedMinLength;
         public int seedMinRep;
         public int requiredScore;
