@@ -13,7 +13,7 @@ namespace Bio.Alignment.Blast
         private IBlastHashtableConstructor hasher;
         private IBlastSeedProcessor seedProcessor; 
         private ISignificator significator;
-        private IBlastPostProcessor postproces; 
+        private IBlastPostProcessor postProcessor; 
         private int progressCounter = 0;                                                    //use for tracking progress. 
         private int progressToReport = 100;                                                 //number of iterations before reporting progress. 
         private IAnchoredDynamicProgramming anchoredDynamic;                                //SmithWatermanGotoh, HeuristicBanded, Heuristic_half_double, Heuristic_half
@@ -80,7 +80,7 @@ namespace Bio.Alignment.Blast
                 }
             }
 
-            return postproces.GetAlignments(tempAlignments);
+            return postProcessor.GetAlignments(tempAlignments);
         }
 
         /// <summary>
@@ -231,8 +231,8 @@ namespace Bio.Alignment.Blast
         /// </summary>
         public IBlastPostProcessor PostProcessor
         {
-            get { return postproces; }
-            set { postproces = value; }
+            get { return postProcessor; }
+            set { postProcessor = value; }
         }
 
         public ISignificator Significator
