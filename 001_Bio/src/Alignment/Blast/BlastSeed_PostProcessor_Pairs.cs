@@ -306,10 +306,10 @@ namespace Bio.Alignment.Blast
             if (diagonalSeeds.Count == 0)
                 return diagonalSeeds;
 
-            List<BlastSeed> listTmp = new List<BlastSeed>();
+            List<BlastSeed> chainedSeeds = new List<BlastSeed>();
             while (diagonalSeeds.Count > 0)
             {
-                listTmp.Add(diagonalSeeds[0]);
+                chainedSeeds.Add(diagonalSeeds[0]);
                 BlastSeed step = diagonalSeeds[0];
                 for (int i = 1; i < diagonalSeeds.Count; i++)
                 {
@@ -328,43 +328,43 @@ namespace Bio.Alignment.Blast
                             )
                         {
                             step = diagonalSeeds[i];
-                            listTmp.Add(step);
+                            chainedSeeds.Add(step);
                         }
 
                     }
                 }
-                limitedReturnSeedByCumulativeLength.Add(new CumulativeSeed(listTmp));
-                foreach (BlastSeed rem in listTmp)
+                limitedReturnSeedByCumulativeLength.Add(new CumulativeSeed(chainedSeeds));
+                foreach (BlastSeed rem in chainedSeeds)
                     diagonalSeeds.Remove(rem);
-                listTmp = new List<BlastSeed>();
+                chainedSeeds = new List<BlastSeed>();
             }
 
-            List<CumulativeSeed> listTmp2 = new List<CumulativeSeed>();
+            List<CumulativeSeed> cumulativeSeedsOfMinimumLength = new List<CumulativeSeed>();
             foreach (CumulativeSeed rem in limitedReturnSeedByCumulativeLength)
             {
                 // The cumulative score is the sum of the diagonals' seed counts, not a length in
                 // bases.
                 if (rem.Score >= minimumCumulativeDiagonalLength)
-                    listTmp2.Add(rem);
+                    cumulativeSeedsOfMinimumLength.Add(rem);
             }
 
-            listTmp2.Sort(new CumulativeSeedSort());
+            cumulativeSeedsOfMinimumLength.Sort(new CumulativeSeedSort());
 
             // Unlike BestDiagonal, a count of zero here is a configuration error and throws.
             if (numberOfSeedsToReturn == 0)
                 throw new InvalidOperationException("the number of the best seeds which should be returned has to be set to a value");
-            listTmp = new List<BlastSeed>();
+            List<BlastSeed> bestSeeds = new List<BlastSeed>();
             float greatestScore = 0;
-            if (listTmp2.Count > 0)
-                greatestScore = listTmp2[0].Score;
-            for (int i = 0; i < listTmp2.Count; i++)
+            if (cumulativeSeedsOfMinimumLength.Count > 0)
+                greatestScore = cumulativeSeedsOfMinimumLength[0].Score;
+            for (int i = 0; i < cumulativeSeedsOfMinimumLength.Count; i++)
             {
-                if (i >= numberOfSeedsToReturn && greatestScore - highscoreAmbigityThreshold > listTmp2[i].Score)
+                if (i >= numberOfSeedsToReturn && greatestScore - highscoreAmbigityThreshold > cumulativeSeedsOfMinimumLength[i].Score)
                     break;
                 // Every seed of each chain that is kept is returned, not just one per chain.
-                listTmp.AddRange(listTmp2[i].Seeds);
+                bestSeeds.AddRange(cumulativeSeedsOfMinimumLength[i].Seeds);
             }
-            return listTmp;
+            return bestSeeds;
         }
     }
 }
