@@ -69,8 +69,8 @@ namespace Bio.Alignment.Blast
             this.querySequence = querySequence;
             this.substitutionMatrix = substitutionMatrix;
             // Unlike the stepwise and ungapped classes, this one stores the anchors unchanged.
-            anchorPosDatabase = (anchorPositionDatabase);
-            anchorPosQuery = (anchorPositionQuery);
+            anchorPosDatabase = anchorPositionDatabase;
+            anchorPosQuery = anchorPositionQuery;
             this.plusplusOrientation = plusplusOrientation;
             this.homopolymereTransgressionBoundary = homopolymereTransgressionBoundary;
             this.InitiateAlignment();

@@ -46,8 +46,8 @@ namespace Bio.Alignment.Blast
             this.querySequence = querySequence;
             this.substitutionMatrix = substitutionMatrix;
             // The anchors are stored unchanged, without converting them to 0-based.
-            anchorPosDatabase = (anchorPositionDatabase);
-            anchorPosQuery = (anchorPositionQuery);
+            anchorPosDatabase = anchorPositionDatabase;
+            anchorPosQuery = anchorPositionQuery;
             this.InitiateAlignment();
         }
 
