@@ -272,8 +272,7 @@ namespace Bio.Alignment.Blast
             int System.Collections.Generic.IComparer<TPairwise>.Compare(TPairwise c1, TPairwise c2)
             {
                 // Holds the sign from string.Compare, not a boolean.
-                int parentComparison;
-                parentComparison = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
+                int parentComparison = string.Compare(c1.DatabaseParent, c2.DatabaseParent);
                 if (parentComparison == 0)
                 {
                     if (c1.PlusPlusStrand == c2.PlusPlusStrand)
