@@ -56,13 +56,13 @@ namespace Bio.Alignment.Blast
                     ISequence word = db.SubSequence(nuc, wordsize);
                     if (wordHash.ContainsKey(word))
                     {
-                        wordHash[word].Add(new BlastHashSeed((ushort)i, nuc));
+                        wordHash[word].Add(new BlastHashSeed(i, nuc));
 
                     }
                     else
                     {
                         List<BlastHashSeed> value = new List<BlastHashSeed>();
-                        value.Add(new BlastHashSeed((ushort)i, nuc));
+                        value.Add(new BlastHashSeed(i, nuc));
                         wordHash.Add(word, value);
                     }
                 }
@@ -71,7 +71,7 @@ namespace Bio.Alignment.Blast
             // nucCount / wordsize is integer division before the conversion. For example,
             // 1,000,000 bases give 90909 words; divided by 4^11 = 4194304, that is about 0.0217
             // per word.
-            double averageHash = (double)(nucCount / wordsize) / (double)hashes; 
+            double averageHash = (double)(nucCount / wordsize) / hashes; 
             // Continuing the example with a factor of 100: 2.17 truncates to 2, which the floor
             // below raises to 5.
             int cutoff = (int)(averageHash * lowComplexityCutoff);
@@ -126,7 +126,7 @@ namespace Bio.Alignment.Blast
             }
             int hashes = (int)(Math.Pow(4, wordsize));
             // Same integer-division estimate as the list overload, with this sequence's length.
-            double averageHash = (double)(db.Length / wordsize) / (double)hashes;
+            double averageHash = (double)(db.Length / wordsize) / hashes;
             int cutoff = (int)(averageHash * lowComplexityCutoff);
             if (cutoff < 5)
             {

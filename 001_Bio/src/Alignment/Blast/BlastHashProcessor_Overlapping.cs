@@ -49,13 +49,13 @@ namespace Bio.Alignment.Blast
                         ISequence word = db.SubSequence(nuc, wordsize);
                         if (wordHash.ContainsKey(word))
                         {
-                            wordHash[word].Add(new BlastHashSeed((ushort)i, nuc));
+                            wordHash[word].Add(new BlastHashSeed(i, nuc));
                             
                         }
                         else
                         {
                             List<BlastHashSeed> value = new List<BlastHashSeed>(); 
-                            value.Add(new BlastHashSeed((ushort)i, nuc));
+                            value.Add(new BlastHashSeed(i, nuc));
                             wordHash.Add(word, value);
                         }
                     }
@@ -119,7 +119,7 @@ namespace Bio.Alignment.Blast
             // Overlapping words number about nucCount - wordsize. For example, 1,000,011 bases at
             // word size 11 give 1,000,000 / 4194304, about 0.238; times 50 gives 11.9, so the
             // cutoff is 11.
-            double averageHash = (double)(nucCount - wordsize) / (double)hashes;
+            double averageHash = (double)(nucCount - wordsize) / hashes;
             int cutoff = (int)(averageHash * lowComplexityCutoff);
             if (cutoff < 5)
             {
