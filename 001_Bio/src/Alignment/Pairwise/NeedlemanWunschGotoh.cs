@@ -71,12 +71,10 @@ namespace Bio.Alignment.Pairwise {
                     //value in diagonal is alignment score                    
                     float diagonal = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
-                    float gapInDatabase = 0;
-                    gapInDatabase = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
+                    float gapInDatabase = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
                     Dk_1[i] = gapInDatabase;
 
-                    float gapInQuery = 0;
-                    gapInQuery = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
+                    float gapInQuery = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
                     Qk_1[j] = gapInQuery;
 
 

@@ -85,8 +85,6 @@ namespace Bio.Alignment.Pairwise.Misc
 
 
                     // Score deletion
-                    float scoreDeletion = 0;
-
                     Dk_1[i] = Max(matrix[i, j + 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
                     // In this class the crossing penalty comes after the extend step, the reverse
                     // of the forward class's order.
@@ -95,18 +93,16 @@ namespace Bio.Alignment.Pairwise.Misc
                     {
                         Dk_1_var[i] = Dk_1_var[i] - boundaryCrossPenalty;
                     }
-                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
+                    float scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
 
                     // Score insertion
-                    float scoreInsertion = 0;
-
                     Qk_1[j] = Max(matrix[i + 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
                     Qk_1_var[j] = Max(matrix[i + 1, j].score - penaltyGapExtend, Qk_1_var[j] - penaltyGapExtend);
                     if (boundaryD[i + 1])
                     {
                         Qk_1_var[j] = Qk_1_var[j] - boundaryCrossPenalty;
                     }
-                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
+                    float scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
                     matrix[i, j] = GetMaximumPosition(similarityValue, scoreDeletion, scoreInsertion, 0f);
 
                     // The best cell is where the alignment starts; traceback walks forward from it

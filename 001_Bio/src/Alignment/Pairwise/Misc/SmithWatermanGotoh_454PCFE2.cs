@@ -96,8 +96,6 @@ namespace Bio.Alignment.Pairwise.Misc
 
 
                     // Score deletion
-                    float scoreDeletion = 0;
-
                     Dk_1[i] = Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
                     // Passing a run boundary in the query charges the cheap gap track, so a
                     // reduced opening cannot stretch across different bases for free.
@@ -111,18 +109,16 @@ namespace Bio.Alignment.Pairwise.Misc
                     // Adding extend and subtracting minimumGapPenalty turns the extend-only open into a
                     // minimumGapPenalty open. Exist 10, extend 1, minimumGapPenalty 4: a one-residue gap
                     // from score 20 gives 20 - 1 + 1 - 4 = 16.
-                    scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
+                    float scoreDeletion = Math.Max(Dk_1[i], (Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty));
 
                     // Score insertion
-                    float scoreInsertion = 0;
-
                     Qk_1[j] = Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
                     if (boundaryD[i - 1])
                     {
                         Qk_1_var[j] = Qk_1_var[j] - boundaryCrossPenalty;
                     }
                     Qk_1_var[j] = Max(matrix[i - 1, j].score - penaltyGapExtend, Qk_1_var[j] - penaltyGapExtend);
-                    scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
+                    float scoreInsertion = Math.Max(Qk_1[j], (Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty));
                     // The 0 floor makes this a local alignment: a cell never goes negative and can
                     // start fresh.
                     matrix[i, j] = GetMaximumPosition(similarityValue, scoreDeletion, scoreInsertion, 0f);

@@ -83,14 +83,12 @@ namespace Bio.Alignment.Pairwise.Misc
                     // Length-i of the original.
                     float similarityValue = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
-                    float scoreDeletion = 0;
                     // Gotoh recurrence: open from the left cell or extend the running gap; Dk_1[i]
                     // keeps the best gap that ends in row i.
-                    scoreDeletion = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
+                    float scoreDeletion = Math.Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
                     Dk_1[i] = scoreDeletion;
 
-                    float scoreInsertion = 0;
-                    scoreInsertion = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
+                    float scoreInsertion = Math.Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
                     Qk_1[j] = scoreInsertion;
 
                     // No zero floor is passed here, unlike the 454 classes, so scores may go
