@@ -134,7 +134,7 @@ namespace Bio.Alignment.Pairwise {
             //process the sequence databases
             for (int j = querySequence.Length - 1; j >= 0; j--) {
                 for (int i = databaseSequence.Length - 1; i >= 0; i--) {
-                    float gammaminus = System.Math.Min(geD[i], geQ[j]);
+                    float minimumGapPenalty = System.Math.Min(geD[i], geQ[j]);
 
                     float currentDiagonal = matrix[i + 1, j + 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i], querySequence[j]);
 
@@ -146,7 +146,7 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryQ[j + 1])
                         Dk_1_var[i] -= boundaryCrossPenalty;
 
-                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
+                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty);
 
                     //process query borders
                     Qk_1[j] = Max(matrix[i + 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
@@ -154,7 +154,7 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryD[i + 1])
                         Qk_1_var[j] -= boundaryCrossPenalty;
 
-                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
+                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty);
 
                     // The zero choice keeps the alignment local.
                     matrix[i, j] = GetMaximumPosition(currentDiagonal, currentGapInDatabase, currentGapInQuery, 0);

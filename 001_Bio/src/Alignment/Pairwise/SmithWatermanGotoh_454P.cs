@@ -123,7 +123,7 @@ namespace Bio.Alignment.Pairwise {
                 // two opening penalties below zero and cannot win by accident.
                 Dk_1[m] = 0 - penaltyGapExist;
                 // The variable-gap track starts at 0 because its first step is charged as an
-                // extension, and the real opening cost gammaminus is added back in later.
+                // extension, and the real opening cost minimumGapPenalty is added back in later.
                 Dk_1_var[m] = 0;
             }
 
@@ -142,7 +142,7 @@ namespace Bio.Alignment.Pairwise {
 
                     // The position-dependent opening cost for this cell is the lower of the two
                     // sequences' values, so a gap gets the cheaper of the two run-based penalties.
-                    float gammaminus = System.Math.Min(geD[i], geQ[j]);
+                    float minimumGapPenalty = System.Math.Min(geD[i], geQ[j]);
 
                     float currentDiagonal = matrix[i - 1, j - 1].score + substitutionMatrix.GetSimilarityValue(databaseSequence[i - 1], querySequence[j - 1]);
 
@@ -150,14 +150,14 @@ namespace Bio.Alignment.Pairwise {
                     Dk_1[i] = Max(matrix[i, j - 1].score - penaltyGapExist, Dk_1[i] - penaltyGapExtend);
                     // This track is charged only extensions plus a boundary penalty for each query
                     // run boundary crossed. It is used only after swapping one extension for
-                    // gammaminus.
+                    // minimumGapPenalty.
                     Dk_1_var[i] = Max(matrix[i, j - 1].score - penaltyGapExtend, Dk_1_var[i] - penaltyGapExtend);
                     if (this.boundaryQ[j - 1])
                         Dk_1_var[i] -= boundaryCrossPenalty;
 
-                    // Example: if opening is 10, extension is 1 and gammaminus is 6, the variable
+                    // Example: if opening is 10, extension is 1 and minimumGapPenalty is 6, the variable
                     // track costs 1 - 1 + 6 = 6 where the fixed track costs 10.
-                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - gammaminus);
+                    float currentGapInDatabase = System.Math.Max(Dk_1[i], Dk_1_var[i] + penaltyGapExtend - minimumGapPenalty);
 
                     //process query borders
                     Qk_1[j] = Max(matrix[i - 1, j].score - penaltyGapExist, Qk_1[j] - penaltyGapExtend);
@@ -165,7 +165,7 @@ namespace Bio.Alignment.Pairwise {
                     if (this.boundaryD[i - 1])
                         Qk_1_var[j] -= boundaryCrossPenalty;
 
-                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - gammaminus);
+                    float currentGapInQuery = System.Math.Max(Qk_1[j], Qk_1_var[j] + penaltyGapExtend - minimumGapPenalty);
 
 
                     // The zero choice is what makes this a local alignment: no cell score goes
