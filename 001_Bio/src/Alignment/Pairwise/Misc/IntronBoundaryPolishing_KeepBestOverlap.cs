@@ -136,11 +136,11 @@ namespace Bio.Alignment.Pairwise.Misc
             //Going backwards through 5' region to see where on the alignment the last "exon" has gone For deletion removal  
             //////////////////////////////
 
-            int z5p = 0;
+            int queryBases5p = 0;
             int db5p = 0;
             int remove5pExon = 0;
 
-            int z3p = 0;
+            int queryBases3p = 0;
             int db3p = 0;
             int remove3pExon = 0;
 
@@ -150,14 +150,14 @@ namespace Bio.Alignment.Pairwise.Misc
             for (i = pw5p.Alignment.Length - 1; i >= 0; i--)
             {
                 if (q5p[i] != '-')
-                    z5p++;
+                    queryBases5p++;
                 if (d5p[i] != '-')
                     db5p++;
 
                 newPaBuilder_5p.Append_5_prime(d5p[i], q5p[i]);
                 remove5pExon++;
 
-                if (z5p >= overlap) //we have gone back past the "overlap"
+                if (queryBases5p >= overlap) //we have gone back past the "overlap"
                     if (i <= 0 || q5p[i - 1] == d5p[i - 1]
                          && q5p[i - 1] != '-' && d5p[i - 1] != '-')
 
@@ -169,14 +169,14 @@ namespace Bio.Alignment.Pairwise.Misc
             for (i = 0; i < pw3p.Alignment.Length; i++)
             {
                 if (q3p[i] != '-')
-                    z3p++;
+                    queryBases3p++;
                 if (d3p[i] != '-')
                     db3p++;
 
                 newPaBuilder_3p.Append_3_prime(d3p[i], q3p[i]);
                 remove3pExon++;
 
-                if (z3p >= overlap) //we have gone back past the "overlap"
+                if (queryBases3p >= overlap) //we have gone back past the "overlap"
                     if (i >= pw3p.Alignment.Length - 1 || q3p[i + 1] == d3p[i + 1]
                          && q3p[i + 1] != '-' && d3p[i + 1] != '-')
                     {
@@ -204,7 +204,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 PairwiseAlignment p3p = paBuilder_3p.GetAlignment();
                 // The start moves by the database and query bases actually removed, which can
                 // differ from overlap when the cut crosses gaps.
-                PairwiseNucleotideSequenceAlignment tempNew3p = new PairwiseNucleotideSequenceAlignment(p3p, pw3p.DatabaseParent, pw3p.QueryParent, pw3p.StartDatabase + db3p, pw3p.StartQuery + z3p, pw3p.EndDatabase, pw3p.EndQuery);
+                PairwiseNucleotideSequenceAlignment tempNew3p = new PairwiseNucleotideSequenceAlignment(p3p, pw3p.DatabaseParent, pw3p.QueryParent, pw3p.StartDatabase + db3p, pw3p.StartQuery + queryBases3p, pw3p.EndDatabase, pw3p.EndQuery);
                 tempNew3p.PlusPlusStrand = pw3p.PlusPlusStrand;
                 tempNew3p.Score = (pw3p.Score - newScore3p);
                 tempNew3p.SubstitutionMatrix = pw3p.SubstitutionMatrix;
@@ -223,7 +223,7 @@ namespace Bio.Alignment.Pairwise.Misc
                 //Change To New 5p
                 result.pw3p = pw3p;
                 PairwiseAlignment p5p = paBuilder_5p.GetAlignment();
-                PairwiseNucleotideSequenceAlignment tempNew5p = new PairwiseNucleotideSequenceAlignment(p5p, pw5p.DatabaseParent, pw5p.QueryParent, pw5p.StartDatabase, pw5p.StartQuery, pw5p.EndDatabase - db5p, pw5p.EndQuery - z5p);
+                PairwiseNucleotideSequenceAlignment tempNew5p = new PairwiseNucleotideSequenceAlignment(p5p, pw5p.DatabaseParent, pw5p.QueryParent, pw5p.StartDatabase, pw5p.StartQuery, pw5p.EndDatabase - db5p, pw5p.EndQuery - queryBases5p);
                 tempNew5p.PlusPlusStrand = pw5p.PlusPlusStrand;
                 tempNew5p.Score = (pw5p.Score - newScore5p);
                 tempNew5p.SubstitutionMatrix = pw5p.SubstitutionMatrix;
