@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Bio.Seq;
 using Bio.Alignment.Pairwise;
-using Bio.Alignment.Pairwise.Misc;
 
 namespace Bio.Alignment.Pairwise.Misc
 {
