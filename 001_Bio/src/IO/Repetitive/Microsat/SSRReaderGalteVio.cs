@@ -196,8 +196,8 @@ namespace Bio.IO.Repetitive.Microsat
             int indexOfBegin = galteVioInfo.IndexOf("Motif:") + 6;
             string substr = galteVioInfo.Substring(indexOfBegin, galteVioInfo.IndexOf("- SSR start:") - indexOfBegin);
             string motif = substr.Trim();
-            SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if(napType != SequenceCharacterKind.ATCG)
+            SequenceCharacterKind motifChars = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
+            if(motifChars != SequenceCharacterKind.ATCG)
             {
                 // SSRs whose motif is not purely nucleotides are dropped silently.
                 return;

@@ -186,15 +186,15 @@ namespace Bio.IO.Repetitive.Microsat
             IndexOfBegin = sputnikInfo.IndexOf("unit") + 4;
             substr = sputnikInfo.Substring(IndexOfBegin,sputnikInfo.Length - IndexOfBegin);
             string motif = substr.Trim();
-            SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.ATCG)
+            SequenceCharacterKind motifChars = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
+            if (motifChars != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                 {
                     return;
                 }
             }
-            if (napType != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
+            if (motifChars != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
             {
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
             }

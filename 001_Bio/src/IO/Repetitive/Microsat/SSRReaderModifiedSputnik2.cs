@@ -203,8 +203,8 @@ namespace Bio.IO.Repetitive.Microsat
             string[] splitterForFirstLine = firstLine.Split('\t');
 
             string motif = splitterForFirstLine[6];
-            SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.ATCG)
+            SequenceCharacterKind motifChars = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
+            if (motifChars != SequenceCharacterKind.ATCG)
             {
                 // firstLine is not cleared here, but the caller overwrites it with secondLine
                 // right after.

@@ -222,15 +222,15 @@ namespace Bio.IO.Repetitive.Microsat
             // The motif is taken as the first motifLength characters of the repeat sequence; a
             // sequence shorter than the motif throws.
             string motif = SSRsequenze.Substring(0, motifLength);
-            SequenceCharacterKind napType = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
-            if (napType != SequenceCharacterKind.ATCG)
+            SequenceCharacterKind motifChars = NucleotideSequenceUtility.GetSequenceCharacterKind(motif);
+            if (motifChars != SequenceCharacterKind.ATCG)
             {
                 if (ignoreSpecialChars)
                 {
                     return;
                 }
             }
-            if (napType != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
+            if (motifChars != SequenceCharacterKind.ATCG && !ignoreSpecialChars)
             {
                 throw new Exception("SSR obtained from Sputnik contains invalid characters");
             }
