@@ -34,10 +34,10 @@ namespace Bio.IO.Repetitive.Microsat {
 		public void WriteSSRs(List<SSR> ssrs) {
 			foreach(SSR ssr in ssrs) {
 				string name = '>' + ssr.ParentName;
-				string sl = String.Format("Motif: {0} - SSR start: {1} - SSR end: {2} - Total length: {3} - Score: {4} - Mismatches: {5} - Search Mode: {6}", ssr.Motif_Found, ssr.Start, ssr.End, ssr.Length, ssr.Score, ssr.Mismatches, ssr.SearchMode.ToString());
+				string ssrLine = String.Format("Motif: {0} - SSR start: {1} - SSR end: {2} - Total length: {3} - Score: {4} - Mismatches: {5} - Search Mode: {6}", ssr.Motif_Found, ssr.Start, ssr.End, ssr.Length, ssr.Score, ssr.Mismatches, ssr.SearchMode.ToString());
 				string ssrseq = ssr.Sequence.ToString();
 				sw.WriteLine(name);
-				sw.WriteLine(sl);
+				sw.WriteLine(ssrLine);
 				sw.WriteLine(ssrseq);
 			}
 		}

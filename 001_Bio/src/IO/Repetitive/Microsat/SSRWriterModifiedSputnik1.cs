@@ -38,10 +38,10 @@ namespace Bio.IO.Repetitive.Microsat {
 				string name = '>' + ssr.ParentName;
 				// Score is ssr.Score minus the motif length, e.g. 24 - 3 = 21; the unit is the
 				// fully standardized motif.
-				string sl = String.Format("{0}nucleotide {1} : {2} -- length {3} score {4} unit {5}", mot, ssr.Start, ssr.End, ssr.Length, (ssr.Score - ssr.MotifLength), ssr.Motif_FullyStandardized);
+				string ssrLine = String.Format("{0}nucleotide {1} : {2} -- length {3} score {4} unit {5}", mot, ssr.Start, ssr.End, ssr.Length, (ssr.Score - ssr.MotifLength), ssr.Motif_FullyStandardized);
 				string ssrseq = ssr.Sequence.ToString();
 				sw.WriteLine(name);
-				sw.WriteLine(sl);
+				sw.WriteLine(ssrLine);
 				sw.WriteLine(ssrseq);
 			}
 		}

@@ -42,8 +42,8 @@ namespace Bio.IO.Repetitive.Microsat {
 				}
 				// One tab-separated line per SSR, in the column order of the header; score is
 				// ssr.Score minus the motif length.
-				string sl = String.Format("{0}\t{1}nucleotide\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}", ssr.ParentName, mot, ssr.Start, ssr.End, ssr.Length, (ssr.Score - ssr.MotifLength), ssr.Motif_FullyStandardized, ssr.Sequence);
-				sw.WriteLine(sl);
+				string ssrLine = String.Format("{0}\t{1}nucleotide\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}", ssr.ParentName, mot, ssr.Start, ssr.End, ssr.Length, (ssr.Score - ssr.MotifLength), ssr.Motif_FullyStandardized, ssr.Sequence);
+				sw.WriteLine(ssrLine);
 			}
 		}
 

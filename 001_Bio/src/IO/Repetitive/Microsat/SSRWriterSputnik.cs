@@ -43,10 +43,10 @@ namespace Bio.IO.Repetitive.Microsat {
 				// The score is recomputed here rather than taken from ssr.Score: length minus
 				// motif length minus six per mismatch, e.g. length 20, motif 2, one mismatch gives
 				// 20 - (2 + 6) = 12.
-				string sl = String.Format("{0}nucleotide {1} : {2} -- length {3} score {4}", mot, ssr.Start , ssr.End, ssr.Length, (ssr.Length - (ssr.MotifLength + ssr.Mismatches*6)));
+				string ssrLine = String.Format("{0}nucleotide {1} : {2} -- length {3} score {4}", mot, ssr.Start , ssr.End, ssr.Length, (ssr.Length - (ssr.MotifLength + ssr.Mismatches*6)));
 				string ssrseq = ssr.Sequence.ToString();
 				sw.WriteLine(name);
-				sw.WriteLine(sl);
+				sw.WriteLine(ssrLine);
 				sw.WriteLine(ssrseq);
 			}
 		}
