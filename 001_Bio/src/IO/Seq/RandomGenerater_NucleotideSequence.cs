@@ -55,13 +55,13 @@ namespace Bio.IO.Seq
                 ISequence s = SequenceFactory.GetDefaultSequence(); //STAYS DEFAULT SEQUENCE!!
                 double currentGC = 0d; //current %GC
                 int gcCounter = 0;
-                double cV = this.contentGC;
-                int ncG = (int)cV; //current GC
+                double targetGC = this.contentGC;
+                int neededGC = (int)targetGC; //current GC
 
                 for (int i = 0; i < this.length; i++)
                 {
-                    // With probability ncG percent, appends C or G with equal chance.
-                    if (rand.Next(1, 101) <= ncG)
+                    // With probability neededGC percent, appends C or G with equal chance.
+                    if (rand.Next(1, 101) <= neededGC)
                     {
                         if (rand.Next(1, 3) == 1)
                             s.Append('C');
@@ -81,8 +81,8 @@ namespace Bio.IO.Seq
                     // Recomputes the GC percentage needed in the remaining bases to hit the target
                     // overall. For example, length 100, target 50, and 8 GC in the first 10 bases
                     // (80%) give (5000 - 800) / 90 = 46.67, truncated to 46. On the last base the
-                    // divisor is zero, but ncG is not used again.
-                    ncG = (int)((cV * this.length - currentGC * s.Length) / (this.length - s.Length));
+                    // divisor is zero, but neededGC is not used again.
+                    neededGC = (int)((targetGC * this.length - currentGC * s.Length) / (this.length - s.Length));
                 }
                 // The sequence number is zero-based.
                 l.Add(new NucleotideSequence("random_sequence;gc-content_"+this.contentGC+";sequence_number_"+this.actualCount,s));
