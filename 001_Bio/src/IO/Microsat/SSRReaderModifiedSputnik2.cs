@@ -14,9 +14,6 @@ namespace Bio.IO.Microsat
     {
         StreamReader sr;
         readonly int bufferSize;
-        OverallInfo searchInfo;
-
-        private int counter;
         // Fields, so an entry still pending when the buffer fills keeps its continuation lines
         // in the next call.
         private string firstLine = "";
@@ -52,8 +49,6 @@ namespace Bio.IO.Microsat
         public List<SSR> ReadSSRs()
         {
             string currentLine = "";
-
-            counter = 0;
 
             // Parsed SSRs go into a queue field, so entries beyond bufferSize stay queued for the
             // next call.

@@ -14,7 +14,6 @@ namespace Bio.IO.Microsat
     {
         StreamReader sr;
         readonly int bufferSize;
-        OverallInfo searchInfo;
         string nameOfSequence;
         // A field, so an info line read just before the buffer fills still heads its repeat in the
         // next call.
