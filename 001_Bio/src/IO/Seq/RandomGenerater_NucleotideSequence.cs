@@ -56,7 +56,7 @@ namespace Bio.IO.Seq
                 double currentGC = 0d; //current %GC
                 int gcCounter = 0;
                 double targetGC = this.contentGC;
-                int neededGC = (int)targetGC; //current GC
+                int neededGC = this.contentGC; //current GC
 
                 for (int i = 0; i < this.length; i++)
                 {
@@ -68,7 +68,7 @@ namespace Bio.IO.Seq
                         else
                             s.Append('G');
                         gcCounter++;
-                        currentGC = (double)(gcCounter * 100) / (double)(s.Length);
+                        currentGC = (double)(gcCounter * 100) / s.Length;
                     }
                     else
                     {
@@ -76,7 +76,7 @@ namespace Bio.IO.Seq
                             s.Append('A');
                         else
                             s.Append('T');
-                        currentGC = (double)(gcCounter * 100) / (double)(s.Length);
+                        currentGC = (double)(gcCounter * 100) / s.Length;
                     }
                     // Recomputes the GC percentage needed in the remaining bases to hit the target
                     // overall. For example, length 100, target 50, and 8 GC in the first 10 bases
