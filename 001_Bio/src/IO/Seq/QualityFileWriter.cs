@@ -30,29 +30,29 @@ namespace Bio.IO.Seq
             foreach (QualitySequence seq in sequences)
             {
                 int i = 0;
-                ISequence pS = seq.Sequence;
+                ISequence scores = seq.Sequence;
                 this.sw.WriteLine('>' + seq.Name);
                 // Full lines hold 50 space-separated scores and the rest go on a final line. For
                 // example, 120 scores give lines of 50, 50 and 20. A length that is a multiple of
                 // 50, including 0, leaves that final line empty, which QualityFileReader skips.
-                while (pS.Length >= i + leng)
+                while (scores.Length >= i + leng)
                 {
-                    StringBuilder pL = new StringBuilder("");
+                    StringBuilder line = new StringBuilder("");
                     for (int j = 0; j < leng; j++)
                     {
                         // The cast writes each score as a decimal number.
-                        pL.Append((int)pS[i + j]);
+                        line.Append((int)scores[i + j]);
                         if (j < leng - 1)
-                            pL.Append(' ');
+                            line.Append(' ');
                     }
-                    this.sw.WriteLine(pL.ToString());
+                    this.sw.WriteLine(line.ToString());
                     i += leng;
                 }
                 StringBuilder sb = new StringBuilder();
-                for (int j = 0; j < pS.Length - i; j++)
+                for (int j = 0; j < scores.Length - i; j++)
                 {
-                    sb.Append((int)pS[i + j]);
-                    if (j < pS.Length - i - 1)
+                    sb.Append((int)scores[i + j]);
+                    if (j < scores.Length - i - 1)
                         sb.Append(' ');
                 }
                 this.sw.WriteLine(sb.ToString());
