@@ -111,7 +111,7 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
@@ -120,11 +120,11 @@ namespace Bio.Seq
                         case 'G': goto case 'g';
                         case 'c': goto case 'g';
                         case 'g':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -135,7 +135,7 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
@@ -146,11 +146,11 @@ namespace Bio.Seq
                         case 'a': goto case 'u';
                         case 't': goto case 'u';
                         case 'u':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -158,18 +158,18 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
                     {
                         case 'A': goto case 'a';
                         case 'a':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -177,18 +177,18 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
                     {
                         case 'T': goto case 't';
                         case 't':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -196,18 +196,18 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
                     {
                         case 'u' : goto case 'U';
                         case 'U':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -215,18 +215,18 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
                     {
                         case 'C': goto case 'c';
                         case 'c':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -234,18 +234,18 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
                     {
                         case 'G': goto case 'g';
                         case 'g':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -256,7 +256,7 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
@@ -265,11 +265,11 @@ namespace Bio.Seq
                         case 'X': goto case 'x';
                         case 'n': goto case 'x';
                         case 'x':
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -282,7 +282,7 @@ namespace Bio.Seq
             get
             {
                 //count all characters, which are not valid dna base pairs and are not N or X
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
@@ -308,14 +308,14 @@ namespace Bio.Seq
                         case 'v':goto case 'y';
                         case 'w':goto case 'y';
                         case 'y':
-                            goCount += 1;
+                            count += 1;
                             break;
                         // A continue inside the switch moves on to the next loop index, the same
                         // as leaving the switch with nothing counted.
                         case 'A':continue;
                     }
 
-                return goCount;
+                return count;
             }
         }
 
@@ -328,7 +328,7 @@ namespace Bio.Seq
         {
             get
             {
-                int goCount = 0;
+                int count = 0;
 
                 for (int nucIndex = 0; nucIndex < nucleotideSequence.Length; nucIndex++)
                     switch (nucleotideSequence[nucIndex])
@@ -396,11 +396,11 @@ namespace Bio.Seq
                         // default and counts as invalid.
                         case '!':
                         default:
-                            goCount += 1;
+                            count += 1;
                             break;
                     }
                 
-                return goCount;
+                return count;
             }
         }
 
