@@ -8,7 +8,7 @@ namespace Bio.Seq
     public class DNASequenceValidator_ATCGNYRWSKMBDHV
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for DNA alphabet containing ATCGNYRWSKMBDHV in upper and lower case.        
@@ -171,7 +171,7 @@ namespace Bio.Seq
     public class DNASequenceValidator_UppercaseATCGNYRWSKMBDHV
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for DNA alphabet containing upper case ATCGNYRWSKMBDHV.        
@@ -298,7 +298,7 @@ namespace Bio.Seq
     public class DNASequenceValidator_ATCGN
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for DNA alphabet containing atcgn.        
@@ -414,7 +414,7 @@ namespace Bio.Seq
     public class RNASequenceValidator_ACGUN
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for RNA alphabet containing acgnu.
@@ -529,7 +529,7 @@ namespace Bio.Seq
     public class RNASequenceValidator_ACGU
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for RNA alphabet containing acgu.
@@ -640,7 +640,7 @@ namespace Bio.Seq
     public class DNASequenceValidator_ATCG
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for DNA alphabet containing atcg.
@@ -756,7 +756,7 @@ namespace Bio.Seq
     public class DNASequenceValidator_ATCGIndel
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates for DNA alphabet containing atcg-
@@ -855,7 +855,7 @@ namespace Bio.Seq
     public class SequenceValidator_AllValid
         : ISequenceValidator
     {
-        #region ISequenceChecker Members
+        #region ISequenceValidator Members
 
         /// <summary>
         /// Validates the given sequence.
