@@ -12,16 +12,16 @@ namespace Bio.GeneExpression
 		/// <summary>
 		/// This method checks that no two tags of the set share the same query parent
 		/// </summary>
-		/// <param name="tag">This is the set of tags you want to check</param>
+		/// <param name="tags">This is the set of tags you want to check</param>
 		/// <returns>true if the tags are unique</returns>
-		public static bool AreUniqueTranscripts(List<IPairwiseNucleotideSequenceAlignmentContainer> tag)
+		public static bool AreUniqueTranscripts(List<IPairwiseNucleotideSequenceAlignmentContainer> tags)
 		{
 			Dictionary<string,bool> distinctTags = new Dictionary<string,bool>();
-			for (int i=0;i<tag.Count;i++)
+			for (int i=0;i<tags.Count;i++)
 			{
-				if (!distinctTags.ContainsKey(tag[i].QueryParent))
+				if (!distinctTags.ContainsKey(tags[i].QueryParent))
 				{
-					distinctTags.Add(tag[i].QueryParent,true);
+					distinctTags.Add(tags[i].QueryParent,true);
 				}
 				else 
 					return false;
@@ -35,22 +35,22 @@ namespace Bio.GeneExpression
 		/// sequences in sibbling transcript sets to find all transcripts that belong to one database gene.
 		/// Each set is also given the total count of transcripts of the data set
 		/// </summary>
-		/// <param name="tag">the tags you want to analyse for the expression profile</param>
+		/// <param name="tags">the tags you want to analyse for the expression profile</param>
 		/// <returns>the global expression profile of the transcript data set</returns>
-		public static List<SibblingTags> GetExpressionProfile(List<IPairwiseNucleotideSequenceAlignmentContainer> tag)
+		public static List<SibblingTags> GetExpressionProfile(List<IPairwiseNucleotideSequenceAlignmentContainer> tags)
 		{
 			// first we have to check how often each transcript has considered as a tag
 			// therefore we generate a mapping of the query to its count
 			Dictionary<string,int> queryCounters = new Dictionary<string,int>();
 			// Unlike the Info variant, duplicate queries are allowed here and counted instead of
 			// rejected.
-			for (int i=0;i<tag.Count;i++)
+			for (int i=0;i<tags.Count;i++)
 			{
-				if (!queryCounters.ContainsKey(tag[i].QueryParent))
+				if (!queryCounters.ContainsKey(tags[i].QueryParent))
 				{
-					queryCounters.Add(tag[i].QueryParent,1);
+					queryCounters.Add(tags[i].QueryParent,1);
 				}
-				else queryCounters[tag[i].QueryParent]++;
+				else queryCounters[tags[i].QueryParent]++;
 			}
 
 			// to find the sibbling sets we use the database information as a criterion
@@ -58,21 +58,21 @@ namespace Bio.GeneExpression
 			Dictionary<string, List<IPairwiseNucleotideSequenceAlignmentContainer>> transcriptsDict = new Dictionary<string, List<IPairwiseNucleotideSequenceAlignmentContainer>>();
 
 			// then we iterate over all tags (again)
-			for (int i=0;i<tag.Count;i++)
+			for (int i=0;i<tags.Count;i++)
 			{
 				// tell every tag how often its query occurs in the data set
-				tag[i].Count_TotalQueryHits = queryCounters[tag[i].QueryParent];
+				tags[i].Count_TotalQueryHits = queryCounters[tags[i].QueryParent];
 
 				// distribute them into groups of tags with the same database id
-				if (transcriptsDict.ContainsKey(tag[i].DatabaseParent))
+				if (transcriptsDict.ContainsKey(tags[i].DatabaseParent))
 				{
-					transcriptsDict[tag[i].DatabaseParent].Add(tag[i]);
+					transcriptsDict[tags[i].DatabaseParent].Add(tags[i]);
 				}
 				else 
 				{
 					List<IPairwiseNucleotideSequenceAlignmentContainer> tmpList = new List<IPairwiseNucleotideSequenceAlignmentContainer>();
-					tmpList.Add(tag[i]);
-					transcriptsDict.Add(tag[i].DatabaseParent,tmpList);
+					tmpList.Add(tags[i]);
+					transcriptsDict.Add(tags[i].DatabaseParent,tmpList);
 				}
 			}
 
@@ -82,7 +82,7 @@ namespace Bio.GeneExpression
 			{
 				// The denominator is every tag, duplicates included, e.g. 3 tags of one gene out
 				// of 2000 give 1.5 per mille.
-				res.Add(new SibblingTags(l,tag.Count));
+				res.Add(new SibblingTags(l,tags.Count));
 			}
 			return res;
 		}
