@@ -1,7 +1,5 @@
 using System;
 
-using Bio.Seq;
-
 namespace Bio.Seq
 {
     /// <summary>
