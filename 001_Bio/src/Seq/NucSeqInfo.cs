@@ -104,7 +104,7 @@ namespace Bio.Seq
             if (validator == null)
                 throw new ArgumentNullException("NucSeqInfo.IsValid; No validator has been specified");
 
-            return validator.IsValid((ISeqInfo)this);
+            return validator.IsValid(this);
         }
 
         public bool? IsUpper { get { return isUpper; } set { isUpper = value; } }
