@@ -459,7 +459,7 @@ namespace Bio.Seq
             // gcContent is read as a percentage from 0 to 100, and the threshold starts at that
             // value.
             double procentualgcContent = gcContent;
-            int gcThreshold = (int)procentualgcContent;
+            int gcThreshold = gcContent;
             for (int i = 0; i < length; i++)
             {
                 // rand.Next(1, 101) yields 1 to 100, so the chance of a G or C is the threshold in
