@@ -78,19 +78,19 @@ namespace Bio.SNP
 
                     if (siteLocations.ContainsKey(pw.StartDatabase + db))
                     {
-                        int AlignmentLowQuality = Math.Min(i, iSeqD.Length - 1 - i);
+                        int distanceFromAlignmentEnd = Math.Min(i, iSeqD.Length - 1 - i);
                         // A site column where either base fails the validator is still reported,
                         // with the validity argument set to false.
                         if (seqValidator.IsValid(iSeqD[i]) && seqValidator.IsValid(iSeqQ[i]))
                         {
                             SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeqD[i], iSeqQ[i], pw.StartDatabase + db, 0, pw.StartQuery + query, queryIndelAmount,
-                                pw.PlusPlusStrand, true, true, AlignmentLowQuality);
+                                pw.PlusPlusStrand, true, true, distanceFromAlignmentEnd);
                             toRet.Add(snp);
                         }
                         else
                         {
                             SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeqD[i], iSeqQ[i], pw.StartDatabase + db, 0, pw.StartQuery + query, queryIndelAmount,
-                                pw.PlusPlusStrand, true, false, AlignmentLowQuality);
+                                pw.PlusPlusStrand, true, false, distanceFromAlignmentEnd);
                             toRet.Add(snp);
                         }
                     }

@@ -45,8 +45,8 @@ namespace Bio.SNP
                     {
                         // This is the distance in columns to the nearer alignment end. With length
                         // 100, column 3 gives 3 and column 97 gives 2.
-                        int AlignmentLowQuality = Math.Min(i, iSeq1.Length - i - 1);
-                        SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeq1[i], iSeq2[i], pw.StartDatabase + db, 0, pw.StartQuery + query, 0, pw.PlusPlusStrand, false, true, AlignmentLowQuality);
+                        int distanceFromAlignmentEnd = Math.Min(i, iSeq1.Length - i - 1);
+                        SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeq1[i], iSeq2[i], pw.StartDatabase + db, 0, pw.StartQuery + query, 0, pw.PlusPlusStrand, false, true, distanceFromAlignmentEnd);
                         toRet.Add(snp);
                     }
                 }
@@ -112,10 +112,10 @@ namespace Bio.SNP
 
                     if (iSeq1[i] != iSeq2[i] && seqValidator.IsValid(iSeq1[i]) && seqValidator.IsValid(iSeq2[i]))
                     {
-                        int AlignmentLowQuality = Math.Min(i, iSeq1.Length - i - 1);
+                        int distanceFromAlignmentEnd = Math.Min(i, iSeq1.Length - i - 1);
                         // A mismatch inside a gap is located as the last base position plus the
                         // gap shift. A leading gap gives start - 1 with shift 1.
-                        SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeq1[i], iSeq2[i], pw.StartDatabase + db, dbIndelAmmount, pw.StartQuery + query, queryIndelAmmount, pw.PlusPlusStrand, false, true, AlignmentLowQuality);
+                        SNP snp = new SNP(pw.DatabaseParent, pw.QueryParent, iSeq1[i], iSeq2[i], pw.StartDatabase + db, dbIndelAmmount, pw.StartQuery + query, queryIndelAmmount, pw.PlusPlusStrand, false, true, distanceFromAlignmentEnd);
                         toRet.Add(snp);
                     }
                 }
