@@ -208,11 +208,11 @@ namespace Bio.SNP
         /// <returns>The SNPs located at one of the given sites</returns>
         public static List<SNP> GetSNPsHavingSNPSite(List<SNP> snps, List<SNPSite> snpSite)
         {
-            List<SNP> reti = new List<SNP>();
+            List<SNP> snpsAtSites = new List<SNP>();
             // With no SNPs the site list is never examined.
             if (snps.Count < 1)
             {
-                return reti;
+                return snpsAtSites;
             }
 
             // dictionary which stores the contents of the SNPSites. Key is database Name, next element is 
@@ -266,13 +266,13 @@ namespace Bio.SNP
                     {
                         if (keepDictionary[snp.DatabaseParent][snp.SiteBasis_Database].ContainsKey(snp.SiteIndelShift_Database))
                         {
-                            reti.Add(snp);
+                            snpsAtSites.Add(snp);
                         }
                     }
                 }
             }
 
-            return reti;
+            return snpsAtSites;
         }
 
 
@@ -283,23 +283,23 @@ namespace Bio.SNP
         /// <returns>Dictionary of database names as keys, and the respective list of snps as value.</returns>
         public static Dictionary<string, List<SNP>> GetSNPDictionary_DatabaseName(List<SNP> snps)
         {
-            Dictionary<string, List<SNP>> reti = new Dictionary<string, List<SNP>>();
+            Dictionary<string, List<SNP>> snpsByDatabase = new Dictionary<string, List<SNP>>();
             // Groups SNPs by database parent. Each list keeps the input order, and the dictionary
             // holds one key per distinct name.
             foreach (SNP snp in snps)
             {
-                if (reti.ContainsKey(snp.DatabaseParent))
+                if (snpsByDatabase.ContainsKey(snp.DatabaseParent))
                 {
-                    reti[snp.DatabaseParent].Add(snp);
+                    snpsByDatabase[snp.DatabaseParent].Add(snp);
                 }
                 else
                 {
                     List<SNP> addSnps = new List<SNP>();
                     addSnps.Add(snp);
-                    reti.Add(snp.DatabaseParent, addSnps);
+                    snpsByDatabase.Add(snp.DatabaseParent, addSnps);
                 }
             }
-            return reti;
+            return snpsByDatabase;
         }
 
 
@@ -310,22 +310,22 @@ namespace Bio.SNP
         /// <returns>Dictionary of query names as keys, and the respective list of snps as value.</returns>
         public static Dictionary<string, List<SNP>> GetSNPDictionary_QueryName(List<SNP> snps)
         {
-            Dictionary<string, List<SNP>> reti = new Dictionary<string, List<SNP>>();
+            Dictionary<string, List<SNP>> snpsByQuery = new Dictionary<string, List<SNP>>();
             // Same grouping as above, keyed by query parent instead of database parent.
             foreach (SNP snp in snps)
             {
-                if (reti.ContainsKey(snp.QueryParent))
+                if (snpsByQuery.ContainsKey(snp.QueryParent))
                 {
-                    reti[snp.QueryParent].Add(snp);
+                    snpsByQuery[snp.QueryParent].Add(snp);
                 }
                 else
                 {
                     List<SNP> addSnps = new List<SNP>();
                     addSnps.Add(snp);
-                    reti.Add(snp.QueryParent, addSnps);
+                    snpsByQuery.Add(snp.QueryParent, addSnps);
                 }
             }
-            return reti;
+            return snpsByQuery;
         }
         
         
