@@ -7,7 +7,7 @@ namespace Bio.Repetitive.Microsat.Statistics
     public class SSRStatisticMotifLengthInfo : SSRStatistic_Base
     {
         #region members
-        private string motifLength; 
+        private string motifLengthName; 
         #endregion members
 
         public SSRStatisticMotifLengthInfo(List<SSR> ssrs, Nullable<OverallInfo> nucleotideInfo)
@@ -20,27 +20,27 @@ namespace Bio.Repetitive.Microsat.Statistics
         {
             get
             {
-                if (this.motifLength == null)
+                if (this.motifLengthName == null)
                 {
                     // Lengths outside 1 to 6 leave the name null, so the result is just
                     // "nucleotide", and it is recomputed on every read.
                     switch(this.MotifLength)
                     {
-                        case 1: this.motifLength = "mono";
+                        case 1: this.motifLengthName = "mono";
                             break;
-                        case 2: this.motifLength = "di";
+                        case 2: this.motifLengthName = "di";
                             break;
-                        case 3: this.motifLength = "tri";
+                        case 3: this.motifLengthName = "tri";
                             break;
-                        case 4: this.motifLength = "tetra";
+                        case 4: this.motifLengthName = "tetra";
                             break;
-                        case 5: this.motifLength = "penta";
+                        case 5: this.motifLengthName = "penta";
                             break;
-                        case 6: this.motifLength = "hexa";
+                        case 6: this.motifLengthName = "hexa";
                             break;
                     }
                 }
-                return this.motifLength + "nucleotide";
+                return this.motifLengthName + "nucleotide";
             }
         }
         #endregion properties
