@@ -422,12 +422,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[0])
                             {
                                 // take length for first SSR
-                                this.lengthFirst = (double)this.first.Length;
+                                this.lengthFirst = this.first.Length;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[0])
                             {
                                 // take length for second SSR
-                                this.lengthFirst = (double)this.second.Length;
+                                this.lengthFirst = this.second.Length;
                             }
                             else
                             {
@@ -440,7 +440,7 @@ namespace Bio.Repetitive.Microsat
                         {
                             // Partial standardization keeps the original order, so the first
                             // repeat maps straight to the first slot.
-                            this.lengthFirst = (double)this.first.Length;
+                            this.lengthFirst = this.first.Length;
                         }
                     }
                 }
@@ -487,12 +487,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[1])
                             {
                                 // take length for first SSR
-                                this.lengthSecond = (double)this.first.Length;
+                                this.lengthSecond = this.first.Length;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[1])
                             {
                                 // take length for second SSR
-                                this.lengthSecond = (double)this.second.Length;
+                                this.lengthSecond = this.second.Length;
                             }
                             else
                             {
@@ -501,7 +501,7 @@ namespace Bio.Repetitive.Microsat
                         }
                         else if (this.motifAssociationType == MotifAssociationType.PartiallyStandardized)
                         {
-                            this.lengthSecond = (double)this.second.Length;
+                            this.lengthSecond = this.second.Length;
                         }
                     }
                 }
@@ -549,12 +549,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[0])
                             {
                                 // take mismatches for first SSR
-                                this.mismatchesFirst = (double)this.first.Mismatches;
+                                this.mismatchesFirst = this.first.Mismatches;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[0])
                             {
                                 // take mismatches for second SSR
-                                this.mismatchesFirst = (double)this.second.Mismatches;
+                                this.mismatchesFirst = this.second.Mismatches;
                             }
                             else
                             {
@@ -563,7 +563,7 @@ namespace Bio.Repetitive.Microsat
                         }
                         else if (this.motifAssociationType == MotifAssociationType.PartiallyStandardized)
                         {
-                            this.mismatchesFirst = (double)this.first.Mismatches;
+                            this.mismatchesFirst = this.first.Mismatches;
                         }
                     }
                 }
@@ -608,12 +608,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[1])
                             {
                                 // take mismatches for first SSR
-                                this.mismatchesSecond = (double)this.first.Mismatches;
+                                this.mismatchesSecond = this.first.Mismatches;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[1])
                             {
                                 // take mismatches for second SSR
-                                this.mismatchesSecond = (double)this.second.Mismatches;
+                                this.mismatchesSecond = this.second.Mismatches;
                             }
                             else
                             {
@@ -622,7 +622,7 @@ namespace Bio.Repetitive.Microsat
                         }
                         else if (this.motifAssociationType == MotifAssociationType.PartiallyStandardized)
                         {
-                            this.mismatchesSecond = (double)this.second.Mismatches;
+                            this.mismatchesSecond = this.second.Mismatches;
                         }
                     }
                 }
@@ -668,12 +668,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[0])
                             {
                                 // take gc-count for first SSR
-                                this.gcFirst = (double)this.first.Count_CG;
+                                this.gcFirst = this.first.Count_CG;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[0])
                             {
                                 // take gc-count for second SSR
-                                this.gcFirst = (double)this.second.Count_CG;
+                                this.gcFirst = this.second.Count_CG;
                             }
                             else
                             {
@@ -682,7 +682,7 @@ namespace Bio.Repetitive.Microsat
                         }
                         else if (this.motifAssociationType == MotifAssociationType.PartiallyStandardized)
                         {
-                            this.gcFirst = (double)this.first.Count_CG;
+                            this.gcFirst = this.first.Count_CG;
                         }
                     }
                 }
@@ -727,12 +727,12 @@ namespace Bio.Repetitive.Microsat
                             else if (this.first.Motif_FullyStandardized == motifs[1])
                             {
                                 // take gc-count for first SSR
-                                this.gcSecond = (double)this.first.Count_CG;
+                                this.gcSecond = this.first.Count_CG;
                             }
                             else if (this.second.Motif_FullyStandardized == motifs[1])
                             {
                                 // take gc-count for second SSR
-                                this.gcSecond = (double)this.second.Count_CG;
+                                this.gcSecond = this.second.Count_CG;
                             }
                             else
                             {
@@ -741,7 +741,7 @@ namespace Bio.Repetitive.Microsat
                         }
                         else if (this.motifAssociationType == MotifAssociationType.PartiallyStandardized)
                         {
-                            this.gcSecond = (double)this.second.Count_CG;
+                            this.gcSecond = this.second.Count_CG;
                         }
                     }
                 }
