@@ -206,7 +206,7 @@ namespace Bio.Repetitive.Microsat.Statistics
 
                 // Nulls in the sum would make .Value throw here, whereas the other averages just
                 // pass the null through.
-                return (double)totalMismatches.Value / (double)this.Count;
+                return totalMismatches.Value / this.Count;
             }
         }
 
@@ -251,7 +251,7 @@ namespace Bio.Repetitive.Microsat.Statistics
 
                 // The average GC count is divided by the average length, giving a fraction.
                 // Example: GC counts of 3 and 5 with lengths of 10 each give 4/10 = 0.4.
-                return (double)gcCount.Value / (double)this.Count / (double)this.AverageLengthFirstMotif.Value;
+                return gcCount.Value / this.Count / this.AverageLengthFirstMotif.Value;
 
             }
         }
@@ -274,7 +274,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                 }
 
                 // Same ratio as for the first motif; a zero average length gives infinity or NaN.
-                return (gcCount / (double)this.Count) / (double)this.AverageLengthSecondMotif.Value;
+                return (gcCount / this.Count) / this.AverageLengthSecondMotif.Value;
             }
         }
 
@@ -295,7 +295,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                     if ((!couple.ActiveStandardizationDegree.HasValue) || (couple.ActiveStandardizationDegree.Value != this.activeMotifAssociation))
                         couple.ActiveStandardizationDegree = this.activeMotifAssociation;
 
-                    stdDev += Math.Pow((double)couple.LengtForStandardized_First.Value - (double)avLength.Value, 2);
+                    stdDev += Math.Pow(couple.LengtForStandardized_First.Value - avLength.Value, 2);
                 }
                 // This is the population standard deviation (divided by n, not n-1). Example:
                 // lengths 10 and 14 give sqrt((4+4)/2) = 2.
@@ -318,7 +318,7 @@ namespace Bio.Repetitive.Microsat.Statistics
                     if ((!couple.ActiveStandardizationDegree.HasValue) || (couple.ActiveStandardizationDegree.Value != this.activeMotifAssociation))
                         couple.ActiveStandardizationDegree = this.activeMotifAssociation;
 
-                    stdDev += Math.Pow((double)couple.LengtForStandardized_Second.Value - (double)avLength.Value, 2);
+                    stdDev += Math.Pow(couple.LengtForStandardized_Second.Value - avLength.Value, 2);
                 }
                 return Math.Sqrt((double)stdDev / (double)this.Count);
             }
