@@ -20,8 +20,6 @@ namespace Bio.SNP
         private int penaltyNormal = 1;
         private int penaltyEqualCharacter = 3;
 
-        private ISequenceValidator val = new DNASequenceValidator_ATCG();
-
         public SNPAlignmentQualityAssessment_454(int slidingWindowSize)
         {
             this.slidingWindowSize = slidingWindowSize;
@@ -32,7 +30,6 @@ namespace Bio.SNP
         {
             this.slidingWindowSize = slidingWindowSize;
             qualityAssessment = new SNPAlignmentQualityAssessment(slidingWindowSize, validator);
-            val = validator;
         }
 
         public int GetLowQualityToken(SNP snp, IPairwiseNucleotideSequenceAlignmentContainer ipwa)

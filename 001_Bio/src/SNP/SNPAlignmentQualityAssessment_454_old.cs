@@ -14,8 +14,6 @@ namespace Bio.SNP
         private SNPAlignmentQualityAssessment qualityAssessment;
         private int immidateNeighborhood = 3;
 
-        private ISequenceValidator val = new DNASequenceValidator_ATCG();
-
         public SNPAlignmentQualityAssessment_454_old(int slidingWindowSize)
         {
             this.slidingWindowSize = slidingWindowSize;
@@ -26,7 +24,6 @@ namespace Bio.SNP
         {
             this.slidingWindowSize = slidingWindowSize;
             qualityAssessment = new SNPAlignmentQualityAssessment(slidingWindowSize, validator);
-            val = validator;
         }
 
         public int GetLowQualityToken(SNP snp, IPairwiseNucleotideSequenceAlignmentContainer ipwa)
