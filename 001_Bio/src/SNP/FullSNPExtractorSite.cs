@@ -51,7 +51,7 @@ namespace Bio.SNP
                 if (site.SiteIndelShift_Database == 0)
                 {
                     if (!siteLocations.ContainsKey(site.SiteBase_Database))
-                        siteLocations.Add(site.SiteBase_Database, (byte)48);
+                        siteLocations.Add(site.SiteBase_Database, 48);
                 }
             }
 
