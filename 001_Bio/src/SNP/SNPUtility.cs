@@ -226,32 +226,32 @@ namespace Bio.SNP
                 // throwing on a repeated parent, base or shift.
                 if (keepDictionary.ContainsKey(site.DatabaseParent))
                 {
-                    Dictionary<int, Dictionary<int, byte>> tempSet1 = keepDictionary[site.DatabaseParent];
+                    Dictionary<int, Dictionary<int, byte>> shiftsByBase = keepDictionary[site.DatabaseParent];
 
-                    if (tempSet1.ContainsKey(site.SiteBase_Database))
+                    if (shiftsByBase.ContainsKey(site.SiteBase_Database))
                     {
-                        Dictionary<int, byte> tempSet2 = tempSet1[site.SiteBase_Database];
+                        Dictionary<int, byte> shifts = shiftsByBase[site.SiteBase_Database];
 
-                        if (!tempSet2.ContainsKey(site.SiteIndelShift_Database))
+                        if (!shifts.ContainsKey(site.SiteIndelShift_Database))
                         {
-                            tempSet2.Add(site.SiteIndelShift_Database, 48);
+                            shifts.Add(site.SiteIndelShift_Database, 48);
                         }
                     }
                     else
                     {
-                        Dictionary<int, byte> tempSet2 = new Dictionary<int, byte>();
-                        tempSet2.Add(site.SiteIndelShift_Database, 48);
-                        tempSet1.Add(site.SiteBase_Database, tempSet2);
+                        Dictionary<int, byte> shifts = new Dictionary<int, byte>();
+                        shifts.Add(site.SiteIndelShift_Database, 48);
+                        shiftsByBase.Add(site.SiteBase_Database, shifts);
                     }
 
                 }
                 else
                 {
-                    Dictionary<int, Dictionary<int, byte>> tempSet1 = new Dictionary<int, Dictionary<int, byte>>();
-                    Dictionary<int, byte> tempSet2 = new Dictionary<int, byte>();
-                    tempSet2.Add(site.SiteIndelShift_Database, 48);
-                    tempSet1.Add(site.SiteBase_Database, tempSet2);
-                    keepDictionary.Add(site.DatabaseParent, tempSet1);
+                    Dictionary<int, Dictionary<int, byte>> shiftsByBase = new Dictionary<int, Dictionary<int, byte>>();
+                    Dictionary<int, byte> shifts = new Dictionary<int, byte>();
+                    shifts.Add(site.SiteIndelShift_Database, 48);
+                    shiftsByBase.Add(site.SiteBase_Database, shifts);
+                    keepDictionary.Add(site.DatabaseParent, shiftsByBase);
                 }
             }
 
