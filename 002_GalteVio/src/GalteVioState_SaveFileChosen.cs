@@ -46,7 +46,7 @@ namespace GalteVio
             view.RadioButton_DisplayStatisticsEnabled = true;
 
             StringBuilder consoleText = new StringBuilder();
-            consoleText.Append(string.Format("SSR Search Mode:\n\nOutput file has been chosen.\n"));
+            consoleText.Append("SSR Search Mode:\n\nOutput file has been chosen.\n");
             // Path.GetFileName shows only the name, not the folder, so two chosen files with the
             // same name in different folders look the same here.
             consoleText.Append(string.Format("{0} \n", Path.GetFileName(mSearch.SaveFile)));
