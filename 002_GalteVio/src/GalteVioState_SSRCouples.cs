@@ -52,9 +52,9 @@ namespace GalteVio
             string[] microSatFiles = mStatistic.MicrosatelliteFiles;
             consoleText.Append(string.Format("SSR Statistic Mode - SSR couples loaded:\n\nInput files have been chosen.\n {0,2} file(s) have been selected for analysis\n", microSatFiles.GetLength(0)));
 
-            foreach (string i in microSatFiles)
+            foreach (string file in microSatFiles)
             {
-                consoleText.Append(Path.GetFileName(i) + '\n');
+                consoleText.Append(Path.GetFileName(file) + '\n');
             }
             // Couples are counted by SSRCoupleCount instead of the total and subset SSR counts.
             consoleText.Append(string.Format("\nThe input files contain in total: {0} SSR couples\n",

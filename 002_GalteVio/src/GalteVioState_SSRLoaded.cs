@@ -55,9 +55,9 @@ namespace GalteVio
             // loaded files share one format.
             consoleText.Append(string.Format("Format of the input files: {0}\n", SSRUtility.GetSSRFileModeFromExtension(Path.GetExtension(microSatFiles[0]))));
             //Input Text with File Names and info about format
-            foreach (string i in microSatFiles)
+            foreach (string file in microSatFiles)
             {
-                consoleText.Append(Path.GetFileName(i) + '\n');
+                consoleText.Append(Path.GetFileName(file) + '\n');
             }
             // The total count covers every loaded SSR, and the subset count only those inside the
             // current subset boundaries.

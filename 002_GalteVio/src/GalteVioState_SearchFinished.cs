@@ -52,9 +52,9 @@ namespace GalteVio
             consoleText.Append(string.Format("SSR Search Mode:\n\nInput files remain chosen.\n {0,2} file(s) have been selected for analysis\n", sequenceFiles.GetLength(0)));
 
             //Input Text with File Names
-            foreach (string i in sequenceFiles)
+            foreach (string file in sequenceFiles)
             {
-                consoleText.Append(Path.GetFileName(i) + '\n');
+                consoleText.Append(Path.GetFileName(file) + '\n');
             }
             consoleText.Append("\nChoose another Output-file to search the same sequences again, or load the output file into the statistic-mode\n");
             // The analysis box is cleared so that text from the search does not stay next to the

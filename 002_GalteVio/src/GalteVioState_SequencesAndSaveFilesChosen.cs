@@ -54,10 +54,10 @@ namespace GalteVio
             consoleText.Append(string.Format("Input and Output files have been chosen\n Input files: {0,2}\n", sequenceFiles.GetLength(0)));
 
             //Input Text with File Names
-            foreach (string i in sequenceFiles)
+            foreach (string file in sequenceFiles)
             {
                 // Each file name goes on its own line.
-                consoleText.Append(Path.GetFileName(i) + '\n');
+                consoleText.Append(Path.GetFileName(file) + '\n');
             }
             consoleText.Append("\nOutput file chosen:\n");
             consoleText.Append(Path.GetFileName(mSearch.SaveFile) + '\n');

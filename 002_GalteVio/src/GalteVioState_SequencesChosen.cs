@@ -46,9 +46,9 @@ namespace GalteVio
             consoleText.Append(string.Format("SSR Search Mode:\n\nInput files have been chosen.\n {0,2} file(s) have been selected for analysis\n", sequenceFiles.GetLength(0)));
 
             //Input Text with File Names
-            foreach (string i in sequenceFiles)
+            foreach (string file in sequenceFiles)
             {
-                consoleText.Append(Path.GetFileName(i) + '\n');
+                consoleText.Append(Path.GetFileName(file) + '\n');
             }
             consoleText.Append("\nChoose the output file before you can start the SSR-Search!!\n");
             consoleText.Append("If you want to select other files or enter the statistic mode hit the Reset-Button");
