@@ -193,7 +193,7 @@ namespace PanCom {
             reportInfo.AppendLine("Search result output");
             reportInfo.AppendLine(string.Format("Unambiguous search results were written into file: {0} (Use this file for Gene Expression Profiling and SNP-identification)", settings.OutputFile));
             reportInfo.AppendLine(string.Format("Ambiguous search results were written into file: {0} (May also be use for Gene Expression Profiling - Warning: distorts gene expression profile)", ambiguousOutputFile));
-            reportInfo.AppendLine(string.Format("PanGEAs manage pairwise sequences utility accepts multiple files at once, thus the ambiguous and unambiguous files may be analyzed concurrently"));
+            reportInfo.AppendLine("PanGEAs manage pairwise sequences utility accepts multiple files at once, thus the ambiguous and unambiguous files may be analyzed concurrently");
             reportInfo.AppendLine(string.Format("Result report was written to file: {0}", reportFile));
             reportInfo.AppendLine();
             reportInfo.AppendLine("Used search settings");
