@@ -145,12 +145,12 @@ namespace GalteVioCo
             // resolved. Relative paths become absolute against the current working directory.
             for (int i = 0; i < inputFiles.Count; i++)
             {
-                FileInfo temp = new FileInfo(inputFiles[i]);
-                if (temp.Exists == false)
+                FileInfo inputFile = new FileInfo(inputFiles[i]);
+                if (inputFile.Exists == false)
                 {
                     displayHelp = true;
                 }
-                inputFiles[i] = temp.FullName;
+                inputFiles[i] = inputFile.FullName;
             }
             // The output path is made absolute the same way, before the search starts.
             outputFile = new FileInfo(outputFile).FullName;
@@ -241,12 +241,12 @@ namespace GalteVioCo
             Model_SSRSearch model = new Model_SSRSearch();
             // The model takes a string array, so the resolved paths are copied out of the list in
             // their command-line order.
-            string[] tempArray = new string[inputFiles.Count];
+            string[] sequenceFiles = new string[inputFiles.Count];
             for (int i = 0; i < inputFiles.Count; i++)
             {
-                tempArray[i] = inputFiles[i];
+                sequenceFiles[i] = inputFiles[i];
             }
-            model.SequenceFiles = tempArray;
+            model.SequenceFiles = sequenceFiles;
             model.SaveFile = outputFile;
             // Every setting, including those that do not apply to the chosen mode, is passed to
             // the search in one object.
