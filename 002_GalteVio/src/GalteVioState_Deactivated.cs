@@ -39,7 +39,7 @@ namespace GalteVio
             StringBuilder consoleText = new StringBuilder();
             // The status text only reports that the tool is deactivated; the analysis box is
             // cleared.
-            consoleText.Append("GalteVio is deactivated; Please obtain a proper license");
+            consoleText.Append(string.Format("GalteVio is deactivated; Please obtain a proper license"));
             view.RichTextBox_AnalyzedText = "";
             view.RichTextBox_FileStatusText = consoleText.ToString();
         }
